@@ -1,0 +1,18 @@
+using UnityEngine;
+
+/// <summary>
+/// Hit effect on a slot that destroys itself two seconds after it starts.
+/// </summary>
+public class EffectSlotHitControl : MonoBehaviour {
+
+	// Use this for initialization
+	void Start () 
+	{
+		Invoke("DestroyMe", 2.0f);
+	}
+
+	void DestroyMe()
+	{
+		GameObject.Destroy(gameObject);
+	}
+}
