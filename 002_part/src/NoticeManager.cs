@@ -28,6 +28,18 @@ public class NoticeManager : MonoBehaviour {
     public GameObject confirmButton_;
 
     string url;
+
+    // NOTICE_SERVER (a setting) is the base of the notice addresses, e.g. http://127.0.0.1:11246;
+    // the address in the code stays the default.
+    const string DEFAULT_NOTICE_SERVER = "http://203.0.113.10";
+
+    static string NoticeUrl(string defaultUrl)
+    {
+        string server = System.Environment.GetEnvironmentVariable("NOTICE_SERVER");
+        if (string.IsNullOrEmpty(server))
+            return defaultUrl;
+        return server.TrimEnd('/') + defaultUrl.Substring(DEFAULT_NOTICE_SERVER.Length);
+    }
     
     string openUrl_;
 
@@ -35,7 +47,7 @@ public class NoticeManager : MonoBehaviour {
     void Start() {
         // The first banner loads on start, but its link is fetched only after tab 1 is clicked, so
         // before that the image click has no page to open.
-        url = "http://203.0.113.10/img/01.png";
+        url = NoticeUrl("http://203.0.113.10/img/01.png");
 
         StartCoroutine(Init(url));
 
@@ -90,10 +102,10 @@ public class NoticeManager : MonoBehaviour {
     {
         // Each tab starts a new download without stopping the last, so the result that finishes
         // last decides what is shown.
-        url = "http://203.0.113.10/img/01.png";
+        url = NoticeUrl("http://203.0.113.10/img/01.png");
         StartCoroutine(Init(url));
 
-        StartCoroutine(SetUrlString("http://203.0.113.10/Notice/notice01.php"));
+        StartCoroutine(SetUrlString(NoticeUrl("http://203.0.113.10/Notice/notice01.php")));
 
         // The first argument is the selected tab: it is greyed and the other four are set back to
         // white.
@@ -102,30 +114,30 @@ public class NoticeManager : MonoBehaviour {
 
     public void NoticeChangeButton2(GameObject button)
     {
-        url = "http://203.0.113.10/img/02.png";
+        url = NoticeUrl("http://203.0.113.10/img/02.png");
         StartCoroutine(Init(url));
 
-        StartCoroutine(SetUrlString("http://203.0.113.10/Notice/notice02.php"));
+        StartCoroutine(SetUrlString(NoticeUrl("http://203.0.113.10/Notice/notice02.php")));
 
         SetAlphaGray(numberImageImg_[1], numberImageImg_[0], numberImageImg_[2], numberImageImg_[3], numberImageImg_[4]);
     }
 
     public void NoticeChangeButton3(GameObject button)
     {
-        url = "http://203.0.113.10/img/03.png";
+        url = NoticeUrl("http://203.0.113.10/img/03.png");
         StartCoroutine(Init(url));
 
-        StartCoroutine(SetUrlString("http://203.0.113.10/Notice/notice03.php"));
+        StartCoroutine(SetUrlString(NoticeUrl("http://203.0.113.10/Notice/notice03.php")));
 
         SetAlphaGray(numberImageImg_[2], numberImageImg_[0], numberImageImg_[1], numberImageImg_[3], numberImageImg_[4]);
     }
 
     public void NoticeChangeButton4(GameObject button)
     {
-        url = "http://203.0.113.10/img/04.png";
+        url = NoticeUrl("http://203.0.113.10/img/04.png");
         StartCoroutine(Init(url));
 
-        StartCoroutine(SetUrlString("http://203.0.113.10/Notice/notice04.php"));
+        StartCoroutine(SetUrlString(NoticeUrl("http://203.0.113.10/Notice/notice04.php")));
 
         SetAlphaGray(numberImageImg_[3], numberImageImg_[1], numberImageImg_[2], numberImageImg_[0], numberImageImg_[4]);
 
@@ -134,10 +146,10 @@ public class NoticeManager : MonoBehaviour {
 
     public void NoticeChangeButton5(GameObject button)
     {
-        url = "http://203.0.113.10/img/05.png";
+        url = NoticeUrl("http://203.0.113.10/img/05.png");
         StartCoroutine(Init(url));
 
-        StartCoroutine(SetUrlString("http://203.0.113.10/Notice/notice05.php"));
+        StartCoroutine(SetUrlString(NoticeUrl("http://203.0.113.10/Notice/notice05.php")));
 
         SetAlphaGray(numberImageImg_[4], numberImageImg_[1], numberImageImg_[2], numberImageImg_[3], numberImageImg_[0]);
 

@@ -41,7 +41,9 @@ public class ServerSocket
 		{
 			
 				m_sockserver.SetSocketOption( SocketOptionLevel.Socket, SocketOptionName.ReceiveTimeout, 1000); 
-				m_sockserver.Connect("203.0.113.10", 11245 );
+				// GAME_SERVER_HOST (a setting) points the game at another server; the address here stays the default.
+				string strHost = Environment.GetEnvironmentVariable("GAME_SERVER_HOST");
+				m_sockserver.Connect(string.IsNullOrEmpty(strHost) ? "203.0.113.10" : strHost, 11245 );
 				
 		}
 		catch( Exception e )
@@ -56,6 +58,7 @@ public class ServerSocket
 		if(m_sockserver.Connected)
 		{
 			thrdRecv = new Thread( new ThreadStart(ReceiveRun) );
+			thrdRecv.IsBackground = true;	// the receive thread does not keep the program alive after it quits
 			thrdRecv.Start();
 			debugString = "Connected";
 			m_Status = CONNECTING;
@@ -174,7 +177,8 @@ public class ServerSocket
 			}
 			catch(SocketException e)
 			{
-				if(e.ErrorCode != 10060 && e.ErrorCode != 10035)
+				// 10060 / 10035 are the Windows codes of the receive timeout; elsewhere the same timeout has other codes.
+				if(e.ErrorCode != 10060 && e.ErrorCode != 10035 && e.SocketErrorCode != SocketError.TimedOut && e.SocketErrorCode != SocketError.WouldBlock)
 				{
 					ConsoleMessage( "Exception: " + e.Message );
 					
