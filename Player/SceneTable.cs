@@ -19,6 +19,8 @@ public static class SceneTable
 			typeof(GeneralGiveExpTable), typeof(GrowUpSpendMoneyTable), typeof(GeneralNeedExpTable), typeof(AccountExpTable),
 			typeof(AchievementTable), typeof(GeneralTable), typeof(CastleTable), typeof(BuildingTable), typeof(NationRankTable),
 			typeof(AllTableLoader)) },
+		// The title: network object, title managers and notice board (Player/TitleScene.cs).
+		{ "SceneTitle", TitleScene.Build },
 	};
 
 	/// <summary>A root GameObject holding the given components, added in order.</summary>

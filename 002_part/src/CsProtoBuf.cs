@@ -10,6 +10,9 @@
 // UTF-16 string in a fixed field of n bytes, zero-padded), and the Common records by name.
 // Every reply starts with result BYTE (ReturnCode); the rest of the layout follows only when the
 // result is SUCCESS unless the comment says otherwise.
+// The ids without a layout below are requested by the other screens: their request is the
+// arguments of NetworkManager's Send method in order (long LONGLONG, int / uint DWORD, string
+// TEXT(n) with the Text sizes); their replies are written here with the issues of those screens.
 namespace CsProtoBuf.ClientMessage
 {
 	public static class MsgType
@@ -173,6 +176,9 @@ namespace CsProtoBuf.Common
 		/// <summary>Nicknames: the title screen allows 2 to 10 characters.</summary>
 		public const int NICKNAME_SIZE = 24;
 		public const int PASSWORD_SIZE = 40;
+		public const int COUPON_SIZE = 40;
+		public const int ORDER_ID_SIZE = 128;
+		public const int BOARD_MSG_SIZE = 400;
 
 		public static void Add(OverlapBuff buff, string text, int size)
 		{

@@ -463,6 +463,611 @@ public class NetworkManager : MonoBehaviour
 		CallHandler("RecvLoginAllDataSuccess");
 	}
 
+	// * 다른 화면들의 요청 ---------------------------
+	// The requests of the other screens: each writes its arguments in order (long LONGLONG, int and
+	// uint DWORD, text TEXT(size)), as CsProtoBuf says; their replies come with the issues of their
+	// screens.
+
+	public void SendStaminaRefresh(long uid)
+	{
+		OverlapBuff buffer = Core.GetBuffer();
+		buffer.InitMsg(MsgType.STAMINA_REFRESH);
+		buffer.AddLongLong(uid);
+		Send(buffer);
+	}
+
+	public void SendPremiumRefresh()
+	{
+		OverlapBuff buffer = Core.GetBuffer();
+		buffer.InitMsg(MsgType.PREMIUM_REFRESH);
+		Send(buffer);
+	}
+
+	public void SendPremiumBuy(int premiumType)
+	{
+		OverlapBuff buffer = Core.GetBuffer();
+		buffer.InitMsg(MsgType.PREMIUM_BUY);
+		buffer.AddDword((uint)premiumType);
+		Send(buffer);
+	}
+
+	public void SendStaminaCharge(int chargeType)
+	{
+		OverlapBuff buffer = Core.GetBuffer();
+		buffer.InitMsg(MsgType.STAMINA_CHARGE);
+		buffer.AddDword((uint)chargeType);
+		Send(buffer);
+	}
+
+	public void SendCashCharge(uint gold, uint price, string orderId)
+	{
+		OverlapBuff buffer = Core.GetBuffer();
+		buffer.InitMsg(MsgType.CASH_CHARGE);
+		buffer.AddDword(gold);
+		buffer.AddDword(price);
+		Text.Add(buffer, orderId, Text.ORDER_ID_SIZE);
+		Send(buffer);
+	}
+
+	public void SendGoldConsumption()
+	{
+		OverlapBuff buffer = Core.GetBuffer();
+		buffer.InitMsg(MsgType.GOLD_CONSUMPTION);
+		Send(buffer);
+	}
+
+	public void SendFriendExpansion()
+	{
+		OverlapBuff buffer = Core.GetBuffer();
+		buffer.InitMsg(MsgType.FRIEND_EXPANSION);
+		Send(buffer);
+	}
+
+	public void SendGeneralSlotExpansion()
+	{
+		OverlapBuff buffer = Core.GetBuffer();
+		buffer.InitMsg(MsgType.GENERAL_SLOT_EXPANSION);
+		Send(buffer);
+	}
+
+	public void SendCorpsExpansion()
+	{
+		OverlapBuff buffer = Core.GetBuffer();
+		buffer.InitMsg(MsgType.CORPS_EXPANSION);
+		Send(buffer);
+	}
+
+	public void SendConnectionCheck()
+	{
+		OverlapBuff buffer = Core.GetBuffer();
+		buffer.InitMsg(MsgType.CONNECTION_CHECK);
+		Send(buffer);
+	}
+
+	public void SendTutorialReward()
+	{
+		OverlapBuff buffer = Core.GetBuffer();
+		buffer.InitMsg(MsgType.TUTORIAL_REWARD);
+		Send(buffer);
+	}
+
+	public void SendChangeId(string nickName)
+	{
+		OverlapBuff buffer = Core.GetBuffer();
+		buffer.InitMsg(MsgType.CHANGE_ID);
+		Text.Add(buffer, nickName, Text.NICKNAME_SIZE);
+		Send(buffer);
+	}
+
+	public void SendChangePassword(string oldPassWord, string newPassWord)
+	{
+		OverlapBuff buffer = Core.GetBuffer();
+		buffer.InitMsg(MsgType.CHANGE_PASSWORD);
+		Text.Add(buffer, oldPassWord, Text.PASSWORD_SIZE);
+		Text.Add(buffer, newPassWord, Text.PASSWORD_SIZE);
+		Send(buffer);
+	}
+
+	public void SendCouponCode(string couponCode)
+	{
+		OverlapBuff buffer = Core.GetBuffer();
+		buffer.InitMsg(MsgType.COUPON_CODE);
+		Text.Add(buffer, couponCode, Text.COUPON_SIZE);
+		Send(buffer);
+	}
+
+	public void SendReview()
+	{
+		OverlapBuff buffer = Core.GetBuffer();
+		buffer.InitMsg(MsgType.REVIEW);
+		Send(buffer);
+	}
+
+	public void SendNewInfo()
+	{
+		OverlapBuff buffer = Core.GetBuffer();
+		buffer.InitMsg(MsgType.NEW_INFO);
+		Send(buffer);
+	}
+
+	public void SendGeneralDepoly(long generalDbId, long prevGeneralDbId, int teamSlotIndex, int generalIndex)
+	{
+		OverlapBuff buffer = Core.GetBuffer();
+		buffer.InitMsg(MsgType.GENERAL_DEPOLY);
+		buffer.AddLongLong(generalDbId);
+		buffer.AddLongLong(prevGeneralDbId);
+		buffer.AddDword((uint)teamSlotIndex);
+		buffer.AddDword((uint)generalIndex);
+		Send(buffer);
+	}
+
+	public void SendTeamSelect(int teamIndex)
+	{
+		OverlapBuff buffer = Core.GetBuffer();
+		buffer.InitMsg(MsgType.TEAM_SELECT);
+		buffer.AddDword((uint)teamIndex);
+		Send(buffer);
+	}
+
+	public void SendGeneralGrowUp(long generalDbId, long spendDbId1, long spendDbId2, long spendDbId3, long spendDbId4, long spendDbId5)
+	{
+		OverlapBuff buffer = Core.GetBuffer();
+		buffer.InitMsg(MsgType.GENERAL_GROWUP);
+		buffer.AddLongLong(generalDbId);
+		buffer.AddLongLong(spendDbId1);
+		buffer.AddLongLong(spendDbId2);
+		buffer.AddLongLong(spendDbId3);
+		buffer.AddLongLong(spendDbId4);
+		buffer.AddLongLong(spendDbId5);
+		Send(buffer);
+	}
+
+	public void SendGeneralGradeUp(long generalDbId, long spendGeneralDbId, int useCash)
+	{
+		OverlapBuff buffer = Core.GetBuffer();
+		buffer.InitMsg(MsgType.GENERAL_GRADEUP);
+		buffer.AddLongLong(generalDbId);
+		buffer.AddLongLong(spendGeneralDbId);
+		buffer.AddDword((uint)useCash);
+		Send(buffer);
+	}
+
+	public void SendGeneralBuildUp(long generalDbId, int useCash)
+	{
+		OverlapBuff buffer = Core.GetBuffer();
+		buffer.InitMsg(MsgType.GENERAL_BUILDUP);
+		buffer.AddLongLong(generalDbId);
+		buffer.AddDword((uint)useCash);
+		Send(buffer);
+	}
+
+	public void SendChangeClass(long generalDbId, int classIndex, long spendDbId1, long spendDbId2, long spendDbId3, long spendDbId4)
+	{
+		OverlapBuff buffer = Core.GetBuffer();
+		buffer.InitMsg(MsgType.CHANGE_CLASS);
+		buffer.AddLongLong(generalDbId);
+		buffer.AddDword((uint)classIndex);
+		buffer.AddLongLong(spendDbId1);
+		buffer.AddLongLong(spendDbId2);
+		buffer.AddLongLong(spendDbId3);
+		buffer.AddLongLong(spendDbId4);
+		Send(buffer);
+	}
+
+	public void SendAbilitySetting(long generalDbId, int levelPoint1, int levelPoint2, int levelPoint3, int levelPoint4, int levelPoint5, int remainPoint)
+	{
+		OverlapBuff buffer = Core.GetBuffer();
+		buffer.InitMsg(MsgType.ABILITY_SETTING);
+		buffer.AddLongLong(generalDbId);
+		buffer.AddDword((uint)levelPoint1);
+		buffer.AddDword((uint)levelPoint2);
+		buffer.AddDword((uint)levelPoint3);
+		buffer.AddDword((uint)levelPoint4);
+		buffer.AddDword((uint)levelPoint5);
+		buffer.AddDword((uint)remainPoint);
+		Send(buffer);
+	}
+
+	public void SendAbilityReset(long generalDbId)
+	{
+		OverlapBuff buffer = Core.GetBuffer();
+		buffer.InitMsg(MsgType.ABILITY_RESET);
+		buffer.AddLongLong(generalDbId);
+		Send(buffer);
+	}
+
+	public void SendGeneralSell(long dbId1, long dbId2, long dbId3, long dbId4, long dbId5, long dbId6, long dbId7, long dbId8, long dbId9, long dbId10)
+	{
+		OverlapBuff buffer = Core.GetBuffer();
+		buffer.InitMsg(MsgType.GENERAL_SELL);
+		buffer.AddLongLong(dbId1);
+		buffer.AddLongLong(dbId2);
+		buffer.AddLongLong(dbId3);
+		buffer.AddLongLong(dbId4);
+		buffer.AddLongLong(dbId5);
+		buffer.AddLongLong(dbId6);
+		buffer.AddLongLong(dbId7);
+		buffer.AddLongLong(dbId8);
+		buffer.AddLongLong(dbId9);
+		buffer.AddLongLong(dbId10);
+		Send(buffer);
+	}
+
+	public void SendGeneralBoost(int boostType)
+	{
+		OverlapBuff buffer = Core.GetBuffer();
+		buffer.InitMsg(MsgType.GENERAL_BOOST);
+		buffer.AddDword((uint)boostType);
+		Send(buffer);
+	}
+
+	public void SendTenGeneralBoost()
+	{
+		OverlapBuff buffer = Core.GetBuffer();
+		buffer.InitMsg(MsgType.TEN_GENERAL_BOOST);
+		Send(buffer);
+	}
+
+	public void SendItemEquip(long generalDbId, long itemDbId)
+	{
+		OverlapBuff buffer = Core.GetBuffer();
+		buffer.InitMsg(MsgType.ITEM_EQUIP);
+		buffer.AddLongLong(generalDbId);
+		buffer.AddLongLong(itemDbId);
+		Send(buffer);
+	}
+
+	public void SendItemBuildUp(long itemDbId, int useCash)
+	{
+		OverlapBuff buffer = Core.GetBuffer();
+		buffer.InitMsg(MsgType.ITEM_BUILDUP);
+		buffer.AddLongLong(itemDbId);
+		buffer.AddDword((uint)useCash);
+		Send(buffer);
+	}
+
+	public void SendItemSell(long dbId1, long dbId2, long dbId3, long dbId4, long dbId5, long dbId6, long dbId7, long dbId8, long dbId9, long dbId10)
+	{
+		OverlapBuff buffer = Core.GetBuffer();
+		buffer.InitMsg(MsgType.ITEM_SELL);
+		buffer.AddLongLong(dbId1);
+		buffer.AddLongLong(dbId2);
+		buffer.AddLongLong(dbId3);
+		buffer.AddLongLong(dbId4);
+		buffer.AddLongLong(dbId5);
+		buffer.AddLongLong(dbId6);
+		buffer.AddLongLong(dbId7);
+		buffer.AddLongLong(dbId8);
+		buffer.AddLongLong(dbId9);
+		buffer.AddLongLong(dbId10);
+		Send(buffer);
+	}
+
+	public void SendItemSlotClear(long generalDbId, long itemDbId)
+	{
+		OverlapBuff buffer = Core.GetBuffer();
+		buffer.InitMsg(MsgType.ITEM_SLOT_CLEAR);
+		buffer.AddLongLong(generalDbId);
+		buffer.AddLongLong(itemDbId);
+		Send(buffer);
+	}
+
+	public void SendQuestStart(uint questId, int difficulty, int currentMastery, int missionType)
+	{
+		OverlapBuff buffer = Core.GetBuffer();
+		buffer.InitMsg(MsgType.QUEST_START);
+		buffer.AddDword(questId);
+		buffer.AddDword((uint)difficulty);
+		buffer.AddDword((uint)currentMastery);
+		buffer.AddDword((uint)missionType);
+		Send(buffer);
+	}
+
+	public void SendQuestEnd(int result)
+	{
+		OverlapBuff buffer = Core.GetBuffer();
+		buffer.InitMsg(MsgType.QUEST_END);
+		buffer.AddDword((uint)result);
+		Send(buffer);
+	}
+
+	public void SendQuestRetry()
+	{
+		OverlapBuff buffer = Core.GetBuffer();
+		buffer.InitMsg(MsgType.QUEST_RETRY);
+		Send(buffer);
+	}
+
+	public void SendSecretMissionTime()
+	{
+		OverlapBuff buffer = Core.GetBuffer();
+		buffer.InitMsg(MsgType.SECRET_MISSION_TIME);
+		Send(buffer);
+	}
+
+	public void SendAchievementList(int lastAchievementId)
+	{
+		OverlapBuff buffer = Core.GetBuffer();
+		buffer.InitMsg(MsgType.ACHIEVEMENT_LIST);
+		buffer.AddDword((uint)lastAchievementId);
+		Send(buffer);
+	}
+
+	public void SendFriendList(long lastFriendDbId)
+	{
+		OverlapBuff buffer = Core.GetBuffer();
+		buffer.InitMsg(MsgType.FRIEND_LIST);
+		buffer.AddLongLong(lastFriendDbId);
+		Send(buffer);
+	}
+
+	public void SendFindFriend(string nickName)
+	{
+		OverlapBuff buffer = Core.GetBuffer();
+		buffer.InitMsg(MsgType.FIND_FRIEND);
+		Text.Add(buffer, nickName, Text.NICKNAME_SIZE);
+		Send(buffer);
+	}
+
+	public void SendAddFriend(long friendUId)
+	{
+		OverlapBuff buffer = Core.GetBuffer();
+		buffer.InitMsg(MsgType.ADD_FRIEND);
+		buffer.AddLongLong(friendUId);
+		Send(buffer);
+	}
+
+	public void SendFriendAccept(long friendDbId, long friendUId)
+	{
+		OverlapBuff buffer = Core.GetBuffer();
+		buffer.InitMsg(MsgType.FRIEND_ACCEPT);
+		buffer.AddLongLong(friendDbId);
+		buffer.AddLongLong(friendUId);
+		Send(buffer);
+	}
+
+	public void SendFriendDeny(long friendDbId, long friendUId)
+	{
+		OverlapBuff buffer = Core.GetBuffer();
+		buffer.InitMsg(MsgType.FRIEND_DENY);
+		buffer.AddLongLong(friendDbId);
+		buffer.AddLongLong(friendUId);
+		Send(buffer);
+	}
+
+	public void SendFriendDel(long friendDbId, long friendUId)
+	{
+		OverlapBuff buffer = Core.GetBuffer();
+		buffer.InitMsg(MsgType.FRIEND_DEL);
+		buffer.AddLongLong(friendDbId);
+		buffer.AddLongLong(friendUId);
+		Send(buffer);
+	}
+
+	public void SendFriendRecommendList()
+	{
+		OverlapBuff buffer = Core.GetBuffer();
+		buffer.InitMsg(MsgType.FRIEND_RECOMMEND_LIST);
+		Send(buffer);
+	}
+
+	public void SendFriendUse(long friendDbId, long friendUId)
+	{
+		OverlapBuff buffer = Core.GetBuffer();
+		buffer.InitMsg(MsgType.FRIEND_USE);
+		buffer.AddLongLong(friendDbId);
+		buffer.AddLongLong(friendUId);
+		Send(buffer);
+	}
+
+	public void SendFriendPaid(int friendNpcId)
+	{
+		OverlapBuff buffer = Core.GetBuffer();
+		buffer.InitMsg(MsgType.FRIEND_PAID);
+		buffer.AddDword((uint)friendNpcId);
+		Send(buffer);
+	}
+
+	public void SendMailList(long lastMailId)
+	{
+		OverlapBuff buffer = Core.GetBuffer();
+		buffer.InitMsg(MsgType.MAIL_LIST);
+		buffer.AddLongLong(lastMailId);
+		Send(buffer);
+	}
+
+	public void SendMailGet(long mailId)
+	{
+		OverlapBuff buffer = Core.GetBuffer();
+		buffer.InitMsg(MsgType.MAIL_GET);
+		buffer.AddLongLong(mailId);
+		Send(buffer);
+	}
+
+	public void SendMailAllGet()
+	{
+		OverlapBuff buffer = Core.GetBuffer();
+		buffer.InitMsg(MsgType.MAIL_ALL_GET);
+		Send(buffer);
+	}
+
+	public void SendWorldInfo()
+	{
+		OverlapBuff buffer = Core.GetBuffer();
+		buffer.InitMsg(MsgType.WORLD_INFO);
+		Send(buffer);
+	}
+
+	public void SendWorldMyInfo()
+	{
+		OverlapBuff buffer = Core.GetBuffer();
+		buffer.InitMsg(MsgType.WORLD_MY_INFO);
+		Send(buffer);
+	}
+
+	public void SendGainStipend()
+	{
+		OverlapBuff buffer = Core.GetBuffer();
+		buffer.InitMsg(MsgType.GAIN_STIPEND);
+		Send(buffer);
+	}
+
+	public void SendCastleInfo(int castleId)
+	{
+		OverlapBuff buffer = Core.GetBuffer();
+		buffer.InitMsg(MsgType.CASTLE_INFO);
+		buffer.AddDword((uint)castleId);
+		Send(buffer);
+	}
+
+	public void SendNationChoice(int nation)
+	{
+		OverlapBuff buffer = Core.GetBuffer();
+		buffer.InitMsg(MsgType.NATION_CHOICE);
+		buffer.AddDword((uint)nation);
+		Send(buffer);
+	}
+
+	public void SendWorldCorpsDepoly(long generalDbId, int worldTeamIndex, int positionIndex, long prevGeneralDbId, int deployType)
+	{
+		OverlapBuff buffer = Core.GetBuffer();
+		buffer.InitMsg(MsgType.WORLD_CORPS_DEPOLY);
+		buffer.AddLongLong(generalDbId);
+		buffer.AddDword((uint)worldTeamIndex);
+		buffer.AddDword((uint)positionIndex);
+		buffer.AddLongLong(prevGeneralDbId);
+		buffer.AddDword((uint)deployType);
+		Send(buffer);
+	}
+
+	public void SendWorldGuardDepoly(int castleId, int deployType)
+	{
+		OverlapBuff buffer = Core.GetBuffer();
+		buffer.InitMsg(MsgType.WORLD_GUARD_DEPOLY);
+		buffer.AddDword((uint)castleId);
+		buffer.AddDword((uint)deployType);
+		Send(buffer);
+	}
+
+	public void SendWorldCorpsReinforcement(int castleId)
+	{
+		OverlapBuff buffer = Core.GetBuffer();
+		buffer.InitMsg(MsgType.WORLD_CORPS_REINFORCEMENT);
+		buffer.AddDword((uint)castleId);
+		Send(buffer);
+	}
+
+	public void SendCastleAttackStart(int castleId, int worldTeamSlot)
+	{
+		OverlapBuff buffer = Core.GetBuffer();
+		buffer.InitMsg(MsgType.CASTLE_ATTACK_START);
+		buffer.AddDword((uint)castleId);
+		buffer.AddDword((uint)worldTeamSlot);
+		Send(buffer);
+	}
+
+	public void SendCastleAttackEnd(int result)
+	{
+		OverlapBuff buffer = Core.GetBuffer();
+		buffer.InitMsg(MsgType.CASTLE_ATTACK_END);
+		buffer.AddDword((uint)result);
+		Send(buffer);
+	}
+
+	public void SendInternalAffairs(int castleId, int targetLevel, int affairsType, int useCash)
+	{
+		OverlapBuff buffer = Core.GetBuffer();
+		buffer.InitMsg(MsgType.INTERNAL_AFFAIRS);
+		buffer.AddDword((uint)castleId);
+		buffer.AddDword((uint)targetLevel);
+		buffer.AddDword((uint)affairsType);
+		buffer.AddDword((uint)useCash);
+		Send(buffer);
+	}
+
+	public void SendNationOfficerList(int nation)
+	{
+		OverlapBuff buffer = Core.GetBuffer();
+		buffer.InitMsg(MsgType.NATION_OFFICER_LIST);
+		buffer.AddDword((uint)nation);
+		Send(buffer);
+	}
+
+	public void SendCastleOfficerList(int castleId)
+	{
+		OverlapBuff buffer = Core.GetBuffer();
+		buffer.InitMsg(MsgType.CASTLE_OFFICER_LIST);
+		buffer.AddDword((uint)castleId);
+		Send(buffer);
+	}
+
+	public void SendWorldTotalRank(int nation, int lastRank)
+	{
+		OverlapBuff buffer = Core.GetBuffer();
+		buffer.InitMsg(MsgType.WORLD_TOTAL_RANK);
+		buffer.AddDword((uint)nation);
+		buffer.AddDword((uint)lastRank);
+		Send(buffer);
+	}
+
+	public void SendNationMissionRankInfo()
+	{
+		OverlapBuff buffer = Core.GetBuffer();
+		buffer.InitMsg(MsgType.NATION_MISSION_RANK_INFO);
+		Send(buffer);
+	}
+
+	public void SendWorldBoardList(int boardTab, long lastBoardId)
+	{
+		OverlapBuff buffer = Core.GetBuffer();
+		buffer.InitMsg(MsgType.WORLD_BOARD_LIST);
+		buffer.AddDword((uint)boardTab);
+		buffer.AddLongLong(lastBoardId);
+		Send(buffer);
+	}
+
+	public void SendWorldBoardWrite(int boardTab, string message)
+	{
+		OverlapBuff buffer = Core.GetBuffer();
+		buffer.InitMsg(MsgType.WORLD_BOARD_WRITE);
+		buffer.AddDword((uint)boardTab);
+		Text.Add(buffer, message, Text.BOARD_MSG_SIZE);
+		Send(buffer);
+	}
+
+	public void SendBattleList(long lastBattleId)
+	{
+		OverlapBuff buffer = Core.GetBuffer();
+		buffer.InitMsg(MsgType.BATTLE_LIST);
+		buffer.AddLongLong(lastBattleId);
+		Send(buffer);
+	}
+
+	public void SendBattleCorps(long battleId)
+	{
+		OverlapBuff buffer = Core.GetBuffer();
+		buffer.InitMsg(MsgType.BATTLE_CORPS);
+		buffer.AddLongLong(battleId);
+		Send(buffer);
+	}
+
+	public void SendFriendlyMatchStart(long friendUId, int worldTeamSlot)
+	{
+		OverlapBuff buffer = Core.GetBuffer();
+		buffer.InitMsg(MsgType.FRIENDLY_MATCH_START);
+		buffer.AddLongLong(friendUId);
+		buffer.AddDword((uint)worldTeamSlot);
+		Send(buffer);
+	}
+
+	public void SendFriendlyMatchEnd(int result)
+	{
+		OverlapBuff buffer = Core.GetBuffer();
+		buffer.InitMsg(MsgType.FRIENDLY_MATCH_END);
+		buffer.AddDword((uint)result);
+		Send(buffer);
+	}
+
 	// * 변환 -------------------------------------
 	List<QuestInfo> GetQuestClearList(int missionType)
 	{

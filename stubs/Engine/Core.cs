@@ -111,6 +111,7 @@ namespace UnityEngine
 		}
 
 		public bool CompareTag(string t) { return tag == t; }
+		public Renderer renderer { get { return GetComponent<Renderer>(); } }
 
 		public Component AddComponent(Type type)
 		{

@@ -155,7 +155,11 @@ namespace UnityEngine
 		public Texture mainTexture;
 	}
 
-	public enum SleepTimeout { NeverSleep = -1, SystemSetting = -2 }
+	public static class SleepTimeout
+	{
+		public const int NeverSleep = -1;
+		public const int SystemSetting = -2;
+	}
 
 	public static class Screen
 	{
@@ -226,6 +230,13 @@ namespace UnityEngine
 		public void PlayQueued(string clip) { if (playing == null) playing = clip; }
 		public void Sample() { }
 		public bool IsPlaying(string clip) { return playing == clip; }
+		readonly Dictionary<string, AnimationState> states_ = new Dictionary<string, AnimationState>();
+		public AnimationState this[string clip] { get { return states_.TryGetValue(clip, out AnimationState s) ? s : states_[clip] = new AnimationState(); } }
+	}
+	public class AnimationState
+	{
+		public float length = 1f;
+		public float time;
 	}
 
 	public class Camera : Behaviour

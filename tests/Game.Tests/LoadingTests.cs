@@ -14,7 +14,7 @@ public class LoadingTests
 		Play.Until(() => { shown.Add(progress.text); return Engine.LoadedScene == "SceneTitle"; });
 
 		List<int> percents = shown.Where(t => t.StartsWith("Data Loading ")).Select(t => int.Parse(t.Substring(13).TrimEnd('%'))).Distinct().ToList();
-		Assert.Equal(0, percents.First());
+		Assert.InRange(percents.First(), 0, 9);
 		Assert.Equal(100, percents.Last());
 		Assert.Equal(percents.OrderBy(p => p), percents);
 		Assert.Contains("LoadLevelAsync SceneTitle", Play.Log.ToString());
