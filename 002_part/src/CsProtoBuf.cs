@@ -15,7 +15,7 @@
 // TEXT(n) with the Text sizes); their replies are written here with the issues of those screens.
 namespace CsProtoBuf.ClientMessage
 {
-	public static class MsgType
+	public static partial class MsgType
 	{
 		// ---- Title: account, login and the login's data ---------------------------------------
 
@@ -46,87 +46,6 @@ namespace CsProtoBuf.ClientMessage
 		/// reply:   result BYTE, missionType BYTE, bMore BYTE, count WORD,
 		///          QuestClearData x count (ascending questId)
 		public const ushort MISSION_LIST			= 0x0107;
-		public const ushort CONNECTION_CHECK		= 0x0108;
-		public const ushort TUTORIAL_REWARD			= 0x0109;
-		public const ushort CHANGE_ID				= 0x010A;
-		public const ushort CHANGE_PASSWORD			= 0x010B;
-		public const ushort COUPON_CODE				= 0x010C;
-		public const ushort REVIEW					= 0x010D;
-		public const ushort NEW_INFO				= 0x010E;
-
-		// ---- My info, shop and slots (layouts come with their issues) -------------------------
-		public const ushort STAMINA_REFRESH			= 0x0201;
-		public const ushort PREMIUM_REFRESH			= 0x0202;
-		public const ushort PREMIUM_BUY				= 0x0203;
-		public const ushort STAMINA_CHARGE			= 0x0204;
-		public const ushort CASH_CHARGE				= 0x0205;
-		public const ushort GOLD_CONSUMPTION		= 0x0206;
-		public const ushort FRIEND_EXPANSION		= 0x0207;
-		public const ushort GENERAL_SLOT_EXPANSION	= 0x0208;
-		public const ushort CORPS_EXPANSION			= 0x0209;
-
-		// ---- Generals -------------------------------------------------------------------------
-		public const ushort GENERAL_DEPOLY			= 0x0301;
-		public const ushort TEAM_SELECT				= 0x0302;
-		public const ushort GENERAL_GROWUP			= 0x0303;
-		public const ushort GENERAL_GRADEUP			= 0x0304;
-		public const ushort GENERAL_BUILDUP			= 0x0305;
-		public const ushort CHANGE_CLASS			= 0x0306;
-		public const ushort ABILITY_SETTING			= 0x0307;
-		public const ushort ABILITY_RESET			= 0x0308;
-		public const ushort GENERAL_SELL			= 0x0309;
-		public const ushort GENERAL_BOOST			= 0x030A;
-		public const ushort TEN_GENERAL_BOOST		= 0x030B;
-
-		// ---- Items ----------------------------------------------------------------------------
-		public const ushort ITEM_EQUIP				= 0x0401;
-		public const ushort ITEM_BUILDUP			= 0x0402;
-		public const ushort ITEM_SELL				= 0x0403;
-		public const ushort ITEM_SLOT_CLEAR			= 0x0404;
-
-		// ---- Quests and achievements ----------------------------------------------------------
-		public const ushort QUEST_START				= 0x0501;
-		public const ushort QUEST_END				= 0x0502;
-		public const ushort QUEST_RETRY				= 0x0503;
-		public const ushort SECRET_MISSION_TIME		= 0x0504;
-		public const ushort ACHIEVEMENT_LIST		= 0x0505;
-
-		// ---- Friends and mail -----------------------------------------------------------------
-		public const ushort FRIEND_LIST				= 0x0601;
-		public const ushort FIND_FRIEND				= 0x0602;
-		public const ushort ADD_FRIEND				= 0x0603;
-		public const ushort FRIEND_ACCEPT			= 0x0604;
-		public const ushort FRIEND_DENY				= 0x0605;
-		public const ushort FRIEND_DEL				= 0x0606;
-		public const ushort FRIEND_RECOMMEND_LIST	= 0x0607;
-		public const ushort FRIEND_USE				= 0x0608;
-		public const ushort FRIEND_PAID				= 0x0609;
-		public const ushort MAIL_LIST				= 0x060A;
-		public const ushort MAIL_GET				= 0x060B;
-		public const ushort MAIL_ALL_GET			= 0x060C;
-
-		// ---- World ----------------------------------------------------------------------------
-		public const ushort WORLD_INFO				= 0x0701;
-		public const ushort WORLD_MY_INFO			= 0x0702;
-		public const ushort GAIN_STIPEND			= 0x0703;
-		public const ushort CASTLE_INFO				= 0x0704;
-		public const ushort NATION_CHOICE			= 0x0705;
-		public const ushort WORLD_CORPS_DEPOLY		= 0x0706;
-		public const ushort WORLD_GUARD_DEPOLY		= 0x0707;
-		public const ushort WORLD_CORPS_REINFORCEMENT = 0x0708;
-		public const ushort CASTLE_ATTACK_START		= 0x0709;
-		public const ushort CASTLE_ATTACK_END		= 0x070A;
-		public const ushort INTERNAL_AFFAIRS		= 0x070B;
-		public const ushort NATION_OFFICER_LIST		= 0x070C;
-		public const ushort CASTLE_OFFICER_LIST		= 0x070D;
-		public const ushort WORLD_TOTAL_RANK		= 0x070E;
-		public const ushort NATION_MISSION_RANK_INFO = 0x070F;
-		public const ushort WORLD_BOARD_LIST		= 0x0710;
-		public const ushort WORLD_BOARD_WRITE		= 0x0711;
-		public const ushort BATTLE_LIST				= 0x0712;
-		public const ushort BATTLE_CORPS			= 0x0713;
-		public const ushort FRIENDLY_MATCH_START	= 0x0714;
-		public const ushort FRIENDLY_MATCH_END		= 0x0715;
 	}
 }
 

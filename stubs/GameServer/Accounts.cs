@@ -8,7 +8,7 @@ using CsProtoBuf.ReturnCode;
 
 namespace GameServerStandIn
 {
-	public class Account
+	public partial class Account
 	{
 		public string password = string.Empty;
 		public AvatarData avatar = new AvatarData();

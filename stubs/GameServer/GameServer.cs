@@ -14,7 +14,7 @@ using CsProtoBuf.ReturnCode;
 
 namespace GameServerStandIn
 {
-	public class GameServer
+	public partial class GameServer
 	{
 		public const int DEFAULT_PORT = 11245;
 		/// <summary>List replies carry at most this many entries a page (well inside one message).</summary>
@@ -160,12 +160,27 @@ namespace GameServerStandIn
 				case MsgType.MISSION_LIST: return MissionList(session, request);
 				default:
 				{
+					OverlapBuff answer = AnswerArea(session, msgType, request);
+					if (answer != null)
+						return answer;
 					Console.WriteLine("Game server stand-in: no answer yet for message 0x" + msgType.ToString("X4"));
 					OverlapBuff reply = Reply(msgType);
 					reply.AddByte(Result.FAIL);
 					return Done(reply);
 				}
 			}
+		}
+
+		/// <summary>The answers of the other areas, each in its own file; null when no area knows the id.</summary>
+		OverlapBuff AnswerArea(Session session, ushort msgType, OverlapBuff request)
+		{
+			return AnswerMyInfo(session, msgType, request)
+				?? AnswerCorps(session, msgType, request)
+				?? AnswerShop(session, msgType, request)
+				?? AnswerMission(session, msgType, request)
+				?? AnswerFriendMail(session, msgType, request)
+				?? AnswerWorld(session, msgType, request)
+				?? AnswerOption(session, msgType, request);
 		}
 
 		OverlapBuff UserMake(OverlapBuff request)

@@ -12,6 +12,9 @@ public static class Play
 
 	public static void Start(bool keepPrefs = false)
 	{
+		// The settings point the game at the stand-ins on this machine, never at the code's addresses.
+		Environment.SetEnvironmentVariable("GAME_SERVER_HOST", "127.0.0.1");
+		Environment.SetEnvironmentVariable("NOTICE_SERVER", "http://127.0.0.1:11246");
 		if (!keepPrefs) Environment.SetEnvironmentVariable("PLAYERPREFS_PATH", Path.GetTempFileName());
 		Log = new StringWriter();
 		Debug.Out = Log;

@@ -19,8 +19,6 @@ public class TitleTests
 	{
 		lock (serverLock_)
 		{
-			Environment.SetEnvironmentVariable("GAME_SERVER_HOST", "127.0.0.1");
-			Environment.SetEnvironmentVariable("NOTICE_SERVER", "http://127.0.0.1:" + NoticeServer.DEFAULT_PORT);
 			if (Servers.Game == null) Servers.Start(GameServer.DEFAULT_PORT, NoticeServer.DEFAULT_PORT);
 		}
 	}

@@ -1,0 +1,174 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+using CsProtoBuf.ReturnCode;
+using CsProtoBuf.Common;
+using CsProtoBuf.ClientMessage;
+
+/// <summary>NetworkManager's requests and replies of one area: Generals, formation and items (jobs 10-22).</summary>
+public partial class NetworkManager
+{
+	public void SendGeneralDepoly(long generalDbId, long prevGeneralDbId, int teamSlotIndex, int generalIndex)
+	{
+		OverlapBuff buffer = Core.GetBuffer();
+		buffer.InitMsg(MsgType.GENERAL_DEPOLY);
+		buffer.AddLongLong(generalDbId);
+		buffer.AddLongLong(prevGeneralDbId);
+		buffer.AddDword((uint)teamSlotIndex);
+		buffer.AddDword((uint)generalIndex);
+		Send(buffer);
+	}
+
+	public void SendTeamSelect(int teamIndex)
+	{
+		OverlapBuff buffer = Core.GetBuffer();
+		buffer.InitMsg(MsgType.TEAM_SELECT);
+		buffer.AddDword((uint)teamIndex);
+		Send(buffer);
+	}
+
+	public void SendCorpsExpansion()
+	{
+		OverlapBuff buffer = Core.GetBuffer();
+		buffer.InitMsg(MsgType.CORPS_EXPANSION);
+		Send(buffer);
+	}
+
+	public void SendGeneralGrowUp(long generalDbId, long spendDbId1, long spendDbId2, long spendDbId3, long spendDbId4, long spendDbId5)
+	{
+		OverlapBuff buffer = Core.GetBuffer();
+		buffer.InitMsg(MsgType.GENERAL_GROWUP);
+		buffer.AddLongLong(generalDbId);
+		buffer.AddLongLong(spendDbId1);
+		buffer.AddLongLong(spendDbId2);
+		buffer.AddLongLong(spendDbId3);
+		buffer.AddLongLong(spendDbId4);
+		buffer.AddLongLong(spendDbId5);
+		Send(buffer);
+	}
+
+	public void SendGeneralGradeUp(long generalDbId, long spendGeneralDbId, int useCash)
+	{
+		OverlapBuff buffer = Core.GetBuffer();
+		buffer.InitMsg(MsgType.GENERAL_GRADEUP);
+		buffer.AddLongLong(generalDbId);
+		buffer.AddLongLong(spendGeneralDbId);
+		buffer.AddDword((uint)useCash);
+		Send(buffer);
+	}
+
+	public void SendGeneralBuildUp(long generalDbId, int useCash)
+	{
+		OverlapBuff buffer = Core.GetBuffer();
+		buffer.InitMsg(MsgType.GENERAL_BUILDUP);
+		buffer.AddLongLong(generalDbId);
+		buffer.AddDword((uint)useCash);
+		Send(buffer);
+	}
+
+	public void SendChangeClass(long generalDbId, int classIndex, long spendDbId1, long spendDbId2, long spendDbId3, long spendDbId4)
+	{
+		OverlapBuff buffer = Core.GetBuffer();
+		buffer.InitMsg(MsgType.CHANGE_CLASS);
+		buffer.AddLongLong(generalDbId);
+		buffer.AddDword((uint)classIndex);
+		buffer.AddLongLong(spendDbId1);
+		buffer.AddLongLong(spendDbId2);
+		buffer.AddLongLong(spendDbId3);
+		buffer.AddLongLong(spendDbId4);
+		Send(buffer);
+	}
+
+	public void SendAbilitySetting(long generalDbId, int levelPoint1, int levelPoint2, int levelPoint3, int levelPoint4, int levelPoint5, int remainPoint)
+	{
+		OverlapBuff buffer = Core.GetBuffer();
+		buffer.InitMsg(MsgType.ABILITY_SETTING);
+		buffer.AddLongLong(generalDbId);
+		buffer.AddDword((uint)levelPoint1);
+		buffer.AddDword((uint)levelPoint2);
+		buffer.AddDword((uint)levelPoint3);
+		buffer.AddDword((uint)levelPoint4);
+		buffer.AddDword((uint)levelPoint5);
+		buffer.AddDword((uint)remainPoint);
+		Send(buffer);
+	}
+
+	public void SendAbilityReset(long generalDbId)
+	{
+		OverlapBuff buffer = Core.GetBuffer();
+		buffer.InitMsg(MsgType.ABILITY_RESET);
+		buffer.AddLongLong(generalDbId);
+		Send(buffer);
+	}
+
+	public void SendGeneralSell(long dbId1, long dbId2, long dbId3, long dbId4, long dbId5, long dbId6, long dbId7, long dbId8, long dbId9, long dbId10)
+	{
+		OverlapBuff buffer = Core.GetBuffer();
+		buffer.InitMsg(MsgType.GENERAL_SELL);
+		buffer.AddLongLong(dbId1);
+		buffer.AddLongLong(dbId2);
+		buffer.AddLongLong(dbId3);
+		buffer.AddLongLong(dbId4);
+		buffer.AddLongLong(dbId5);
+		buffer.AddLongLong(dbId6);
+		buffer.AddLongLong(dbId7);
+		buffer.AddLongLong(dbId8);
+		buffer.AddLongLong(dbId9);
+		buffer.AddLongLong(dbId10);
+		Send(buffer);
+	}
+
+	public void SendItemEquip(long generalDbId, long itemDbId)
+	{
+		OverlapBuff buffer = Core.GetBuffer();
+		buffer.InitMsg(MsgType.ITEM_EQUIP);
+		buffer.AddLongLong(generalDbId);
+		buffer.AddLongLong(itemDbId);
+		Send(buffer);
+	}
+
+	public void SendItemBuildUp(long itemDbId, int useCash)
+	{
+		OverlapBuff buffer = Core.GetBuffer();
+		buffer.InitMsg(MsgType.ITEM_BUILDUP);
+		buffer.AddLongLong(itemDbId);
+		buffer.AddDword((uint)useCash);
+		Send(buffer);
+	}
+
+	public void SendItemSell(long dbId1, long dbId2, long dbId3, long dbId4, long dbId5, long dbId6, long dbId7, long dbId8, long dbId9, long dbId10)
+	{
+		OverlapBuff buffer = Core.GetBuffer();
+		buffer.InitMsg(MsgType.ITEM_SELL);
+		buffer.AddLongLong(dbId1);
+		buffer.AddLongLong(dbId2);
+		buffer.AddLongLong(dbId3);
+		buffer.AddLongLong(dbId4);
+		buffer.AddLongLong(dbId5);
+		buffer.AddLongLong(dbId6);
+		buffer.AddLongLong(dbId7);
+		buffer.AddLongLong(dbId8);
+		buffer.AddLongLong(dbId9);
+		buffer.AddLongLong(dbId10);
+		Send(buffer);
+	}
+
+	public void SendItemSlotClear(long generalDbId, long itemDbId)
+	{
+		OverlapBuff buffer = Core.GetBuffer();
+		buffer.InitMsg(MsgType.ITEM_SLOT_CLEAR);
+		buffer.AddLongLong(generalDbId);
+		buffer.AddLongLong(itemDbId);
+		Send(buffer);
+	}
+
+	/// <summary>Parses a reply of this area into GlobalManager and calls its handler; false when the id is not this area's.</summary>
+	bool ProcessCorpsMessage(ushort msgType, OverlapBuff buffer)
+	{
+		switch (msgType)
+		{
+			default:
+				return false;
+		}
+	}
+}

@@ -1,0 +1,22 @@
+// Stand-in for the game server, one area: Generals, formation and items (jobs 10-22). Answers in the layouts of CsProtoBufCorps.cs.
+using System;
+using System.Collections.Generic;
+using CsProtoBuf.ClientMessage;
+using CsProtoBuf.Common;
+using CsProtoBuf.ReturnCode;
+
+namespace GameServerStandIn
+{
+	public partial class GameServer
+	{
+		/// <summary>The answer to a request of this area; null when the id is not this area's.</summary>
+		OverlapBuff AnswerCorps(Session session, ushort msgType, OverlapBuff request)
+		{
+			switch (msgType)
+			{
+				default:
+					return null;
+			}
+		}
+	}
+}
