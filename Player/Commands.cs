@@ -73,13 +73,13 @@ public static class Commands
 		return Engine.Objects.Where(g => g.name == name && g.activeInHierarchy).Skip(n).FirstOrDefault();
 	}
 
-	/// <summary>Every active object with a label: `name: text`.</summary>
+	/// <summary>Every active object with a label that shows a text: `name: text`.</summary>
 	public static string Show()
 	{
 		var sb = new StringBuilder();
 		foreach (GameObject go in Engine.Objects.Where(g => g.activeInHierarchy))
 			foreach (UILabel label in go.GetComponents<UILabel>())
-				if (label.enabled) sb.AppendLine(go.name + ": " + label.text);
+				if (label.enabled && !string.IsNullOrEmpty(label.text)) sb.AppendLine(go.name + ": " + label.text);
 		return sb.ToString().TrimEnd();
 	}
 }

@@ -21,6 +21,8 @@ public static class SceneTable
 			typeof(AllTableLoader)) },
 		// The title: network object, title managers and notice board (Player/TitleScene.cs).
 		{ "SceneTitle", TitleScene.Build },
+		// The game: the main menu, every screen and the battlefield (Player/GameScene*.cs).
+		{ "SceneGame", GameScene.Build },
 	};
 
 	/// <summary>A root GameObject holding the given components, added in order.</summary>

@@ -57,14 +57,8 @@ namespace UnityEngine
 		public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
 		public static Object[] FindObjectsOfType(Type type)
 		{
-			var found = new List<Object>();
-			foreach (GameObject go in Engine.Objects)
-			{
-				if (!go.activeInHierarchy) continue;
-				if (type.IsInstanceOfType(go)) found.Add(go);
-				found.AddRange(go.components_.Where(c => type.IsInstanceOfType(c)));
-			}
-			return found.ToArray();
+			if (type == typeof(GameObject)) return Engine.Objects.Where(g => g.activeInHierarchy).ToArray();
+			return Engine.Instances(type).Where(c => c.gameObject.activeInHierarchy).ToArray();
 		}
 	}
 
@@ -77,7 +71,12 @@ namespace UnityEngine
 		internal bool dontDestroy_;
 		/// <summary>A placeholder from the scene fill: GetComponent adds what is asked (a prefab holds what the code asks of it).</summary>
 		internal bool placeholder_;
-		public string tag = "Untagged";
+		string tag_ = "Untagged";
+		public string tag
+		{
+			get { return tag_; }
+			set { Engine.Retag(this, tag_, value); tag_ = value; }
+		}
 		public int layer;
 
 		public GameObject() : this("New Game Object") { }
@@ -119,6 +118,7 @@ namespace UnityEngine
 			c.gameObject_ = this;
 			c.name = name;
 			components_.Add(c);
+			Engine.Added(c);
 			if (type != typeof(Transform)) Engine.Created(c);
 			return c;
 		}
@@ -196,8 +196,8 @@ namespace UnityEngine
 			}
 			return Engine.Objects.FirstOrDefault(g => g.name == name && g.activeInHierarchy);
 		}
-		public static GameObject FindWithTag(string tag) { return Engine.Objects.FirstOrDefault(g => g.tag == tag && g.activeInHierarchy); }
-		public static GameObject[] FindGameObjectsWithTag(string tag) { return Engine.Objects.Where(g => g.tag == tag && g.activeInHierarchy).ToArray(); }
+		public static GameObject FindWithTag(string tag) { return FindGameObjectsWithTag(tag).FirstOrDefault(); }
+		public static GameObject[] FindGameObjectsWithTag(string tag) { return Engine.Tagged(tag).Where(g => g.activeInHierarchy).ToArray(); }
 
 		/// <summary>Instantiate: the same component types on a new object, with fresh placeholders, named X(Clone).</summary>
 		internal GameObject Clone(Vector3 position, Quaternion rotation)
@@ -421,8 +421,46 @@ namespace UnityEngine
 	{
 		/// <summary>Fixed simulated frame step in seconds.</summary>
 		public const float FrameStep = 1f / 30f;
+		// Every GameObject in creation order (destroyed ones are dropped now and then), the components by
+		// type, the objects by tag, and the behaviours that have a frame method, in the order they woke.
 		internal static readonly List<GameObject> objects_ = new List<GameObject>();
+		static int destroyedCount_;
+		static readonly Dictionary<Type, List<Component>> byType_ = new Dictionary<Type, List<Component>>();
+		static readonly Dictionary<string, List<GameObject>> byTag_ = new Dictionary<string, List<GameObject>>();
+		static readonly List<MonoBehaviour> ticking_ = new List<MonoBehaviour>();
+		static readonly Dictionary<Type, bool> ticks_ = new Dictionary<Type, bool>();
 		public static IEnumerable<GameObject> Objects { get { return objects_.Where(g => !g.destroyed_).ToArray(); } }
+
+		/// <summary>The live components of exactly or derived from a type, in creation order.</summary>
+		public static IEnumerable<Component> Instances(Type type)
+		{
+			var found = new List<Component>();
+			foreach (var kv in byType_)
+				if (type.IsAssignableFrom(kv.Key)) found.AddRange(kv.Value);
+			return found;
+		}
+		internal static IEnumerable<Type> Types { get { return byType_.Keys.ToArray(); } }
+		internal static List<Component> ExactInstances(Type type) { return byType_.TryGetValue(type, out List<Component> list) ? list : null; }
+		internal static IEnumerable<GameObject> Tagged(string tag) { return byTag_.TryGetValue(tag, out List<GameObject> list) ? list.ToArray() : new GameObject[0]; }
+
+		internal static void Added(Component c)
+		{
+			if (!byType_.TryGetValue(c.GetType(), out List<Component> list)) byType_[c.GetType()] = list = new List<Component>();
+			list.Add(c);
+		}
+		internal static void Retag(GameObject go, string from, string to)
+		{
+			if (byTag_.TryGetValue(from, out List<GameObject> old)) old.Remove(go);
+			if (!byTag_.TryGetValue(to, out List<GameObject> list)) byTag_[to] = list = new List<GameObject>();
+			list.Add(go);
+		}
+
+		static bool Ticks(Type type)
+		{
+			if (!ticks_.TryGetValue(type, out bool t))
+				ticks_[type] = t = new[] { "Start", "Update", "FixedUpdate", "LateUpdate" }.Any(n => Method(type, n, 0) != null);
+			return t;
+		}
 		/// <summary>The scene table: builds the root objects of a scene by name. Set by the host program.</summary>
 		public static Func<string, bool> SceneBuilder;
 		public static string LoadedScene { get; private set; }
@@ -439,7 +477,7 @@ namespace UnityEngine
 		/// <summary>Clears every object and timer, for a fresh start in the same process.</summary>
 		public static void Reset()
 		{
-			objects_.Clear(); timers_.Clear(); coroutines_.Clear(); destroyQueue_.Clear();
+			objects_.Clear(); byType_.Clear(); byTag_.Clear(); ticking_.Clear(); destroyedCount_ = 0; timers_.Clear(); coroutines_.Clear(); destroyQueue_.Clear();
 			pendingScene_ = null; pendingOp_ = null; LoadedScene = null; FrameCount = 0;
 			Time.Reset();
 			Input.Reset();
@@ -496,6 +534,7 @@ namespace UnityEngine
 		{
 			if (mb.awoken_) return;
 			mb.awoken_ = true;
+			if (Ticks(mb.GetType())) ticking_.Add(mb);
 			Call(mb, "Awake", null, false);
 			if (mb.enabled && !mb.destroyed_) Call(mb, "OnEnable", null, false);
 		}
@@ -590,7 +629,8 @@ namespace UnityEngine
 				foreach (Component c in go.components_.ToArray()) DestroyComponent(c, active);
 				go.transform.parent_?.children_.Remove(go.transform);
 				go.destroyed_ = true;
-				objects_.Remove(go);
+				if (byTag_.TryGetValue(go.tag, out List<GameObject> tagged)) tagged.Remove(go);
+				destroyedCount_++;
 			}
 			else if (o is Component c)
 			{
@@ -611,6 +651,7 @@ namespace UnityEngine
 			timers_.RemoveAll(t => t.owner == c);
 			coroutines_.RemoveAll(r => r.owner_ == c);
 			c.destroyed_ = true;
+			byType_[c.GetType()].Remove(c);
 		}
 
 		internal static AsyncOperation LoadScene(string name)
@@ -632,12 +673,9 @@ namespace UnityEngine
 
 		static IEnumerable<MonoBehaviour> Live()
 		{
-			foreach (GameObject go in objects_.ToArray())
-			{
-				if (go.destroyed_ || !go.activeInHierarchy) continue;
-				foreach (Component c in go.components_.ToArray())
-					if (c is MonoBehaviour mb && mb.enabled && !mb.destroyed_ && mb.awoken_) yield return mb;
-			}
+			ticking_.RemoveAll(mb => mb.destroyed_);
+			foreach (MonoBehaviour mb in ticking_.ToArray())
+				if (mb.enabled && !mb.destroyed_ && mb.gameObject.activeInHierarchy) yield return mb;
 		}
 
 		/// <summary>One frame: Start, FixedUpdate, Update, timers, coroutines, LateUpdate, then destruction and scene loading.</summary>
@@ -675,6 +713,11 @@ namespace UnityEngine
 				DestroyNow(d.Key);
 			}
 			Input.EndFrame();
+			if (destroyedCount_ > 1000)
+			{
+				objects_.RemoveAll(g => g.destroyed_);
+				destroyedCount_ = 0;
+			}
 			if (pendingScene_ != null)
 			{
 				string scene = pendingScene_;

@@ -282,16 +282,26 @@ namespace UnityEngine
 		public static float BodyRadius = 1f;
 		static readonly HashSet<(GameObject, GameObject)> touching_ = new HashSet<(GameObject, GameObject)>();
 
-		static bool IsBody(GameObject go)
+		static readonly Dictionary<Type, bool> isBody_ = new Dictionary<Type, bool>();
+		static bool IsBody(Type type)
 		{
-			return go.components_.Any(c => c is MonoBehaviour mb && !mb.destroyed_ && Engine.Method(mb.GetType(), "OnCollisionEnter", 1) != null);
+			if (!isBody_.TryGetValue(type, out bool b)) isBody_[type] = b = Engine.Method(type, "OnCollisionEnter", 1) != null;
+			return b;
 		}
 
-		static List<GameObject> Bodies() { return Engine.Objects.Where(g => g.activeInHierarchy && !g.CompareTag("Arrow") && IsBody(g)).ToList(); }
+		static List<GameObject> Bodies()
+		{
+			var bodies = new List<GameObject>();
+			foreach (Type type in Engine.Types)
+				if (IsBody(type))
+					foreach (Component c in Engine.ExactInstances(type))
+					if (c.gameObject.activeInHierarchy && !c.gameObject.CompareTag("Arrow") && !bodies.Contains(c.gameObject)) bodies.Add(c.gameObject);
+			return bodies;
+		}
 
 		internal static void Step()
 		{
-			List<GameObject> arrows = Engine.Objects.Where(g => g.activeInHierarchy && g.CompareTag("Arrow")).ToList();
+			List<GameObject> arrows = Engine.Tagged("Arrow").Where(g => g.activeInHierarchy).ToList();
 			if (arrows.Count == 0) { touching_.Clear(); return; }
 			List<GameObject> bodies = Bodies();
 			touching_.RemoveWhere(p => p.Item1.destroyed_ || p.Item2.destroyed_);

@@ -83,11 +83,8 @@ namespace UnityEngine
 		/// <summary>The scene's existing instance of a type, active or not.</summary>
 		public static Component FindInstance(Type type)
 		{
-			foreach (GameObject go in Engine.objects_)
-				if (!go.destroyed_)
-					foreach (Component c in go.components_)
-						if (!c.destroyed_ && c.GetType() == type) return c;
-			return null;
+			List<Component> list = Engine.ExactInstances(type);
+			return list != null && list.Count > 0 ? list[0] : null;
 		}
 	}
 }
