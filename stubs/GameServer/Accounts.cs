@@ -26,7 +26,7 @@ namespace GameServerStandIn
 		public int lastCheckDate;
 	}
 
-	public class Accounts
+	public partial class Accounts
 	{
 		/// <summary>What a new account holds besides its generals and items.</summary>
 		public const int START_MONEY = 10000;

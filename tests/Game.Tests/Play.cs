@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using GameServerStandIn;
 using UnityEngine;
 using Xunit;
 
@@ -20,6 +21,49 @@ public static class Play
 		Debug.Out = Log;
 		Engine.ThrowErrors = true;
 		SceneTable.Start();
+	}
+
+	static readonly object serverLock_ = new object();
+	static int nameCount_;
+
+	/// <summary>The server stand-ins, started once in this process on loopback.</summary>
+	public static void StartServers()
+	{
+		lock (serverLock_)
+			if (Servers.Game == null) Servers.Start(GameServer.DEFAULT_PORT, NoticeServer.DEFAULT_PORT);
+	}
+
+	public static string NewName() { return "Hero" + (++nameCount_) + DateTime.Now.Second; }
+
+	/// <summary>Runs a command that answers nothing (a click on an active object, a wait...).</summary>
+	public static void Run(string command)
+	{
+		string answer = Commands.Run(command);
+		Assert.True(answer.Length == 0, command + ": " + answer);
+	}
+
+	/// <summary>
+	/// A new account (made on the server, its UID saved, the tutorial played), started as the Player starts
+	/// and logged in from the title to the game scene's main menu.
+	/// </summary>
+	public static Account StartInGame(int nation = 0)
+	{
+		StartServers();
+		string name = NewName();
+		Assert.Equal(0, Servers.Game.Accounts.Make(name, "pass1", nation, out long uid));
+		string prefs = Path.GetTempFileName();
+		File.WriteAllText(prefs, "IsPlayedTutorial\t1\nUID\t" + uid + "\n");
+		Environment.SetEnvironmentVariable("PLAYERPREFS_PATH", prefs);
+		Start(keepPrefs: true);
+		Until(() => Engine.LoadedScene == "SceneTitle");
+		Commands.Wait(2.5f);
+		Run("click TitleUIManager.startButton_");
+		Until(() => Commands.Find("DailyCheckPopup.dailyPopupTween_", 0) != null, 10f);
+		Run("click DailyCheckPopup.dailyPopupButton_");
+		Run("click TitleUIManager.dailyCheckButton_");
+		Until(() => Engine.LoadedScene == "SceneGame");
+		Commands.Wait(2f);
+		return Servers.Game.Accounts.FindByNickName(name);
 	}
 
 	/// <summary>Runs frames until the scene is loaded, failing after the given simulated seconds.</summary>
