@@ -48,7 +48,7 @@ public static class TitleScene
 		return (T)SceneFill.FindInstance(typeof(T));
 	}
 
-	static void Slots<T>(List<T> list, string name, System.Func<GameObject, T> make)
+	public static void Slots<T>(List<T> list, string name, System.Func<GameObject, T> make)
 	{
 		list.Clear();
 		for (int i = 0; i < DailySlotCount; i++)
@@ -56,7 +56,7 @@ public static class TitleScene
 	}
 
 	/// <summary>The tween's object becomes the panel: the contents move under it, and it starts hidden.</summary>
-	static void Panel(UIPlayTween tween, params Object[] contents)
+	public static void Panel(UIPlayTween tween, params Object[] contents)
 	{
 		GameObject panel = tween.tweenTarget != null ? tween.tweenTarget : tween.gameObject;
 		foreach (Object o in contents)
