@@ -28,9 +28,7 @@ public static class TitleScene
 		Slots(daily.dailyItemImage_, "DailyCheckManager.dailyItemImage_", go => go.AddComponent<UISprite>().gameObject);
 		Slots(daily.dailyItemText_, "DailyCheckManager.dailyItemText_", go => go.AddComponent<UILabel>().gameObject);
 
-		var popup = Find<PopupControl>();
-		Panel(popup.popupTween_, popup.titleText_, popup.msgText_, popup.confirmText_, popup.cancelText_, popup.onlyConfirmText_,
-			popup.confirmButton_, popup.cancelButton_, popup.onlyConfirmButton_);
+		Popup(Find<PopupControl>());
 
 		var ui = Find<TitleUIManager>();
 		Panel(ui.nickNameTween_, ui.userMentText_, ui.idText_, ui.idText2_, ui.pwText_, ui.pwText2_, ui.generateText_,
@@ -53,6 +51,13 @@ public static class TitleScene
 		list.Clear();
 		for (int i = 0; i < DailySlotCount; i++)
 			list.Add(make(new GameObject(name + "[" + i + "]")));
+	}
+
+	/// <summary>The shared popup: its panel holds its texts and buttons and starts hidden.</summary>
+	public static void Popup(PopupControl popup)
+	{
+		Panel(popup.popupTween_, popup.titleText_, popup.msgText_, popup.confirmText_, popup.cancelText_, popup.onlyConfirmText_,
+			popup.confirmButton_, popup.cancelButton_, popup.onlyConfirmButton_);
 	}
 
 	/// <summary>The tween's object becomes the panel: the contents move under it, and it starts hidden.</summary>

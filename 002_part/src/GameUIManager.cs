@@ -470,10 +470,6 @@ public class GameUIManager : MonoBehaviour {
 		Invoke("ShowShopUI", 1.0f);
 	}
 
-	/// <summary>
-	/// This only takes the button lock; the state and view stay unchanged, and nothing shown here
-	/// invokes ShowWorldUI.
-	/// </summary>
 	public void MenuButtonWorld(GameObject button)
 	{
 		if(true == bDisableButton_)
@@ -485,6 +481,9 @@ public class GameUIManager : MonoBehaviour {
 		Invoke("EnableButton", 1.0f);
 		bAutoRepeatPlay_ = false;
 		firstStartGuide_.SetActive(false);
+		DisableMenuUI();
+		menuState_ = MenuState.WorldMenu;
+		Invoke("ShowWorldUI", 1.0f);
 	}
 
 	public void MenuButtonFriends(GameObject button)

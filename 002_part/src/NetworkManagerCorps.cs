@@ -165,10 +165,107 @@ public partial class NetworkManager
 	/// <summary>Parses a reply of this area into GlobalManager and calls its handler; false when the id is not this area's.</summary>
 	bool ProcessCorpsMessage(ushort msgType, OverlapBuff buffer)
 	{
+		if (System.Array.IndexOf(CorpsMessages, msgType) < 0)
+			return false;
+		GlobalManager global = GlobalManager.Instance;
+		byte result = buffer.GetByte();
+		bool ok = result == Result.SUCCESS;
 		switch (msgType)
 		{
-			default:
-				return false;
+			case MsgType.GENERAL_DEPOLY:
+				if (ok)
+				{
+					int team = (int)buffer.GetDWord() - 1;
+					global.myAvatarInfo_g.teamFormations_[team] = ToTeamFormation(FormationData.Read(buffer));
+				}
+				CallHandler("RecvGeneralDepolySuccess", (int)result);
+				return true;
+			case MsgType.TEAM_SELECT:
+				if (ok)
+				{
+					buffer.GetDWord();
+					CallHandler("RecvTeamSelectSuccess");
+				}
+				return true;
+			case MsgType.CORPS_EXPANSION:
+				SetAvatarInfo(AvatarData.Read(buffer));
+				CallHandler("RecvCorpsExpansionSuccess", (int)result);
+				return true;
+			case MsgType.GENERAL_GROWUP:
+				if (ok)
+				{
+					global.networkGeneralGrowUpLevel_g = (int)buffer.GetDWord();
+					global.networkGeneralGrowUpExp_g = (int)buffer.GetDWord();
+					global.networkGeneralGrowUpSuccessType_g = (int)buffer.GetDWord();
+					global.networkGeneralGrowUpSameGeneralCnt_g = (int)buffer.GetDWord();
+					global.networkGeneralGrowUpMaxGradeExceptionGeneralCnt_g = (int)buffer.GetDWord();
+					for (int i = 0; i < 5; i++)
+						global.networkGeneralGrowUpMaxGradeGeneralCnt_g[i] = (int)buffer.GetDWord();
+					SetAvatarInfo(AvatarData.Read(buffer));
+				}
+				CallHandler("RecvGeneralGlowUpSuccess", (int)result);
+				return true;
+			case MsgType.GENERAL_GRADEUP:
+				if (ok)
+				{
+					global.networkGeneralGradeUpInfo_g.generalId_ = (int)buffer.GetDWord();
+					global.networkGeneralGradeUpInfo_g.skillId_ = (int)buffer.GetDWord();
+					global.networkGeneralGradeUpInfo_g.generalClass_ = (int)buffer.GetDWord();
+					global.networkDelItemDbIdList_g.Clear();
+					int count = buffer.GetWord();
+					for (int i = 0; i < count; i++)
+						global.networkDelItemDbIdList_g.Add(buffer.GetLongLong());
+					SetAvatarInfo(AvatarData.Read(buffer));
+				}
+				CallHandler("RecvGeneralGradeUpSuccess", (int)result);
+				return true;
+			case MsgType.GENERAL_BUILDUP:
+			case MsgType.ITEM_BUILDUP:
+			{
+				string recv = msgType == MsgType.GENERAL_BUILDUP ? "RecvGeneralBuildUpSuccess" : "RecvItemBuildUpSuccess";
+				if (ok)
+				{
+					CallHandler(recv + "Data", (int)buffer.GetByte());
+					SetAvatarInfo(AvatarData.Read(buffer));
+				}
+				CallHandler(recv, (int)result);
+				return true;
+			}
+			case MsgType.CHANGE_CLASS:
+				if (ok)
+				{
+					CallHandler("RecvClassChangeSuccess", (int)buffer.GetByte());
+					CallHandler("RecvClassChangeSuccessClassIndex", (int)buffer.GetDWord());
+				}
+				return true;
+			case MsgType.ABILITY_SETTING:
+				CallHandler("RecvAbilitySettingSuccess", (int)result);
+				return true;
+			case MsgType.ABILITY_RESET:
+				CallHandler("RecvAbilityResetSuccess", (int)result);
+				return true;
+			case MsgType.GENERAL_SELL:
+			case MsgType.ITEM_SELL:
+				if (ok)
+					SetAvatarInfo(AvatarData.Read(buffer));
+				CallHandler(msgType == MsgType.GENERAL_SELL ? "RecvGeneralSellSuccess" : "RecvItemSellSuccess", (int)result);
+				return true;
+			case MsgType.ITEM_EQUIP:
+				if (ok)
+					CallHandler("RecvItemEquipSuccess");
+				return true;
+			case MsgType.ITEM_SLOT_CLEAR:
+				if (ok)
+				{
+					SetAvatarInfo(AvatarData.Read(buffer));
+					CallHandler("RecvItemSlotClearSuccess");
+				}
+				return true;
 		}
+		return false;
 	}
+
+	static readonly ushort[] CorpsMessages = { MsgType.GENERAL_DEPOLY, MsgType.TEAM_SELECT, MsgType.CORPS_EXPANSION, MsgType.GENERAL_GROWUP,
+		MsgType.GENERAL_GRADEUP, MsgType.GENERAL_BUILDUP, MsgType.CHANGE_CLASS, MsgType.ABILITY_SETTING, MsgType.ABILITY_RESET,
+		MsgType.GENERAL_SELL, MsgType.ITEM_EQUIP, MsgType.ITEM_BUILDUP, MsgType.ITEM_SELL, MsgType.ITEM_SLOT_CLEAR };
 }

@@ -78,8 +78,188 @@ public partial class NetworkManager
 	{
 		switch (msgType)
 		{
+			case MsgType.QUEST_START:			RecvQuestStart(buffer);			break;
+			case MsgType.QUEST_END:				RecvQuestEnd(buffer);			break;
+			case MsgType.QUEST_RETRY:			RecvQuestRetry(buffer);			break;
+			case MsgType.SECRET_MISSION_TIME:	RecvSecretMissionTime(buffer);	break;
+			case MsgType.ACHIEVEMENT_LIST:		RecvAchievementList(buffer);	break;
+			case MsgType.TUTORIAL_REWARD:		RecvTutorialReward(buffer);		break;
+			case MsgType.FRIEND_USE:			RecvFriendUse(buffer);			break;
+			case MsgType.FRIEND_PAID:			RecvFriendPaid(buffer);			break;
+			case CsProtoBuf.ClientNotify.NotifyType.ACHIEVEMENT_FINISH:	RecvAchievementFinish(buffer);	break;
 			default:
 				return false;
 		}
+		return true;
+	}
+
+	/// <summary>The stamina after the cost and the enemies of every mission level with their drops.</summary>
+	void RecvQuestStart(OverlapBuff buffer)
+	{
+		byte result = buffer.GetByte();
+		if (result == Result.SUCCESS)
+		{
+			GlobalManager global = GlobalManager.Instance;
+			global.myAvatarInfo_g.stamina_ = (int)buffer.GetDWord();
+			global.networkQuestNpcInfoList_g.Clear();
+			int count = buffer.GetWord();
+			for (int i = 0; i < count; i++)
+			{
+				QuestNpcData data = QuestNpcData.Read(buffer);
+				QuestNpcResultInfo info = new QuestNpcResultInfo();
+				info.npcId_ = data.npcId;
+				info.resultType_ = data.resultType;
+				info.resultValue_ = data.resultValue;
+				global.networkQuestNpcInfoList_g.Add(info);
+			}
+		}
+		else
+			Debug.Log("Quest start refused : " + result);
+		CallHandler("RecvQuestStartSuccess", (int)result);
+	}
+
+	/// <summary>The account after the rewards and the drops, into networkQuestResultInfo_g (ResultUIManager shows the gains).</summary>
+	void RecvQuestEnd(OverlapBuff buffer)
+	{
+		byte result = buffer.GetByte();
+		if (result == Result.SUCCESS)
+		{
+			QuestResultInfo info = GlobalManager.Instance.networkQuestResultInfo_g;
+			buffer.GetByte();
+			info.money_ = (int)buffer.GetDWord();
+			info.exp_ = (int)buffer.GetDWord();
+			info.level_ = (int)buffer.GetDWord();
+			GlobalManager.Instance.myAvatarInfo_g.stamina_ = (int)buffer.GetDWord();
+			info.getGeneralCnt_ = buffer.GetByte();
+			for (int i = 0; i < info.getGeneralCnt_; i++)
+			{
+				GeneralData general = GeneralData.Read(buffer);
+				info.getGeneralDbIds_[i] = general.dbId;
+				info.getGeneralIds_[i] = general.generalId;
+				info.getGeneralClass_[i] = general.unitClass;
+				info.getGeneralLevel_[i] = general.level;
+				info.getGeneralExp_[i] = general.totalExp;
+			}
+			info.getItemCnt_ = buffer.GetByte();
+			for (int i = 0; i < info.getItemCnt_; i++)
+			{
+				ItemData item = ItemData.Read(buffer);
+				info.getItemDbIds_[i] = item.dbId;
+				info.getItemIds_[i] = item.itemId;
+			}
+		}
+		CallHandler("RecvQuestEndSuccess", (int)result);
+	}
+
+	/// <summary>The retry's cash; the field starts again (ContinueUIControl sends the retry without a handler).</summary>
+	void RecvQuestRetry(OverlapBuff buffer)
+	{
+		byte result = buffer.GetByte();
+		if (result != Result.SUCCESS)
+		{
+			Debug.Log("Quest retry refused : " + result);
+			return;
+		}
+		GlobalManager.Instance.myAvatarInfo_g.cash_ = (int)buffer.GetDWord();
+		GameFieldManager field = FindObjectOfType<GameFieldManager>();
+		if (field != null)
+			field.RecvQuestRetrySuccess();
+	}
+
+	void RecvSecretMissionTime(OverlapBuff buffer)
+	{
+		byte result = buffer.GetByte();
+		if (result == Result.SUCCESS)
+		{
+			GlobalManager global = GlobalManager.Instance;
+			for (int i = 0; i < GameInfo.MAX_SECRET_MISSION_COUNT; i++)
+			{
+				global.secretMissionIds_g[i] = (int)buffer.GetDWord();
+				global.secretMissionRemainTimes_g[i] = (int)buffer.GetDWord();
+			}
+		}
+		CallHandler("UpdateSecretMission");
+	}
+
+	/// <summary>The cleared achievements a page at a time, marked in the achievement table.</summary>
+	void RecvAchievementList(OverlapBuff buffer)
+	{
+		byte result = buffer.GetByte();
+		if (result != Result.SUCCESS)
+		{
+			CallHandler("ShowPopupNetworkError");
+			return;
+		}
+		Dictionary<int, AchievementInfo> table = GlobalManager.Instance.achievementTable_g;
+		byte bMore = buffer.GetByte();
+		int count = buffer.GetWord();
+		int lastId = 0;
+		for (int i = 0; i < count; i++)
+		{
+			lastId = (int)buffer.GetDWord();
+			if (table.ContainsKey(lastId))
+				table[lastId].bClear_ = true;
+		}
+		if (bMore == 1)
+		{
+			SendAchievementList(lastId);
+			return;
+		}
+		CallHandler("RecvAchieveListSuccess");
+	}
+
+	/// <summary>A finished achievement (a notice, on any screen): its reward is in the account, and the field's popup tells it.</summary>
+	void RecvAchievementFinish(OverlapBuff buffer)
+	{
+		if (buffer.GetByte() != Result.SUCCESS)
+			return;
+		int id = (int)buffer.GetDWord();
+		SetAvatarInfo(AvatarData.Read(buffer));
+		if (GlobalManager.Instance.achievementTable_g.ContainsKey(id))
+			GlobalManager.Instance.achievementTable_g[id].bClear_ = true;
+		GameFieldManager field = FindObjectOfType<GameFieldManager>();
+		if (field != null)
+			field.RecvAchievementFinishSuccess(id);
+	}
+
+	void RecvTutorialReward(OverlapBuff buffer)
+	{
+		byte result = buffer.GetByte();
+		if (result == Result.SUCCESS)
+			SetAvatarInfo(AvatarData.Read(buffer));
+		CallHandler("RecvTutorialCompletionSuccess", (int)result);
+	}
+
+	/// <summary>The friend points after the use and the friend leader's items (networkFriendItemId_g).</summary>
+	void RecvFriendUse(OverlapBuff buffer)
+	{
+		byte result = buffer.GetByte();
+		if (result != Result.SUCCESS)
+		{
+			Debug.Log("Friend use refused : " + result);
+			return;
+		}
+		GlobalManager global = GlobalManager.Instance;
+		int friendPoint = (int)buffer.GetDWord();
+		for (int i = 0; i < 3; i++)
+		{
+			global.networkFriendItemId_g[i] = (int)buffer.GetDWord();
+			global.networkFriendItemBuildUp_g[i] = (int)buffer.GetDWord();
+		}
+		CallHandler("RecvFriendUseSuccess");
+		global.myAvatarInfo_g.friendPoint_ = friendPoint;
+	}
+
+	void RecvFriendPaid(OverlapBuff buffer)
+	{
+		byte result = buffer.GetByte();
+		if (result != Result.SUCCESS)
+		{
+			Debug.Log("Friend paid refused : " + result);
+			return;
+		}
+		GlobalManager.Instance.myAvatarInfo_g.cash_ = (int)buffer.GetDWord();
+		GlobalManager.Instance.myAvatarInfo_g.money_ = (int)buffer.GetDWord();
+		CallHandler("RecvFriendPaidSuccess");
 	}
 }

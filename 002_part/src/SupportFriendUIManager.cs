@@ -135,7 +135,7 @@ public class SupportFriendUIManager : MonoBehaviour {
 			GlobalManager.Instance.SortFriendListByMyFriend();
 
 
-			scrollListManager_.SetItemList(true);
+			scrollListManager_.SetItemList(bFreeList_);
 		}
 	}
 	public void BackButton(GameObject button)

@@ -651,7 +651,10 @@ namespace UnityEngine
 			timers_.RemoveAll(t => t.owner == c);
 			coroutines_.RemoveAll(r => r.owner_ == c);
 			c.destroyed_ = true;
-			byType_[c.GetType()].Remove(c);
+			// From the end: what is destroyed is mostly what was made last (list rows), and the lists are long.
+			List<Component> instances = byType_[c.GetType()];
+			int index = instances.LastIndexOf(c);
+			if (index >= 0) instances.RemoveAt(index);
 		}
 
 		internal static AsyncOperation LoadScene(string name)

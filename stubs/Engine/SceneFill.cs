@@ -60,7 +60,8 @@ namespace UnityEngine
 				if (type.IsAbstract) return null;
 				if (!IsEngineType(type) && !fresh)
 				{
-					Component existing = FindInstance(type);
+					// A prefab's own component comes first (a card's event handler), then the scene's.
+					Component existing = owner.gameObject.components_.FirstOrDefault(c => c.GetType() == type && !c.destroyed_) ?? FindInstance(type);
 					if (existing != null) return existing;
 					var go = new GameObject(type.Name) { placeholder_ = true };
 					return go.AddComponent(type);

@@ -74,7 +74,7 @@ namespace GameServerStandIn
 		}
 
 		/// <summary>The session of one connection: the account it logged in as.</summary>
-		class Session { public Account account; }
+		class Session { public Account account; public readonly List<OverlapBuff> notices = new List<OverlapBuff>(); }
 
 		void ClientRun(Socket client)
 		{
@@ -105,6 +105,13 @@ namespace GameServerStandIn
 						if (reply == null) continue;
 						XorCrypto(reply.GetPacketBuff(), (int)reply.GetTotalBytes());
 						stream.Write(reply.GetPacketData(), 0, (int)reply.GetTotalBytes());
+						// Notices the answer raised (ClientNotify) follow it.
+						foreach (OverlapBuff notice in session.notices)
+						{
+							XorCrypto(notice.GetPacketBuff(), (int)notice.GetTotalBytes());
+							stream.Write(notice.GetPacketData(), 0, (int)notice.GetTotalBytes());
+						}
+						session.notices.Clear();
 					}
 				}
 			}
@@ -224,6 +231,7 @@ namespace GameServerStandIn
 				return Done(reply);
 			}
 			session.account = account;
+			account.lastLogin = DateTime.Now;
 			Console.WriteLine("login " + uid + " (" + account.avatar.nickName + ")");
 
 			reply.AddByte(Result.SUCCESS);

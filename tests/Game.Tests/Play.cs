@@ -44,13 +44,14 @@ public static class Play
 
 	/// <summary>
 	/// A new account (made on the server, its UID saved, the tutorial played), started as the Player starts
-	/// and logged in from the title to the game scene's main menu.
+	/// and logged in from the title to the game scene's main menu; setup may change the account before the login.
 	/// </summary>
-	public static Account StartInGame(int nation = 0)
+	public static Account StartInGame(int nation = 0, Action<Account> setup = null)
 	{
 		StartServers();
 		string name = NewName();
 		Assert.Equal(0, Servers.Game.Accounts.Make(name, "pass1", nation, out long uid));
+		setup?.Invoke(Servers.Game.Accounts.Get(uid));
 		string prefs = Path.GetTempFileName();
 		File.WriteAllText(prefs, "IsPlayedTutorial\t1\nUID\t" + uid + "\n");
 		Environment.SetEnvironmentVariable("PLAYERPREFS_PATH", prefs);

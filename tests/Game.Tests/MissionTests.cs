@@ -1,0 +1,240 @@
+using System;
+using System.Linq;
+using GameServerStandIn;
+using UnityEngine;
+using Xunit;
+
+/// <summary>Jobs 25-30: the mission menu, battle ready, the battlefield, the result, the tutorial and achievements.</summary>
+public class MissionTests
+{
+	// MissionResult's codes (CsProtoBufMission.cs; both the game and the server compile it).
+	const byte NOT_ENOUGH_STAMINA = 20, QUEST_LOCKED = 21;
+
+	static string Text(string name)
+	{
+		GameObject go = Commands.Find(name, 0);
+		return go != null ? go.GetComponent<UILabel>().text : null;
+	}
+
+	static int Today()
+	{
+		return Servers.Game.Today();
+	}
+
+	/// <summary>From the main menu: normal missions, the first episode, its first stage.</summary>
+	static void PickFirstStage()
+	{
+		Play.Run("click MenuMainUIManager.menuButtons_[0]");
+		Commands.Wait(2f);
+		Play.Run("click MenuMissionUIManager.slotButtons_[0]");
+		Commands.Wait(1.5f);
+		Play.Run("click MenuMissionUIManager.slotButtons_[0]");
+		Commands.Wait(1.5f);
+	}
+
+	/// <summary>The first stage with the first support NPC (a free one), started; returns when the field runs.</summary>
+	static GameFieldManager StartFirstStage()
+	{
+		PickFirstStage();
+		Play.Run("click 00");
+		Commands.Wait(1.5f);
+		Play.Run("click BattleReadyUIManager.battleStartButton_");
+		GameFieldManager field = GameScene.Find<GameFieldManager>();
+		Play.Until(() => field.bStart_, 15f);
+		return field;
+	}
+
+	static void UntilResult()
+	{
+		Play.Until(() => GameScene.Find<GameUIManager>().menuState_ == GameUIManager.MenuState.ResultUI, 120f);
+		Commands.Wait(1.5f);
+	}
+
+	[Fact]
+	public void Job25_MissionMenuListsStagesWithTheirStaminaCost()
+	{
+		Play.StartInGame();
+		Play.Run("click MenuMainUIManager.menuButtons_[0]");
+		Commands.Wait(2f);
+		Assert.Equal("EP.1 Border Raid", Text("MenuMissionUIManager.slotBarName_[0]"));
+		Play.Run("click MenuMissionUIManager.slotButtons_[0]");
+		Commands.Wait(1.5f);
+
+		Assert.Equal("Stage.1 Outpost", Text("MenuMissionUIManager.slotBarName_[0]"));
+		var quest = MissionTables.Instance.Quest(1);
+		Assert.Equal("Stamina:" + Accounts.QuestCost(quest, 1, Today()), Text("MenuMissionUIManager.slotBarStaminaText_[0]"));
+		Assert.Equal("Battles:2", Text("MenuMissionUIManager.slotBarLevelCntText_[4]"));
+	}
+
+	[Fact]
+	public void Job25_SecretMissionsCountDown()
+	{
+		Account account = Play.StartInGame();
+		account.secretMissionIds[0] = 21001;
+		account.secretMissionEnds[0] = DateTime.UtcNow.AddHours(3);
+		Play.Run("click MenuMainUIManager.menuButtons_[2]");
+		Commands.Wait(3f);
+
+		Assert.Equal(21001, GlobalManager.Instance.secretMissionIds_g[0]);
+		string label = Text("MenuMissionUIManager.slotBarName_[0]");
+		Assert.StartsWith("Hidden Cache (02:59:", label);
+		Commands.Wait(2f);
+		Assert.NotEqual(label, Text("MenuMissionUIManager.slotBarName_[0]"));
+	}
+
+	[Fact]
+	public void Job26_BattleReadyWithASupportNpcStartsTheQuest()
+	{
+		Account account = Play.StartInGame();
+		int stamina = account.avatar.stamina;
+		GameFieldManager field = StartFirstStage();
+
+		// The first support NPC's general (Dara) leads the fifth place on the field.
+		Assert.Equal(358, GameScene.Find<SupportFriendUIManager>().selectedGeneralId_);
+		Assert.Equal(358, field.playerList_[4].unitInfo_.id_);
+		Assert.Equal(stamina - Accounts.QuestCost(MissionTables.Instance.Quest(1), 1, Today()), account.avatar.stamina);
+		Assert.Equal(account.avatar.stamina, GlobalManager.Instance.myAvatarInfo_g.stamina_);
+		Assert.Equal(5, field.enemyList_.Count(u => u != null));
+		Assert.Equal(5, account.playing.npcs.Count);
+	}
+
+	[Fact]
+	public void Job27_TheBattleRunsUntilOneSideWins()
+	{
+		Play.StartInGame();
+		GameFieldManager field = StartFirstStage();
+		int enemyTroops = field.enemyList_.Sum(u => u.unitInfo_.troopsPoint_);
+		Play.Until(() => field.enemyList_.Sum(u => u.unitInfo_.troopsPoint_) < enemyTroops, 30f);
+
+		Play.Until(() => !field.bStart_, 90f);
+		Assert.All(field.enemyList_, u => Assert.True(u.unitInfo_.troopsPoint_ <= 0));
+		Assert.Contains(field.playerList_, u => u != null && u.unitInfo_.troopsPoint_ > 0);
+	}
+
+	[Fact]
+	public void Job28_TheResultShowsTheGainsAndOpensTheNextStage()
+	{
+		Account account = Play.StartInGame();
+		int money = account.avatar.money, exp = account.avatar.totalExp;
+		StartFirstStage();
+		UntilResult();
+
+		Assert.Equal("EXP gained : " + (account.avatar.totalExp - exp).ToString("N0"), Text("ResultUIManager.getExpText_"));
+		Assert.Equal("Silver gained : " + (account.avatar.money - money).ToString("N0"), Text("ResultUIManager.getMoneyText_"));
+		Assert.True(account.avatar.totalExp > exp);
+		Assert.Equal(1, account.questClears[0].Single().questId);
+		Assert.Equal(1, GlobalManager.Instance.myAvatarInfo_g.clearNormalQuestId_);
+		Assert.Equal(GlobalManager.Instance.myAvatarInfo_g.money_, account.avatar.money);
+		Assert.Equal(0, Servers.Game.Accounts.QuestStart(account, 2, 1, 0, Today()));
+	}
+
+	[Fact]
+	public void Rule_TooLittleStaminaIsRefused()
+	{
+		Account account = Play.StartInGame();
+		PickFirstStage();
+		Play.Run("click 00");
+		Commands.Wait(1.5f);
+		account.avatar.stamina = 1;
+		Play.Run("click BattleReadyUIManager.battleStartButton_");
+		Commands.Wait(3f);
+
+		Assert.Contains("Quest start refused : " + NOT_ENOUGH_STAMINA, Play.Log.ToString());
+		Assert.Equal(1, account.avatar.stamina);
+		Assert.Null(account.playing);
+		Assert.False(GameScene.Find<GameFieldManager>().bStart_);
+	}
+
+	[Fact]
+	public void Rule_AStageOpensOnlyAfterTheOneBefore()
+	{
+		Play.StartServers();
+		Accounts accounts = Servers.Game.Accounts;
+		Assert.Equal(0, accounts.Make(Play.NewName(), "pass1", 1, out long uid));
+		Account account = accounts.Get(uid);
+
+		Assert.Equal(QUEST_LOCKED, accounts.QuestStart(account, 2, 1, 0, Today()));
+		Assert.Equal(QUEST_LOCKED, accounts.QuestStart(account, 21001, 1, 2, Today()));
+		Assert.Equal(0, accounts.QuestStart(account, 1, 1, 0, Today()));
+	}
+
+	[Fact]
+	public void Rule_ALossShowsContinueAndGivingUpGivesNothing()
+	{
+		Account account = Play.StartInGame();
+		int money = account.avatar.money, exp = account.avatar.totalExp;
+		GameFieldManager field = StartFirstStage();
+		foreach (UnitControl unit in field.playerList_.Where(u => u != null))
+			unit.unitInfo_.troopsPoint_ = 0;
+		Commands.Wait(3f);
+
+		Assert.False(field.bStart_);
+		Assert.True(field.fieldUIManager_.continueControl_.isShowContinue_);
+		Play.Run("click ContinueUIControl.cancelButton_");
+		Commands.Wait(2f);
+		Assert.Null(account.playing);
+		Assert.Equal(money, account.avatar.money);
+		Assert.Equal(exp, account.avatar.totalExp);
+		Assert.Empty(account.questClears[0]);
+	}
+
+	[Fact]
+	public void Job30_AFinishedAchievementGivesItsReward()
+	{
+		Account account = Play.StartInGame();
+		int money = account.avatar.money;
+		// Five normal missions cleared: "Campaigner 1" (id 201) is reached, its reward 3000 silver.
+		for (int quest = 1; quest <= 5; quest++)
+			Servers.Game.Accounts.AddClear(account, 0, quest, 1);
+		Play.Run("click MenuMainUIManager.menuButtons_[4]");
+		Commands.Wait(1.5f);
+
+		Assert.Equal("Campaigner 1", Text("AchievementPopupControl.titleText_"));
+		Assert.Equal(money + 3000, account.avatar.money);
+		Assert.Equal(account.avatar.money, GlobalManager.Instance.myAvatarInfo_g.money_);
+		Play.Run("click AchievementUIManager.tabButtons_[1]");
+		Commands.Wait(1f);
+		Assert.Equal("Campaigner 1", Text("00.slotInfoText1_"));
+		Assert.True(Commands.Find("00", 0).GetComponent<AchievementItemControl>().clearImage_.activeSelf);
+		Assert.Equal("10 Gold", Text("01.rewardText_"));
+	}
+
+	[Fact]
+	public void Job29_ANewInstallPlaysTheTutorialToItsReward()
+	{
+		Play.StartServers();
+		Play.Start();
+		Play.Until(() => Engine.LoadedScene == "SceneGame");
+		TutorialManager tutorial = GameScene.Find<TutorialManager>();
+		Play.Until(() => tutorial.dontControl_, 10f);
+		Play.Run("click TutorialUIControl.yesButton_");
+		GameFieldManager field = GameScene.Find<GameFieldManager>();
+		Play.Until(() => field.bStart_, 20f);
+		Play.Until(() => Text("TutorialUIControl.tutorialTitleText_") == "Tutorial 1/4", 5f);
+		// Step 1 asks for a drag that moves a unit; the move marks its target (the drag's two-camera mapping is not stood in).
+		field.fieldUIManager_.SetTargetPositionEffect(field.playerList_[0].myTransform_.position);
+		Play.Run("click GameFieldUIManager.myUnitSlotButtons_[2]");
+		Play.Run("click GameFieldUIManager.myUnitSkillButton_");
+		Play.Run("click CommandUIControl.commandButton_[0]");
+		Assert.Equal(4, tutorial.currentStep_);
+		Play.Until(() => Commands.Find("TutorialUIControl.confirmButton_", 0) != null && !field.bStart_, 90f);
+		Play.Run("click TutorialUIControl.confirmButton_");
+		Play.Until(() => Engine.LoadedScene == "SceneTitle");
+		Assert.Equal(1, PlayerPrefs.GetInt("IsPlayedTutorial"));
+
+		string name = Play.NewName();
+		Commands.Wait(2.5f);
+		foreach (string command in new[] { "click TitleUIManager.startButton_", "click TitleUIManager.severSelect1Button_",
+			"click TitleUIManager.slot1Button_", "click TitleUIManager.nationSelectConfirmButton_", "wait 1",
+			"type TitleUIManager.idText_ " + name, "type TitleUIManager.pwText_ pass1", "click TitleUIManager.generateButton_" })
+			Play.Run(command);
+		Play.Until(() => Commands.Find("DailyCheckPopup.dailyPopupTween_", 0) != null, 10f);
+		Play.Run("click DailyCheckPopup.dailyPopupButton_");
+		Play.Run("click TitleUIManager.dailyCheckButton_");
+		Play.Until(() => Engine.LoadedScene == "SceneGame");
+		Play.Until(() => PlayerPrefs.GetInt("IsTutorialReward") == 2, 5f);
+		Account account = Servers.Game.Accounts.FindByNickName(name);
+		Assert.True(account.tutorialRewarded);
+		Assert.Equal(account.avatar.cash, GlobalManager.Instance.myAvatarInfo_g.cash_);
+	}
+}
