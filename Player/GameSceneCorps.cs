@@ -27,8 +27,15 @@ public static partial class GameScene
 		foreach (GameObject item in materials.itemObj_)
 		{
 			item.transform.SetParent(materials.generalWrapContent_.transform, false);
-			item.AddComponent<ScrollItemEventHandler>();
-			item.AddComponent<CardDeckControl>();
+			item.AddComponent<CardDeckControl>().itemEventHandler_ = item.AddComponent<ScrollItemEventHandler>();
+		}
+
+		// The item list of the equip screen: its rows under its wrap content.
+		var items = Find<ItemFormationScrollListManagerEx>();
+		foreach (GameObject row in items.itemObj_)
+		{
+			row.transform.SetParent(items.generalWrapContent_.transform, false);
+			row.AddComponent<ItemFormationListItemControl>();
 		}
 	}
 

@@ -83,6 +83,7 @@ namespace CsProtoBuf.ClientNotify
 	{
 		public const ushort SYSTEM_NOTICE		= 0x0901;
 		public const ushort ACHIEVEMENT_FINISH	= 0x0902;
+		/// <summary>After a world reply that made the account one of its nation's officers: result BYTE, AvatarData.</summary>
 		public const ushort RANK_APPOINT		= 0x0903;
 	}
 }

@@ -20,11 +20,11 @@ namespace CsProtoBuf.ClientMessage
 		public const ushort GENERAL_GROWUP			= 0x0303;
 		/// request: generalDbId LONGLONG, spendGeneralDbId LONGLONG, useCash DWORD (1: cash for the money short)
 		/// reply:   result BYTE (FAIL: max grade, no material or one in a team; NOT_ENOUGH_MONEY, NOT_ENOUGH_CASH),
-		///          generalId DWORD, skillId DWORD, unitClass DWORD, delItemCount WORD, itemDbId LONGLONG x delItemCount
+		///          generalId DWORD, skillId DWORD (its active skill), unitClass DWORD, delItemCount WORD, itemDbId LONGLONG x delItemCount
 		///          (the material's items, gone with it), AvatarData
 		public const ushort GENERAL_GRADEUP			= 0x0304;
 		/// request: generalDbId LONGLONG, useCash DWORD (1: cash for the stones short)
-		/// reply:   result BYTE (FAIL: +9 already; NOT_ENOUGH_MONEY, NOT_ENOUGH_CASH), success BYTE (1: +1), AvatarData
+		/// reply:   result BYTE (FAIL: +9 already; NOT_ENOUGH_MONEY; NOT_ENOUGH_CASH: stones short), success BYTE (1: +1), AvatarData
 		public const ushort GENERAL_BUILDUP			= 0x0305;
 		/// request: generalDbId LONGLONG, classIndex DWORD (from 1), spendDbId LONGLONG x 4 (0 for none)
 		/// reply:   result BYTE (FAIL: no material, one of another grade or in a team), success BYTE (1), classIndex DWORD
@@ -36,13 +36,13 @@ namespace CsProtoBuf.ClientMessage
 		/// reply:   result BYTE (FAIL: not owned); the spent points go back to the remaining points
 		public const ushort ABILITY_RESET			= 0x0308;
 		/// request: dbId LONGLONG x 10 (0 for none)
-		/// reply:   result BYTE (FAIL: none, not owned, or one in a team), AvatarData (money plus the generals' prices)
+		/// reply:   result BYTE (FAIL: none, not owned, or one in a team), AvatarData (money plus the generals' sale prices)
 		public const ushort GENERAL_SELL			= 0x0309;
 		/// request: generalDbId LONGLONG, itemDbId LONGLONG
 		/// reply:   result BYTE (FAIL: not owned)
 		public const ushort ITEM_EQUIP				= 0x0401;
 		/// request: itemDbId LONGLONG, useCash DWORD (1: cash for the stones short)
-		/// reply:   result BYTE (FAIL: +9 already; NOT_ENOUGH_MONEY, NOT_ENOUGH_CASH), success BYTE (1: +1), AvatarData
+		/// reply:   result BYTE (FAIL: +9 already; NOT_ENOUGH_MONEY; NOT_ENOUGH_CASH: stones short), success BYTE (1: +1), AvatarData
 		public const ushort ITEM_BUILDUP			= 0x0402;
 		/// request: dbId LONGLONG x 10 (0 for none)
 		/// reply:   result BYTE (FAIL: none, not owned, or one equipped), AvatarData (money plus the items' prices)

@@ -161,9 +161,8 @@ public partial class NetworkManager
 			return;
 		}
 		GlobalManager.Instance.myAvatarInfo_g.cash_ = (int)buffer.GetDWord();
-		GameFieldManager field = FindObjectOfType<GameFieldManager>();
-		if (field != null)
-			field.RecvQuestRetrySuccess();
+		if (Field() != null)
+			Field().RecvQuestRetrySuccess();
 	}
 
 	void RecvSecretMissionTime(OverlapBuff buffer)
@@ -217,9 +216,8 @@ public partial class NetworkManager
 		SetAvatarInfo(AvatarData.Read(buffer));
 		if (GlobalManager.Instance.achievementTable_g.ContainsKey(id))
 			GlobalManager.Instance.achievementTable_g[id].bClear_ = true;
-		GameFieldManager field = FindObjectOfType<GameFieldManager>();
-		if (field != null)
-			field.RecvAchievementFinishSuccess(id);
+		if (Field() != null)
+			Field().RecvAchievementFinishSuccess(id);
 	}
 
 	void RecvTutorialReward(OverlapBuff buffer)
@@ -227,7 +225,17 @@ public partial class NetworkManager
 		byte result = buffer.GetByte();
 		if (result == Result.SUCCESS)
 			SetAvatarInfo(AvatarData.Read(buffer));
-		CallHandler("RecvTutorialCompletionSuccess", (int)result);
+		if (Field() != null)
+			Field().RecvTutorialCompletionSuccess((int)result);
+	}
+
+	/// <summary>
+	/// The battlefield: the replies that only it receives go to it directly, as other screens set
+	/// themselves as the handler meanwhile (the tutorial reward is asked as the game scene starts).
+	/// </summary>
+	GameFieldManager Field()
+	{
+		return FindObjectOfType<GameFieldManager>();
 	}
 
 	/// <summary>The friend points after the use and the friend leader's items (networkFriendItemId_g).</summary>

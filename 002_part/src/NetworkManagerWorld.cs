@@ -204,6 +204,12 @@ public partial class NetworkManager
 			case MsgType.BATTLE_CORPS:				handler = "RecvBattleCorpsSuccess";				break;
 			case MsgType.FRIENDLY_MATCH_START:		handler = "RecvFriendlyMatchStartSuccess";		break;
 			case MsgType.FRIENDLY_MATCH_END:		handler = "RecvFriendlyMatchEndSuccess";		break;
+			case CsProtoBuf.ClientNotify.NotifyType.RANK_APPOINT:
+				if (buffer.GetByte() == Result.SUCCESS)
+					SetAvatarInfo(AvatarData.Read(buffer));
+				if (myInfoHandler_ != null)
+					myInfoHandler_.SendMessage("RecvRankAppointSuccess", SendMessageOptions.DontRequireReceiver);
+				return true;
 			default:
 				return false;
 		}

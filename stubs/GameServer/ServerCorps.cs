@@ -33,7 +33,7 @@ namespace GameServerStandIn
 		{
 			foreach (XElement e in Rows(resources, "RTS_GeneralTable", "General"))
 				Generals[Int(e, "id")] = new CorpsGeneralRow { id = Int(e, "id"), grade = Int(e, "grade"), maxGrade = Int(e, "maxGrade"), nation = Int(e, "nation"),
-					class1 = Int(e, "class1"), skill = Int(e, "s1"), price = Int(e, "price"), exp = Int(e, "exp"), name = (string)e.Attribute("name") };
+					class1 = Int(e, "class1"), skill = Int(e, "cs1"), price = Int(e, "price"), exp = Int(e, "exp"), name = (string)e.Attribute("name") };
 			foreach (XElement e in Rows(resources, "RTS_ItemTable", "Item"))
 				ItemTypeAndPrice[Int(e, "id")] = new[] { Int(e, "itemType"), Int(e, "price") };
 			foreach (XElement e in Rows(resources, "RTS_GeneralGiveExpTable", "Exp")) giveExp_[Int(e, "level")] = e;
@@ -110,17 +110,23 @@ namespace GameServerStandIn
 			return itemDbIds;
 		}
 
-		/// <summary>Pays money, the shortfall in cash (one cash a stone) when useCash; false (and nothing paid) when short.</summary>
+		/// <summary>Pays money and stones, the stones short in cash (one cash a stone) when useCash; nothing is paid when short.</summary>
 		public byte Pay(int money, int stones, bool useCash)
 		{
 			int cashForStones = Math.Max(0, stones - avatar.itemCintamaniCnt);
 			if (avatar.money < money) return Result.NOT_ENOUGH_MONEY;
-			if (cashForStones > 0 && (!useCash || avatar.cash < cashForStones)) return useCash ? Result.NOT_ENOUGH_CASH : Result.FAIL;
+			if (cashForStones > 0 && (!useCash || avatar.cash < cashForStones)) return Result.NOT_ENOUGH_CASH;
 			avatar.money -= money;
 			avatar.cash -= cashForStones;
 			avatar.itemCintamaniCnt -= stones - cashForStones;
 			return Result.SUCCESS;
 		}
+	}
+
+	public partial class Accounts
+	{
+		/// <summary>A new general of that id for the account (a reward or a test's fixture).</summary>
+		public GeneralData GiveGeneral(Account a, int generalId) { lock (a) return AddGeneral(a, generalId); }
 	}
 
 	public partial class GameServer
@@ -306,7 +312,7 @@ namespace GameServerStandIn
 					List<GeneralData> sold = a.Materials(0, LongLongs(request, 10));
 					if (sold == null || sold.Count == 0) break;
 					a.RemoveGenerals(sold);
-					v.money += sold.Sum(g => tables.General(g.generalId).price * g.level);
+					v.money += sold.Sum(g => SalePrice(tables.General(g.generalId), g));
 					Console.WriteLine("general sell " + v.uid + ": " + sold.Count + ", money " + v.money);
 					reply.AddByte(Result.SUCCESS);
 					v.Write(reply);
@@ -349,6 +355,13 @@ namespace GameServerStandIn
 				}
 			}
 			reply.AddByte(result);
+		}
+
+		/// <summary>A general's sale price, as the sale screen shows it: grade x level x price / 100 x the build-up factor (1, then 0.5 more a step from +2) + grade x 500.</summary>
+		static int SalePrice(CorpsGeneralRow row, GeneralData g)
+		{
+			float factor = g.generalUpCnt <= 1 || g.generalUpCnt > 9 ? 1f : 1f + 0.5f * (g.generalUpCnt - 1);
+			return (int)Math.Floor((float)row.grade * g.level * row.price / 100f * factor + row.grade * 500f);
 		}
 
 		/// <summary>

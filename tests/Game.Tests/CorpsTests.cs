@@ -16,19 +16,60 @@ public class CorpsTests
 
 	static void Reply() { Commands.Wait(0.5f); }
 
+	/// <summary>A new account with two more grade-1 generals of its nation, outside every team.</summary>
+	static Account StartWithMaterials()
+	{
+		return Play.StartInGame(0, a => { Servers.Game.Accounts.GiveGeneral(a, 270); Servers.Game.Accounts.GiveGeneral(a, 367); });
+	}
+
+	/// <summary>The active list place (card) that shows the general.</summary>
+	static string CardOf(string prefix, long dbId)
+	{
+		return Engine.Objects.First(g => g.name.StartsWith(prefix) && g.activeInHierarchy && g.GetComponents<ScrollItemEventHandler>().Any(h => h.generalDbId_ == dbId)).name;
+	}
+
+	static string Label(string name) { return Commands.Find(name, 0).GetComponent<UILabel>().text; }
+
+	/// <summary>Corps menu, general build-up list, the general's card: its full info opens.</summary>
+	static void OpenGeneral(long dbId)
+	{
+		Play.Run("click GameUIManager.hudMenuButtons_[1]");
+		Commands.Wait(1.5f);
+		Play.Run("click MenuCorpsUIManager.slotButtons_[0]");
+		Commands.Wait(1f);
+		Play.Run("click " + CardOf("CorpsList", dbId));
+		Commands.Wait(1f);
+	}
+
 	static int Grade(int generalId) { return CorpsTables.Get().General(generalId).grade; }
 
 	[Fact]
-	public void Job10_CorpsMenuListsAndSortsTheGenerals()
+	public void Job10_CorpsListFiltersSortsAndOpensTheFullInfo()
 	{
-		Account account = Play.StartInGame();
+		Account account = StartWithMaterials();
 		Play.Run("click GameUIManager.hudMenuButtons_[1]");
 		Commands.Wait(1.5f);
-		Assert.Equal(GameUIManager.MenuState.CorpsMenu, GameScene.Find<GameUIManager>().menuState_);
-		Assert.Equal(account.generals.Count, GlobalManager.Instance.myGeneralUnitList_g.Count);
+		Play.Run("click MenuCorpsUIManager.slotButtons_[0]");
+		Commands.Wait(1f);
+		Assert.Equal("General build-up(5/30)", Label("MenuCorpsUIManager.sideBarNameType2_"));
+		// Grade 1 first: the four grade-1 generals; the grade-3 starter under the grade 3 filter.
+		Assert.Equal(4, Engine.Objects.Count(g => g.name.StartsWith("CorpsList.card") && g.GetComponent<ScrollItemEventHandler>().generalDbId_ != 0));
+		Play.Run("click MenuCorpsUIManager.gradeFilterButtons_[2]");
+		Commands.Wait(1f);
+		Assert.Equal("[00ff00]Arden", Commands.Find("CorpsList.card[0][0]", 0).GetComponent<CardDeckControl>().cardNameText_.text);
+		Play.Run("click MenuCorpsUIManager.gradeFilterButtons_[0]");
+		Commands.Wait(1f);
+		Play.Run("click MenuCorpsUIManager.orderButton_");
+		Assert.Equal("Ascending", Label("MenuCorpsUIManager.orderButtonText_"));
+		var names = GlobalManager.Instance.myGeneralUnitList_g.Select(u => u.generalName_).ToList();
 		GlobalManager.Instance.SortGeneralListByLevel(true);
 		var levels = GlobalManager.Instance.myGeneralUnitList_g.Select(u => u.level_).ToList();
 		Assert.Equal(levels.OrderByDescending(l => l), levels);
+		Commands.Wait(1f);
+		Play.Run("click " + CardOf("CorpsList", account.generals[1].dbId));
+		Commands.Wait(1f);
+		Assert.True(GameScene.Find<GeneralInfoRemakeControl>().isShow_);
+		Assert.Equal(account.generals[1].dbId, GameScene.Find<GeneralInfoRemakeControl>().currentUnitInfo_.dbId_);
 	}
 
 	[Fact]
@@ -53,54 +94,81 @@ public class CorpsTests
 	}
 
 	[Fact]
-	public void Job12_GrowUpRaisesLevelAndExpForMoney()
+	public void Job12_GrowUpSpendsPickedGeneralsForLevelAndExp()
 	{
-		Account account = Play.StartInGame();
-		var target = account.generals[0];
-		long material = account.generals[2].dbId;
-		account.teams[0].generalDbIds[2] = account.worldTeams[0].generalDbIds[2] = 0;
-		int money = account.avatar.money;
-		Net().SendGeneralGrowUp(target.dbId, material, 0, 0, 0, 0);
-		Reply();
-		Assert.True(target.totalExp > 0);
-		Assert.Equal(target.totalExp, GlobalManager.Instance.networkGeneralGrowUpExp_g);
-		Assert.Equal(target.level, GlobalManager.Instance.networkGeneralGrowUpLevel_g);
-		Assert.True(account.avatar.money < money);
-		Assert.Null(account.General(material));
+		Account account = StartWithMaterials();
+		long target = account.generals[1].dbId;
+		OpenGeneral(target);
+		Play.Run("click GeneralInfoRemakeControl.growUpButtonObj_");
+		Commands.Wait(1f);
+		Play.Run("click " + CardOf("0", account.generals[3].dbId));
+		Commands.Wait(0.6f);
+		Play.Run("click " + CardOf("0", account.generals[4].dbId));
+		Assert.Equal("EXP gained 186", Label("GeneralGrowUpUIControl.getExpText_"));
+		Assert.Equal("120 silver needed", Label("GeneralGrowUpUIControl.spendMoneyText_"));
+		Play.Run("click GeneralGrowUpUIControl.growUpConfirmButtonObj_");
+		Commands.Wait(5f);
+		Play.Run("click GeneralGrowUpEventControl.backButton_");
+		Commands.Wait(1f);
+		Assert.Equal(186, account.General(target).totalExp);
+		Assert.Equal(4, account.General(target).level);
+		Assert.Equal(3, account.generals.Count);
+		Assert.Equal(10000 - 120, account.avatar.money);
+		Assert.StartsWith("Lv.4", Label("GeneralGrowUpUIControl.generalLevelInfoText_"));
+		Assert.Equal("9,880", Label("MyInfoManager.myMoneyText_"));
 	}
 
 	[Fact]
-	public void Job13_GradeUpNeedsTheGradesMaxLevel()
+	public void Job13_GradeUpAtTheGradesMaxLevel()
 	{
-		Account account = Play.StartInGame();
-		var g = account.generals.First(x => Grade(x.generalId) < CorpsTables.Get().General(x.generalId).maxGrade);
-		int id = g.generalId;
-		account.avatar.money = 1000000;
-		Net().SendGeneralGradeUp(g.dbId, 0, 0);
-		Reply();
-		Assert.Equal(id, g.generalId);
-		g.level = Grade(id) * 10;
-		Net().SendGeneralGradeUp(g.dbId, 0, 0);
-		Reply();
-		Assert.Equal(Grade(id) + 1, Grade(g.generalId));
+		Account account = StartWithMaterials();
+		var g = account.generals[1];
+		OpenGeneral(g.dbId);
+		Play.Run("click GeneralInfoRemakeControl.gradeUpButtonObj_");
+		Commands.Wait(1f);
+		Play.Run("click GeneralGradeUpUIControl.gradeUpConfirmButtonObj_");
+		Play.Run("click PopupControl.confirmButton_");
+		Commands.Wait(1f);
+		// Level 1 of 10: the code's popup, nothing sent.
+		Assert.Equal(101, g.generalId);
+		Play.Run("click PopupControl.onlyConfirmButton_");
+		g.level = 10;
+		GlobalManager.Instance.GetGeneralUnitInfo(g.dbId).level_ = 10;
+		Commands.Wait(1f);
+		Play.Run("click GeneralGradeUpUIControl.gradeUpConfirmButtonObj_");
+		Play.Run("click PopupControl.confirmButton_");
+		Commands.Wait(5f);
+		Play.Run("click GeneralGradeUpEventControl.backButton_");
+		Commands.Wait(1f);
+		Assert.Equal(102, g.generalId);
 		Assert.Equal(1, g.level);
-		Assert.Equal(g.generalId, GlobalManager.Instance.networkGeneralGradeUpInfo_g.generalId_);
+		Assert.Equal(10000 - 1000, account.avatar.money);
+		Assert.Equal(102, GlobalManager.Instance.GetGeneralUnitInfo(g.dbId).id_);
+		Assert.Equal("9,000", Label("MyInfoManager.myMoneyText_"));
 	}
 
 	[Fact]
-	public void Job14_BuildUpWithCashForTheStone()
+	public void Job14_BuildUpBuysTheMissingStoneWithCash()
 	{
-		Account account = Play.StartInGame();
-		var g = account.generals.First(x => Grade(x.generalId) == 1);
-		int cash = account.avatar.cash;
-		Net().SendGeneralBuildUp(g.dbId, 0);
+		Account account = StartWithMaterials();
+		long target = account.generals[1].dbId;
+		OpenGeneral(target);
+		Play.Run("click GeneralInfoRemakeControl.reinforceButtonObj_");
+		Commands.Wait(1f);
+		Play.Run("click GeneralBuildUpUIControl.buildUpConfirmButtonObj_");
 		Reply();
-		Assert.Equal(0, g.generalUpCnt);
-		Net().SendGeneralBuildUp(g.dbId, 1);
-		Reply();
-		Assert.Equal(1, g.generalUpCnt);
-		Assert.Equal(cash - 1, account.avatar.cash);
-		Assert.Equal(cash - 1, GlobalManager.Instance.myAvatarInfo_g.cash_);
+		Assert.Equal(0, account.General(target).generalUpCnt);
+		Commands.Wait(1f);
+		Play.Run("click GeneralBuildUpUIControl.allBuyButtonObj_");
+		Play.Run("click PopupControl.confirmButton_");
+		Commands.Wait(5f);
+		Play.Run("click GeneralBuildUpEventControl.backButton_");
+		Commands.Wait(1f);
+		Assert.Equal(1, account.General(target).generalUpCnt);
+		Assert.Equal(54, account.avatar.cash);
+		Assert.Equal(10000 - 1000, account.avatar.money);
+		Assert.Equal("+ 1", Label("GeneralBuildUpUIControl.currentBuildUpText_"));
+		Assert.Equal("54", Label("MyInfoManager.myCashText_"));
 	}
 
 	[Fact]
@@ -138,21 +206,25 @@ public class CorpsTests
 	}
 
 	[Fact]
-	public void Job17_SaleRefusesADeployedGeneralAndPaysForTheRest()
+	public void Job17_SaleListsOnlyFreeGeneralsAndPaysTheirPrice()
 	{
-		Account account = Play.StartInGame();
-		long deployed = account.teams[0].generalDbIds[0];
-		Net().SendGeneralSell(deployed, 0, 0, 0, 0, 0, 0, 0, 0, 0);
-		Reply();
-		Assert.NotNull(account.General(deployed));
-		account.teams[0].generalDbIds[2] = account.worldTeams[0].generalDbIds[2] = 0;
-		long free = account.generals[2].dbId;
-		int money = account.avatar.money;
-		Net().SendGeneralSell(free, 0, 0, 0, 0, 0, 0, 0, 0, 0);
-		Reply();
-		Assert.Null(account.General(free));
-		Assert.True(account.avatar.money > money);
-		Assert.Equal(account.avatar.money, GlobalManager.Instance.myAvatarInfo_g.money_);
+		Account account = StartWithMaterials();
+		Play.Run("click GameUIManager.hudMenuButtons_[1]");
+		Commands.Wait(1.5f);
+		Play.Run("click MenuCorpsUIManager.slotButtons_[2]");
+		Commands.Wait(1f);
+		// The three deployed generals are not offered.
+		Assert.Equal(2, GameScene.Find<CorpsGeneralListManager>().generalDbIdList_.Count);
+		long sold = account.generals[3].dbId;
+		Play.Run("click " + CardOf("CorpsList", sold));
+		Play.Run("click GeneralSaleUIManager.saleButtonObj_");
+		Play.Run("click PopupControl.confirmButton_");
+		Commands.Wait(1f);
+		Assert.Null(account.General(sold));
+		Assert.Equal(4, account.generals.Count);
+		Assert.Equal(10000 + 501, account.avatar.money);
+		Assert.Equal("10,501", Label("MyInfoManager.myMoneyText_"));
+		Assert.Null(GlobalManager.Instance.GetGeneralUnitInfo(sold));
 	}
 
 	[Fact]

@@ -8,7 +8,7 @@ using Xunit;
 public class MissionTests
 {
 	// MissionResult's codes (CsProtoBufMission.cs; both the game and the server compile it).
-	const byte NOT_ENOUGH_STAMINA = 20, QUEST_LOCKED = 21;
+	const byte NOT_ENOUGH_STAMINA = 20, QUEST_LOCKED = 21, ALREADY_REWARDED = 23;
 
 	static string Text(string name)
 	{
@@ -32,11 +32,20 @@ public class MissionTests
 		Commands.Wait(1.5f);
 	}
 
+	/// <summary>The support list of NPCs (the screen opens on the friends when the server recommends any), its first row.</summary>
+	static void PickFirstSupportNpc()
+	{
+		if (GameScene.Find<SupportFriendUIManager>().bFreeList_)
+			Play.Run("click SupportFriendUIManager.rightSideButton_");
+		Commands.Wait(0.5f);
+		Play.Run("click 00");
+	}
+
 	/// <summary>The first stage with the first support NPC (a free one), started; returns when the field runs.</summary>
 	static GameFieldManager StartFirstStage()
 	{
 		PickFirstStage();
-		Play.Run("click 00");
+		PickFirstSupportNpc();
 		Commands.Wait(1.5f);
 		Play.Run("click BattleReadyUIManager.battleStartButton_");
 		GameFieldManager field = GameScene.Find<GameFieldManager>();
@@ -99,6 +108,26 @@ public class MissionTests
 	}
 
 	[Fact]
+	public void Job26_ASupportFriendGivesFriendPoints()
+	{
+		Play.StartServers();
+		Assert.Equal(0, Servers.Game.Accounts.Make(Play.NewName(), "pass1", 2, out long friendUid));
+		Account account = Play.StartInGame();
+		int friendPoint = account.avatar.friendPoint;
+		PickFirstStage();
+		Assert.True(GameScene.Find<SupportFriendUIManager>().bFreeList_);
+		Play.Run("click 00");
+		Commands.Wait(1.5f);
+		Play.Run("click BattleReadyUIManager.battleStartButton_");
+		GameFieldManager field = GameScene.Find<GameFieldManager>();
+		Play.Until(() => field.bStart_, 15f);
+
+		Assert.Equal(friendPoint + Accounts.FRIEND_USE_POINT, account.avatar.friendPoint);
+		Assert.Equal(account.avatar.friendPoint, GlobalManager.Instance.myAvatarInfo_g.friendPoint_);
+		Assert.NotNull(field.playerList_[4]);
+	}
+
+	[Fact]
 	public void Job27_TheBattleRunsUntilOneSideWins()
 	{
 		Play.StartInGame();
@@ -133,7 +162,7 @@ public class MissionTests
 	{
 		Account account = Play.StartInGame();
 		PickFirstStage();
-		Play.Run("click 00");
+		PickFirstSupportNpc();
 		Commands.Wait(1.5f);
 		account.avatar.stamina = 1;
 		Play.Run("click BattleReadyUIManager.battleStartButton_");
@@ -209,32 +238,28 @@ public class MissionTests
 		Play.Until(() => tutorial.dontControl_, 10f);
 		Play.Run("click TutorialUIControl.yesButton_");
 		GameFieldManager field = GameScene.Find<GameFieldManager>();
-		Play.Until(() => field.bStart_, 20f);
-		Play.Until(() => Text("TutorialUIControl.tutorialTitleText_") == "Tutorial 1/4", 5f);
+		Play.Until(() => field.bStart_ && Text("TutorialUIControl.tutorialTitleText_") == "Tutorial 1/4", 20f);
 		// Step 1 asks for a drag that moves a unit; the move marks its target (the drag's two-camera mapping is not stood in).
 		field.fieldUIManager_.SetTargetPositionEffect(field.playerList_[0].myTransform_.position);
 		Play.Run("click GameFieldUIManager.myUnitSlotButtons_[2]");
 		Play.Run("click GameFieldUIManager.myUnitSkillButton_");
 		Play.Run("click CommandUIControl.commandButton_[0]");
 		Assert.Equal(4, tutorial.currentStep_);
-		Play.Until(() => Commands.Find("TutorialUIControl.confirmButton_", 0) != null && !field.bStart_, 90f);
+		Play.Until(() => !field.bStart_, 90f);
+		Commands.Wait(3f);
+		Assert.Equal("Tutorial reward", Text("TutorialUIControl.rewardTitleText_"));
 		Play.Run("click TutorialUIControl.confirmButton_");
-		Play.Until(() => Engine.LoadedScene == "SceneTitle");
 		Assert.Equal(1, PlayerPrefs.GetInt("IsPlayedTutorial"));
+		Assert.Equal(1, PlayerPrefs.GetInt("IsTutorialReward"));
+	}
 
-		string name = Play.NewName();
-		Commands.Wait(2.5f);
-		foreach (string command in new[] { "click TitleUIManager.startButton_", "click TitleUIManager.severSelect1Button_",
-			"click TitleUIManager.slot1Button_", "click TitleUIManager.nationSelectConfirmButton_", "wait 1",
-			"type TitleUIManager.idText_ " + name, "type TitleUIManager.pwText_ pass1", "click TitleUIManager.generateButton_" })
-			Play.Run(command);
-		Play.Until(() => Commands.Find("DailyCheckPopup.dailyPopupTween_", 0) != null, 10f);
-		Play.Run("click DailyCheckPopup.dailyPopupButton_");
-		Play.Run("click TitleUIManager.dailyCheckButton_");
-		Play.Until(() => Engine.LoadedScene == "SceneGame");
-		Play.Until(() => PlayerPrefs.GetInt("IsTutorialReward") == 2, 5f);
-		Account account = Servers.Game.Accounts.FindByNickName(name);
+	[Fact]
+	public void Job29_TheTutorialRewardComesOnTheNextGameVisit()
+	{
+		Account account = Play.StartInGame(morePrefs: "IsTutorialReward\t1\n");
 		Assert.True(account.tutorialRewarded);
+		Assert.Equal(2, PlayerPrefs.GetInt("IsTutorialReward"));
 		Assert.Equal(account.avatar.cash, GlobalManager.Instance.myAvatarInfo_g.cash_);
+		Assert.Equal(ALREADY_REWARDED, Servers.Game.Accounts.TutorialReward(account));
 	}
 }

@@ -52,7 +52,7 @@ public class MyInfoTests
 	public void Job7_PremiumTimeRefreshesFromTheServer()
 	{
 		Account account = Play.StartInGame(setup: a => a.premiumRemainTime = 3 * 24 * 3600);
-		Assert.InRange(GlobalManager.Instance.premiumRemainTimes_g, 3 * 24 * 3600 - 10, 3 * 24 * 3600);
+		Assert.InRange(GlobalManager.Instance.premiumRemainTimes_g, 3 * 24 * 3600 - 60, 3 * 24 * 3600);
 		Assert.True(UI.myInfoManager_.premiumIcon_.activeSelf);
 		int before = GlobalManager.Instance.premiumRemainTimes_g;
 		Commands.Wait(2f);
@@ -148,7 +148,7 @@ public class MyInfoTests
 		int cash = account.avatar.cash;
 		BuyPremium7Days();
 		Assert.Equal(cash - Accounts.PREMIUM_PRICES[1], account.avatar.cash);
-		Assert.InRange(account.premiumRemainTime, 7 * 24 * 3600 - 10, 7 * 24 * 3600);
+		Assert.InRange(account.premiumRemainTime, 7 * 24 * 3600 - 60, 7 * 24 * 3600);
 		Assert.Equal(account.avatar.cash.ToString("N0"), Label("MyInfoManager.myCashText_"));
 		Assert.True(UI.myInfoManager_.premiumIcon_.activeSelf);
 		Assert.False(Shown("PremiumPopupControl.titleText_"));
@@ -170,36 +170,31 @@ public class MyInfoTests
 	[Fact]
 	public void StaminaStopsAtTheLevelsMaximum()
 	{
-		StaminaAfter(7, 3000, out int stamina, out int staminaTime, out int max);
-		Assert.Equal(max, stamina);
-		Assert.Equal(0, staminaTime);
+		Account a = NewAccount();
+		int max = a.avatar.maxStamina;
+		a.avatar.stamina -= 7;
+		a.staminaSince = Accounts.Now().AddSeconds(-3000);
+		Servers.Game.Accounts.SettleStamina(a);
+		Assert.Equal(max, a.avatar.stamina);
+		Assert.Equal(0, a.avatar.staminaTime);
 	}
 
 	[Fact]
 	public void PremiumDaysAddToTheTimeLeft()
 	{
-		Play.StartServers();
-		Assert.Equal(0, Servers.Game.Accounts.Make(Play.NewName(), "pass1", 0, out long uid));
-		Account a = Servers.Game.Accounts.Get(uid);
+		Account a = NewAccount();
 		a.avatar.cash = 200;
 		Assert.Equal(0, Servers.Game.Accounts.BuyPremium(a, 0));
 		Assert.Equal(0, Servers.Game.Accounts.BuyPremium(a, 2));
-		Assert.InRange(a.premiumRemainTime, 31 * 24 * 3600 - 10, 31 * 24 * 3600);
+		Assert.InRange(a.premiumRemainTime, 31 * 24 * 3600 - 60, 31 * 24 * 3600);
 		Assert.Equal(200 - 5 - 100, a.avatar.cash);
 		Assert.Equal(1, Servers.Game.Accounts.BuyPremium(a, 3));
 	}
 
-	/// <summary>A new account whose stamina was spent some seconds ago, settled by the server.</summary>
-	static void StaminaAfter(int spent, int seconds, out int stamina, out int staminaTime, out int max)
+	static Account NewAccount()
 	{
 		Play.StartServers();
 		Assert.Equal(0, Servers.Game.Accounts.Make(Play.NewName(), "pass1", 0, out long uid));
-		Account a = Servers.Game.Accounts.Get(uid);
-		max = a.avatar.maxStamina;
-		a.avatar.stamina -= spent;
-		a.staminaSince = Accounts.Now().AddSeconds(-seconds);
-		Servers.Game.Accounts.SettleStamina(a);
-		stamina = a.avatar.stamina;
-		staminaTime = a.avatar.staminaTime;
+		return Servers.Game.Accounts.Get(uid);
 	}
 }

@@ -33,7 +33,7 @@ public static class Play
 			if (Servers.Game == null) Servers.Start(GameServer.DEFAULT_PORT, NoticeServer.DEFAULT_PORT);
 	}
 
-	public static string NewName() { return "Hero" + (++nameCount_) + DateTime.Now.Second; }
+	public static string NewName() { return "Hero" + (++nameCount_) + "s" + DateTime.Now.Second; }
 
 	/// <summary>Runs a command that answers nothing (a click on an active object, a wait...).</summary>
 	public static void Run(string command)
@@ -44,16 +44,17 @@ public static class Play
 
 	/// <summary>
 	/// A new account (made on the server, its UID saved, the tutorial played), started as the Player starts
-	/// and logged in from the title to the game scene's main menu; setup may change the account before the login.
+	/// and logged in from the title to the game scene's main menu; setup may change the account before the login,
+	/// morePrefs adds saved PlayerPrefs lines ("Key\tvalue\n").
 	/// </summary>
-	public static Account StartInGame(int nation = 0, Action<Account> setup = null)
+	public static Account StartInGame(int nation = 0, Action<Account> setup = null, string morePrefs = "")
 	{
 		StartServers();
 		string name = NewName();
 		Assert.Equal(0, Servers.Game.Accounts.Make(name, "pass1", nation, out long uid));
 		setup?.Invoke(Servers.Game.Accounts.Get(uid));
 		string prefs = Path.GetTempFileName();
-		File.WriteAllText(prefs, "IsPlayedTutorial\t1\nUID\t" + uid + "\n");
+		File.WriteAllText(prefs, "IsPlayedTutorial\t1\nUID\t" + uid + "\n" + morePrefs);
 		Environment.SetEnvironmentVariable("PLAYERPREFS_PATH", prefs);
 		Start(keepPrefs: true);
 		Until(() => Engine.LoadedScene == "SceneTitle");

@@ -29,7 +29,14 @@ public class WorldTests
 	static void OpenCastle(int state, int castleId)
 	{
 		Play.Run("click WorldMainUIManager.slotButtons_[1]");
+		PickCastle(state, castleId);
+	}
+
+	/// <summary>A castle on its state's map, from the world map.</summary>
+	static void PickCastle(int state, int castleId)
+	{
 		Play.Until(() => Commands.Find("WorldMapUIControl.stateButton_[" + (state - 1) + "]", 0) != null, 5f);
+		Commands.Wait(0.6f);
 		Play.Run("click WorldMapUIControl.stateButton_[" + (state - 1) + "]");
 		Play.Until(() => Commands.Find("WorldStateMapUIControl.castleButtons_[" + (castleId - 1) + "]", 0) != null, 5f);
 		Commands.Wait(0.6f);
@@ -81,10 +88,25 @@ public class WorldTests
 	}
 
 	[Fact]
-	public void Job34_GuardDeployAndReinforcement()
+	public void Job34_CorpsAndGuardDeploy_Reinforcement_CastleAttackWonTakesTheCastle()
 	{
 		Account account = Play.StartInGame();
+		Assert.Equal(1, Accounts.Castle(4).nation);
 		OpenWorld();
+
+		// The world corps: the third place emptied.
+		Play.Run("click WorldMainUIManager.sideButtonObj_");
+		Play.Until(() => Commands.Find("WorldTeamFormationUIControl.disableGeneralButton_[2]", 0) != null, 5f);
+		Commands.Wait(0.6f);
+		Play.Run("click WorldTeamFormationUIControl.disableGeneralButton_[2]");
+		Play.Until(() => account.worldTeams[0].generalDbIds[2] == 0, 5f);
+		Commands.Wait(0.6f);
+		Assert.Equal(0, GlobalManager.Instance.myAvatarInfo_g.worldTeamFormations_[0].generalDbIds_[2]);
+		Assert.NotEqual(0, account.worldTeams[0].generalDbIds[0]);
+		Play.Run("click WorldTeamFormationUIControl.leftSideButton_");
+		Commands.Wait(1f);
+
+		// A guard posted at a castle of the nation, and a backup corps called there.
 		OpenCastle(1, 2);
 		CastleButton(3);
 		Play.Run("click CastleAttackUIControl.defenseDepolyButton_");
@@ -93,22 +115,19 @@ public class WorldTests
 		Assert.Contains(account, Accounts.Castle(2).guards);
 		Assert.Equal(2, GlobalManager.Instance.myAvatarInfo_g.currentPostCastleIndex_);
 		Play.Run("click PopupControl.onlyConfirmButton_");
-
 		int backups = Accounts.Castle(2).backups;
 		Play.Run("click CastleAttackUIControl.callHelpCorpsButton_");
 		Commands.Wait(1f);
 		Assert.Equal(backups + 1, Accounts.Castle(2).backups);
 		Assert.Equal(Accounts.REINFORCEMENTS_A_DAY - 1, account.avatar.worldCorpsReinforcementCnt);
 		Assert.EndsWith(": " + (Accounts.REINFORCEMENTS_A_DAY - 1), Shown("CastleAttackUIControl.helpCorpsCntText_"));
-	}
+		Play.Run("click PopupControl.onlyConfirmButton_");
+		Play.Run("click CastleAttackUIControl.closeButton_");
+		Commands.Wait(0.6f);
 
-	[Fact]
-	public void Job34_CastleAttackBattleWonTakesTheCastle()
-	{
-		Account account = Play.StartInGame();
-		Assert.Equal(1, Accounts.Castle(4).nation);
-		OpenWorld();
-		OpenCastle(2, 4);
+		// The attack on another nation's castle, its battle won.
+		Play.Run("click WorldStateMapUIControl.backButton_");
+		PickCastle(2, 4);
 		CastleButton(3);
 		Play.Until(() => Commands.Find("BattleReadyUIManager.battleStartButton_", 0) != null, 5f);
 		Commands.Wait(0.5f);
@@ -129,7 +148,11 @@ public class WorldTests
 	[Fact]
 	public void Job35_InternalAffairsRaiseTheCastle_AndTheRanksShowTheServersOfficers()
 	{
-		Account account = Play.StartInGame(setup: a => a.avatar.worldTotalRankPoint = 1000000);
+		Account account = Play.StartInGame(setup: a =>
+		{
+			a.avatar.worldTotalRankPoint = 1000000;
+			a.avatar.worldWeekRankPoint = 1000000;
+		});
 		OpenWorld();
 		OpenCastle(1, 3);
 		CastleButton(4);
@@ -158,7 +181,18 @@ public class WorldTests
 		WorldRankListInfo first = GlobalManager.Instance.worldNationRankList_g[0];
 		Assert.Equal(account.avatar.nickName, first.name_);
 		Assert.Equal(1, first.rankId_);
+		Assert.Equal(1, GlobalManager.Instance.myAvatarInfo_g.worldRankId_);
 		Assert.Contains(Commands.Show().Split('\n'), line => line.EndsWith(": " + account.avatar.nickName));
+
+		// The nation mission rank, from the missions' nation tab: the nation's best, the account first.
+		Play.Run("click GameUIManager.hudMenuButtons_[0]");
+		Commands.Wait(1.5f);
+		Play.Run("click MenuMainUIManager.menuButtons_[3]");
+		Play.Until(() => Commands.Find("MenuMissionUIManager.sideButtonObj_", 0) != null, 5f);
+		Commands.Wait(1f);
+		Play.Run("click MenuMissionUIManager.sideButtonObj_");
+		Play.Until(() => Shown("NationRankUIControl.bottomText_") == "[00FF00]1,000,000", 5f);
+		Assert.EndsWith(" 1,000,000", Shown("NationRankUIControl.rankSlotTexts_[0]"));
 	}
 
 	[Fact]
@@ -211,6 +245,7 @@ public class WorldTests
 	[Fact]
 	public void Job37_FriendlyMatchWithAFriendRunsToItsEnd()
 	{
+		Play.StartServers();
 		Account friend = NewAccount(Accounts, 1);
 		Account account = Play.StartInGame(setup: a =>
 		{
@@ -220,6 +255,7 @@ public class WorldTests
 		OpenWorld();
 		Play.Run("click WorldMainUIManager.slotButtons_[4]");
 		Play.Until(() => Commands.Find("SupportFriendListManager.supportItem_(Clone)", 0) != null, 5f);
+		Commands.Wait(0.2f);
 		Play.Run("click SupportFriendListManager.supportItem_(Clone)");
 		Play.Until(() => Commands.Find("BattleReadyUIManager.battleStartButton_", 0) != null, 5f);
 		Commands.Wait(0.5f);
