@@ -9,8 +9,8 @@ namespace CsProtoBuf.ClientMessage
 		///          mission level: the enemy and what it drops)
 		public const ushort QUEST_START				= 0x0501;
 		/// request: result DWORD (1 win, 0 loss or give-up)
-		/// reply:   result BYTE (NOT_PLAYING when no quest was started), then always: win BYTE,
-		///          money DWORD, totalExp DWORD, level DWORD, stamina DWORD (the account after the
+		/// reply:   result BYTE (NOT_PLAYING when no quest was started), win BYTE (a loss changes
+		///          nothing), money DWORD, totalExp DWORD, level DWORD, stamina DWORD (the account after the
 		///          rewards), generalCount BYTE, GeneralData x generalCount, itemCount BYTE,
 		///          ItemData x itemCount (the drops)
 		public const ushort QUEST_END				= 0x0502;

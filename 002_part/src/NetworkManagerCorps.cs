@@ -188,8 +188,8 @@ public partial class NetworkManager
 				}
 				return true;
 			case MsgType.CORPS_EXPANSION:
+				// No screen waits for it: the team count shows when the formation opens again.
 				SetAvatarInfo(AvatarData.Read(buffer));
-				CallHandler("RecvCorpsExpansionSuccess", (int)result);
 				return true;
 			case MsgType.GENERAL_GROWUP:
 				if (ok)

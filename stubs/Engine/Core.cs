@@ -436,11 +436,14 @@ namespace UnityEngine
 		{
 			var found = new List<Component>();
 			foreach (var kv in byType_)
-				if (type.IsAssignableFrom(kv.Key)) found.AddRange(kv.Value);
+				if (type.IsAssignableFrom(kv.Key)) found.AddRange(kv.Value.Where(c => !c.destroyed_));
 			return found;
 		}
 		internal static IEnumerable<Type> Types { get { return byType_.Keys.ToArray(); } }
-		internal static List<Component> ExactInstances(Type type) { return byType_.TryGetValue(type, out List<Component> list) ? list : null; }
+		internal static IEnumerable<Component> ExactInstances(Type type)
+		{
+			return byType_.TryGetValue(type, out List<Component> list) ? list.Where(c => !c.destroyed_) : Enumerable.Empty<Component>();
+		}
 		internal static IEnumerable<GameObject> Tagged(string tag) { return byTag_.TryGetValue(tag, out List<GameObject> list) ? list.ToArray() : new GameObject[0]; }
 
 		internal static void Added(Component c)
@@ -651,10 +654,7 @@ namespace UnityEngine
 			timers_.RemoveAll(t => t.owner == c);
 			coroutines_.RemoveAll(r => r.owner_ == c);
 			c.destroyed_ = true;
-			// From the end: what is destroyed is mostly what was made last (list rows), and the lists are long.
-			List<Component> instances = byType_[c.GetType()];
-			int index = instances.LastIndexOf(c);
-			if (index >= 0) instances.RemoveAt(index);
+			destroyedCount_++;
 		}
 
 		internal static AsyncOperation LoadScene(string name)
@@ -669,9 +669,18 @@ namespace UnityEngine
 		{
 			foreach (GameObject go in Objects.ToArray())
 				if (!go.dontDestroy_ && go.transform.parent == null) DestroyNow(go);
+			Compact();
 			LoadedScene = scene;
 			Debug.Log("Loading scene " + scene);
 			if (SceneBuilder == null || !SceneBuilder(scene)) Debug.LogError("No scene named " + scene + " in the scene table");
+		}
+
+		/// <summary>Destroyed objects and components are dropped from the registries now and then, not one by one.</summary>
+		static void Compact()
+		{
+			objects_.RemoveAll(g => g.destroyed_);
+			foreach (List<Component> list in byType_.Values) list.RemoveAll(c => c.destroyed_);
+			destroyedCount_ = 0;
 		}
 
 		static IEnumerable<MonoBehaviour> Live()
@@ -716,11 +725,7 @@ namespace UnityEngine
 				DestroyNow(d.Key);
 			}
 			Input.EndFrame();
-			if (destroyedCount_ > 1000)
-			{
-				objects_.RemoveAll(g => g.destroyed_);
-				destroyedCount_ = 0;
-			}
+			if (destroyedCount_ > 1000) Compact();
 			if (pendingScene_ != null)
 			{
 				string scene = pendingScene_;

@@ -84,8 +84,7 @@ namespace UnityEngine
 		/// <summary>The scene's existing instance of a type, active or not.</summary>
 		public static Component FindInstance(Type type)
 		{
-			List<Component> list = Engine.ExactInstances(type);
-			return list != null && list.Count > 0 ? list[0] : null;
+			return Engine.ExactInstances(type).FirstOrDefault();
 		}
 	}
 }

@@ -228,14 +228,21 @@ public class CorpsTests
 	}
 
 	[Fact]
-	public void Job19_EquipPutsTheItemInItsSlot()
+	public void Job19_EquipFromTheFullInfoPutsTheItemInItsSlot()
 	{
 		Account account = Play.StartInGame();
-		var g = account.generals[0];
+		var g = account.generals[1];
 		var item = account.items[0];
-		Net().SendItemEquip(g.dbId, item.dbId);
-		Reply();
+		OpenGeneral(g.dbId);
+		Play.Run("click GeneralInfoRemakeControl.equipItemButtonObj_[0]");
+		Commands.Wait(1f);
+		Play.Run("click " + Engine.Objects.First(o => o.activeInHierarchy && o.GetComponents<ItemFormationListItemControl>().Any(h => h.itemDbId_ == item.dbId)).name);
+		Commands.Wait(1f);
+		Play.Run("click ItemEquipPopupControl.confirmButton_");
+		Commands.Wait(2f);
 		Assert.Equal(g.dbId, item.usedGeneralDbId);
+		Assert.Equal(item.dbId, GlobalManager.Instance.GetGeneralUnitInfo(g.dbId).equipItemInfos_[0].dbId_);
+		Assert.Equal("Short Sword", Label("GeneralInfoRemakeControl.equipItemNameText_[0]"));
 	}
 
 	[Fact]
@@ -269,15 +276,17 @@ public class CorpsTests
 	[Fact]
 	public void Job22_SlotClearTakesTheItemOffForCash()
 	{
-		Account account = Play.StartInGame();
+		Account account = Play.StartInGame(0, a => a.items[0].usedGeneralDbId = a.generals[1].dbId);
 		var item = account.items[0];
-		var g = account.generals[0];
-		item.usedGeneralDbId = g.dbId;
-		int cash = account.avatar.cash;
-		Net().SendItemSlotClear(g.dbId, item.dbId);
-		Reply();
+		OpenGeneral(account.generals[1].dbId);
+		Assert.Equal("Short Sword", Label("GeneralInfoRemakeControl.equipItemNameText_[0]"));
+		Play.Run("click GeneralInfoRemakeControl.equipItemOffButtonObj_[0]");
+		Play.Run("click PopupControl.confirmButton_");
+		Commands.Wait(1f);
 		Assert.Equal(0, item.usedGeneralDbId);
-		Assert.Equal(cash - 1, account.avatar.cash);
+		Assert.Equal(54, account.avatar.cash);
+		Assert.Null(GlobalManager.Instance.GetGeneralUnitInfo(account.generals[1].dbId).equipItemInfos_[0]);
+		Assert.Equal("54", Label("MyInfoManager.myCashText_"));
 	}
 
 	[Fact]

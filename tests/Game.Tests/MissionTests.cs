@@ -229,6 +229,24 @@ public class MissionTests
 	}
 
 	[Fact]
+	public void Rule_ARetryAfterALossCostsCashAndRestartsTheBattle()
+	{
+		Account account = Play.StartInGame();
+		int cash = account.avatar.cash;
+		GameFieldManager field = StartFirstStage();
+		foreach (UnitControl unit in field.playerList_.Where(u => u != null))
+			unit.unitInfo_.troopsPoint_ = 0;
+		Commands.Wait(3f);
+		Play.Run("click ContinueUIControl.confirmButton_");
+		Play.Until(() => field.bStart_, 15f);
+
+		Assert.Equal(cash - Accounts.RETRY_CASH, account.avatar.cash);
+		Assert.Equal(account.avatar.cash, GlobalManager.Instance.myAvatarInfo_g.cash_);
+		Assert.Contains(field.playerList_, u => u != null && u.unitInfo_.troopsPoint_ > 0);
+		Assert.NotNull(account.playing);
+	}
+
+	[Fact]
 	public void Job29_ANewInstallPlaysTheTutorialToItsReward()
 	{
 		Play.StartServers();
@@ -249,6 +267,7 @@ public class MissionTests
 		Commands.Wait(3f);
 		Assert.Equal("Tutorial reward", Text("TutorialUIControl.rewardTitleText_"));
 		Play.Run("click TutorialUIControl.confirmButton_");
+		Play.Until(() => Engine.LoadedScene == "SceneTitle");
 		Assert.Equal(1, PlayerPrefs.GetInt("IsPlayedTutorial"));
 		Assert.Equal(1, PlayerPrefs.GetInt("IsTutorialReward"));
 	}

@@ -274,9 +274,12 @@ public class WorldTests
 	const byte SUCCESS = 0, FAIL = 1, INVALID_NAME = 6, NOT_ENOUGH_CASH = 7, NOT_ENOUGH_MONEY = 8;
 	const byte NOT_YET = 3, TIME_OVER = 4, IN_TRUCE = 10;
 
+	static int accountCount_;
+
+	/// <summary>An account of its own name ("Ally" and a number: the game's test accounts are named "Hero...").</summary>
 	static Account NewAccount(Accounts accounts, int nation = 0)
 	{
-		Assert.Equal(SUCCESS, accounts.Make(Play.NewName(), "pass1", nation, out long uid));
+		Assert.Equal(SUCCESS, accounts.Make("Ally" + (++accountCount_), "pass1", nation, out long uid));
 		return accounts.Get(uid);
 	}
 
