@@ -30,12 +30,25 @@ public static partial class GameScene
 			item.AddComponent<CardDeckControl>().itemEventHandler_ = item.AddComponent<ScrollItemEventHandler>();
 		}
 
+		// The card prefab of the team formation's general list: the card and its click handler on its own object
+		// (its clones list the generals; a clone's card gets a fresh placeholder handler, so a click carries no id).
+		GameObject prefab = Find<GeneralScrollListManager>().generalItem_;
+		prefab.AddComponent<CardDeckControl>().itemEventHandler_ = prefab.AddComponent<ScrollItemEventHandler>();
+
 		// The item list of the equip screen: its rows under its wrap content.
 		var items = Find<ItemFormationScrollListManagerEx>();
 		foreach (GameObject row in items.itemObj_)
 		{
 			row.transform.SetParent(items.generalWrapContent_.transform, false);
 			row.AddComponent<ItemFormationListItemControl>();
+		}
+
+		// The item list of item build-up and item sale: its rows under its wrap content, each with its click handler.
+		var manage = Find<ItemManageScrollListManagerEx>();
+		foreach (GameObject row in manage.itemObj_)
+		{
+			row.transform.SetParent(manage.generalWrapContent_.transform, false);
+			row.AddComponent<ItemManageListItemControl>();
 		}
 	}
 

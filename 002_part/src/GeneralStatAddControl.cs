@@ -298,7 +298,7 @@ public class GeneralStatAddControl : MonoBehaviour {
 
 			// Follows the reset with a setting of all zeros. Its reply goes through
 			// RecvAbilitySettingSuccess, which writes the values back and refreshes the labels.
-			corpUIManager_.gameUIManager_.networkManager_.SendAbilitySetting(selectedUnitInfo_.dbId_, (ushort)levelPoint_[0], (ushort)levelPoint_[1], (ushort)levelPoint_[2], (ushort)levelPoint_[3], (ushort)levelPoint_[4], (ushort)selectedUnitInfo_.levelRemainPoint_);
+			corpUIManager_.gameUIManager_.networkManager_.SendAbilitySetting(selectedUnitInfo_.dbId_, (ushort)levelPoint_[0], (ushort)levelPoint_[1], (ushort)levelPoint_[2], (ushort)levelPoint_[3], (ushort)levelPoint_[4], (ushort)remainPoint_);
 		}
 
 	}

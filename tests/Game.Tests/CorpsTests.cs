@@ -73,21 +73,28 @@ public class CorpsTests
 	}
 
 	[Fact]
-	public void Job11_DeployTeamSelectAndExpansion()
+	public void Job11_RemoveTeamSelectAndExpansion()
 	{
-		Account account = Play.StartInGame();
+		Account account = Play.StartInGame(0, a => a.teams[1].generalDbIds[0] = a.generals[1].dbId);
 		long third = account.teams[0].generalDbIds[2];
-		Net().SendGeneralDepoly(third, 0, 1, 3);
+		const string slots = "TeamFormationUIManager.teamFormationSlots_[0].";
+		Play.Run("click MenuMainUIManager.teamButton_");
+		Commands.Wait(1f);
+		Assert.Equal(third, GameScene.Find<TeamFormationUIManager>().teamFormationSlots_[0].slotGeneralDbIds_[2]);
+		Play.Run("click " + slots + "disableGeneralButton_[2]");
 		Reply();
 		Assert.Equal(0, account.teams[0].generalDbIds[2]);
 		Assert.Equal(0, GlobalManager.Instance.myAvatarInfo_g.teamFormations_[0].generalDbIds_[2]);
-		Net().SendGeneralDepoly(0, third, 2, 1);
-		Reply();
-		Assert.Equal(third, account.teams[1].generalDbIds[0]);
-		Net().SendTeamSelect(2);
+		Assert.Null(Commands.Find(slots + "disableGeneralButton_[2]", 0));
+		// The team picker: team 2 has a leader, so the server is asked to switch.
+		Play.Run("click TeamFormationUIManager.sideButtonObj_");
+		Play.Run("click " + GameScene.Find<TeamSelectControl>().teamSlotButton_[1].name);
 		Reply();
 		Assert.Equal(1, account.avatar.selectedTeamSlotIndex);
-		Net().SendCorpsExpansion();
+		Assert.Equal(account.generals[1].dbId, GameScene.Find<TeamFormationUIManager>().teamFormationSlots_[0].slotGeneralDbIds_[0]);
+		Commands.Wait(1f);
+		Play.Run("click " + slots + "expansionButton_");
+		Play.Run("click PopupControl.confirmButton_");
 		Reply();
 		Assert.Equal(4, account.avatar.teamSlotCnt);
 		Assert.Equal(4, GlobalManager.Instance.myAvatarInfo_g.teamSlotCnt_);
@@ -174,35 +181,63 @@ public class CorpsTests
 	[Fact]
 	public void Job15_ClassChangeSpendsAMaterialOfTheSameGrade()
 	{
-		Account account = Play.StartInGame();
-		account.teams[0].generalDbIds[2] = account.worldTeams[0].generalDbIds[2] = 0;
-		var target = account.generals[0];
-		var material = account.generals[2];
-		bool sameGrade = Grade(target.generalId) == Grade(material.generalId);
-		int before = target.unitClass;
-		Net().SendChangeClass(target.dbId, 3, material.dbId, 0, 0, 0);
-		Reply();
-		Assert.Equal(sameGrade ? 3 : before, target.unitClass);
-		Assert.Equal(sameGrade, account.General(material.dbId) == null);
+		// Two grade-4 generals at their max grade: the target and its material.
+		Account account = Play.StartInGame(0, a => { Servers.Game.Accounts.GiveGeneral(a, 104); Servers.Game.Accounts.GiveGeneral(a, 193); });
+		var target = account.generals[3];
+		long material = account.generals[4].dbId;
+		Play.Run("click GameUIManager.hudMenuButtons_[1]");
+		Commands.Wait(1.5f);
+		Play.Run("click MenuCorpsUIManager.slotButtons_[0]");
+		Commands.Wait(1f);
+		Play.Run("click MenuCorpsUIManager.gradeFilterButtons_[3]");
+		Commands.Wait(1f);
+		Play.Run("click " + CardOf("CorpsList", target.dbId));
+		Commands.Wait(1f);
+		Play.Run("click GeneralInfoRemakeControl.classChangeButtonObj_");
+		Play.Run("click " + GameScene.Find<ClassChangePopupControl>().classChangeButton_[2].name);
+		Commands.Wait(1f);
+		Play.Run("click " + CardOf("0", material));
+		Play.Run("click ClassChangeUIControl.changeConfirmButtonObj_");
+		Play.Run("click PopupControl.confirmButton_");
+		Commands.Wait(5f);
+		Play.Run("click ClassChangeEventControl.backButton_");
+		Commands.Wait(1f);
+		Assert.Equal(3, target.unitClass);
+		Assert.Null(account.General(material));
+		Assert.Equal(3, GlobalManager.Instance.GetGeneralUnitInfo(target.dbId).unitClass_);
+		Assert.Null(GlobalManager.Instance.GetGeneralUnitInfo(material));
 	}
 
 	[Fact]
 	public void Job16_AbilityPointsSetAndReset()
 	{
-		Account account = Play.StartInGame();
+		// The grade-3 starter with the 20 points of its two grades above the first.
+		Account account = Play.StartInGame(0, a => a.generals[0].levelRemainPoint = 20);
 		var g = account.generals[0];
-		g.levelRemainPoint = 10;
-		Net().SendAbilitySetting(g.dbId, 3, 2, 0, 0, 0, 5);
-		Reply();
-		Assert.Equal(new[] { 3, 2, 0, 0, 0 }, g.levelPoint);
-		Assert.Equal(5, g.levelRemainPoint);
-		Net().SendAbilitySetting(g.dbId, 9, 9, 0, 0, 0, 5);
-		Reply();
-		Assert.Equal(3, g.levelPoint[0]);
-		Net().SendAbilityReset(g.dbId);
-		Reply();
-		Assert.Equal(10, g.levelRemainPoint);
+		Play.Run("click GameUIManager.hudMenuButtons_[1]");
+		Commands.Wait(1.5f);
+		Play.Run("click MenuCorpsUIManager.slotButtons_[0]");
+		Commands.Wait(1f);
+		Play.Run("click MenuCorpsUIManager.gradeFilterButtons_[2]");
+		Commands.Wait(1f);
+		Play.Run("click " + CardOf("CorpsList", g.dbId));
+		Commands.Wait(1f);
+		Play.Run("click GeneralInfoRemakeControl.addButtonObj_");
+		Commands.Wait(0.5f);
+		Play.Run("click GeneralStatAddControl.plusPointButton[0]");
+		Commands.Wait(0.6f);
+		Play.Run("click GeneralStatAddControl.plusPointButton[1]");
+		Commands.Wait(0.6f);
+		Assert.Equal(new[] { 1, 1, 0, 0, 0 }, g.levelPoint);
+		Assert.Equal(18, g.levelRemainPoint);
+		Assert.EndsWith(": 18", Label("GeneralStatAddControl.remainPoint"));
+		// The reset button: the points come back.
+		Play.Run("click GeneralStatAddControl.confirmButton");
+		Commands.Wait(1f);
 		Assert.Equal(0, g.levelPoint.Sum());
+		Assert.Equal(20, g.levelRemainPoint);
+		Assert.Equal(20, GlobalManager.Instance.GetGeneralUnitInfo(g.dbId).levelRemainPoint_);
+		Assert.EndsWith(": 20", Label("GeneralStatAddControl.remainPoint"));
 	}
 
 	[Fact]
@@ -245,32 +280,61 @@ public class CorpsTests
 		Assert.Equal("Short Sword", Label("GeneralInfoRemakeControl.equipItemNameText_[0]"));
 	}
 
+	/// <summary>Corps menu, then the menu's slot (1 item build-up, 3 item sale): its item list.</summary>
+	static void OpenItems(int slot)
+	{
+		Play.Run("click GameUIManager.hudMenuButtons_[1]");
+		Commands.Wait(1.5f);
+		Play.Run("click MenuCorpsUIManager.slotButtons_[" + slot + "]");
+		Commands.Wait(1f);
+	}
+
+	/// <summary>The click on the active item list row that shows the item (rows of several lists share names).</summary>
+	static string ItemRow(long dbId)
+	{
+		var active = Engine.Objects.Where(g => g.activeInHierarchy).ToList();
+		GameObject row = active.First(g => g.GetComponents<ItemManageListItemControl>().Any(c => c.itemDbId_ == dbId));
+		return "click " + row.name + " " + active.Where(g => g.name == row.name).ToList().IndexOf(row);
+	}
+
 	[Fact]
 	public void Job20_ItemBuildUpRaisesTheItemForMoney()
 	{
 		Account account = Play.StartInGame();
 		var item = account.items[0];
-		int money = account.avatar.money;
-		Net().SendItemBuildUp(item.dbId, 1);
-		Reply();
+		OpenItems(1);
+		Play.Run(ItemRow(item.dbId));
+		Commands.Wait(1f);
+		Assert.Equal("+ 0", Label("ItemBuildUpUIControl.currentBuildUpText_"));
+		// No stones: refused, nothing changes.
+		Play.Run("click ItemBuildUpUIControl.buildUpConfirmButtonObj_");
+		Commands.Wait(1.5f);
+		Assert.Equal(0, item.buildUp);
+		Play.Run("click ItemBuildUpUIControl.allBuyButtonObj_");
+		Play.Run("click PopupControl.confirmButton_");
+		Commands.Wait(5f);
 		Assert.Equal(1, item.buildUp);
-		Assert.Equal(money - 1000, account.avatar.money);
+		Assert.Equal(10000 - 1000, account.avatar.money);
+		Assert.Equal("+ 1", Label("ItemBuildUpUIControl.currentBuildUpText_"));
+		Assert.Equal("9,000", Label("MyInfoManager.myMoneyText_"));
 	}
 
 	[Fact]
-	public void Job21_ItemSaleRefusesAnEquippedItem()
+	public void Job21_ItemSaleSellsThePickedItem()
 	{
 		Account account = Play.StartInGame();
-		account.items[0].usedGeneralDbId = account.generals[0].dbId;
-		Net().SendItemSell(account.items[0].dbId, 0, 0, 0, 0, 0, 0, 0, 0, 0);
-		Reply();
-		Assert.Equal(3, account.items.Count);
-		long sold = account.items[1].dbId;
-		int money = account.avatar.money;
-		Net().SendItemSell(sold, 0, 0, 0, 0, 0, 0, 0, 0, 0);
-		Reply();
-		Assert.Null(account.Item(sold));
-		Assert.True(account.avatar.money > money);
+		var item = account.items[0];
+		OpenItems(3);
+		Play.Run(ItemRow(item.dbId));
+		Assert.Equal("1/10", Label("ItemSaleUIManager.selectedItemCntText_"));
+		Play.Run("click ItemSaleUIManager.saleButtonObj_");
+		Play.Run("click PopupControl.confirmButton_");
+		Commands.Wait(1f);
+		Assert.Null(account.Item(item.dbId));
+		Assert.True(account.avatar.money > 10000);
+		Assert.Equal(account.avatar.money.ToString("N0"), Label("MyInfoManager.myMoneyText_"));
+		Assert.Null(GlobalManager.Instance.GetMyItemInfo(item.dbId));
+		Assert.Equal("0/10", Label("ItemSaleUIManager.selectedItemCntText_"));
 	}
 
 	[Fact]

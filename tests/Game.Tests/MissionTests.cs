@@ -246,6 +246,141 @@ public class MissionTests
 		Assert.NotNull(account.playing);
 	}
 
+	// The battle rules, through the field's own units: damage and defence, a skill's effect, the auto play's
+	// return order, the gate and base conditions. No frame runs between two calls of a test, so a hit's
+	// effect is the hit's alone.
+
+	/// <summary>The enemy with the most troops of a first-tier class (the class table's same-class rows are 1:1).</summary>
+	static UnitControl FirstTierEnemy(GameFieldManager field)
+	{
+		return field.enemyList_.Where(u => u != null && u.unitInfo_.unitClass_ <= GlobalScript.UNIT_CLASS_CHOCO)
+			.OrderByDescending(u => u.unitInfo_.troopsPoint_).First();
+	}
+
+	static void Hit(UnitControl unit, int attack, int attackerClass, bool noDefence = false)
+	{
+		unit.HitMeleDamage(attack, unit.myTransform_.position, false, 0, 1, attackerClass, noDefence);
+	}
+
+	[Fact]
+	public void Rule_AMeleeHitTakesTheAttackLessTheDefenceAndAtLeastOne()
+	{
+		Play.StartInGame();
+		GameFieldManager field = StartFirstStage();
+		UnitControl enemy = FirstTierEnemy(field);
+		int unitClass = enemy.unitInfo_.unitClass_, defence = enemy.unitInfo_.meleDefensePoint_, troops = enemy.unitInfo_.troopsPoint_;
+		Assert.True(defence > 0 && troops > 500);
+
+		Hit(enemy, defence + 100, unitClass);
+		Assert.Equal(troops - 100, enemy.unitInfo_.troopsPoint_);
+		Hit(enemy, defence / 2, unitClass);
+		Assert.Equal(troops - 101, enemy.unitInfo_.troopsPoint_);
+		// A second-tier attacker of the same class doubles the damage; a hit that ignores defence takes it all.
+		Hit(enemy, defence + 100, unitClass + 5);
+		Assert.Equal(troops - 301, enemy.unitInfo_.troopsPoint_);
+		Hit(enemy, 100, unitClass, noDefence: true);
+		Assert.Equal(troops - 401, enemy.unitInfo_.troopsPoint_);
+	}
+
+	[Fact]
+	public void Rule_AGeneralsTroopsGrowAHundredALevel()
+	{
+		Play.StartInGame();
+		UnitStatusManagerScript status = GameScene.Find<UnitStatusManagerScript>();
+		GlobalManager global = GlobalManager.Instance;
+		int troops = global.myGeneralUnitList_g[0].maxTroopsPoint_;
+		Assert.True(troops + 1000 <= GlobalScript.MAX_TROOPS);
+
+		global.networkGeneralUnitList_g[0].level_ += 10;
+		status.SetMyGeneralUnitStatus();
+		Assert.Equal(troops + 1000, global.myGeneralUnitList_g[0].maxTroopsPoint_);
+		Assert.Equal(global.networkGeneralUnitList_g.Count, global.myGeneralUnitList_g.Count);
+	}
+
+	[Fact]
+	public void Rule_AnAegisSkillBlocksAllDamageUntilItEnds()
+	{
+		Play.StartInGame();
+		GameFieldManager field = StartFirstStage();
+		UnitControl enemy = FirstTierEnemy(field);
+		int unitClass = enemy.unitInfo_.unitClass_, defence = enemy.unitInfo_.meleDefensePoint_;
+		ActiveSkillInfo aegis = GlobalManager.Instance.GetActiveSkillInfo(GlobalScript.Active_Skill_Defense_8_Small);
+		field.activeSkillManager_.CreateActiveSkillDefenseType(aegis, enemy.unitInfo_, new System.Collections.Generic.List<UnitControl> { enemy });
+		int troops = enemy.unitInfo_.troopsPoint_;
+
+		Hit(enemy, defence + 100, unitClass);
+		Hit(enemy, 100, unitClass, noDefence: true);
+		Assert.Equal(troops, enemy.unitInfo_.troopsPoint_);
+		Assert.True(enemy.bSkillDefenseAllNoDemage_);
+		Play.Until(() => !enemy.bSkillDefenseAllNoDemage_, 10f);
+		troops = enemy.unitInfo_.troopsPoint_;
+		Hit(enemy, defence + 100, unitClass);
+		Assert.Equal(troops - 100, enemy.unitInfo_.troopsPoint_);
+	}
+
+	[Fact]
+	public void Rule_AutoPlaySendsAUnitUnderHalfItsTroopsBackToItsBase()
+	{
+		Play.StartInGame();
+		GameFieldManager field = StartFirstStage();
+		Play.Run("click CommandUIControl.commandButton_[0]");
+		Assert.True(field.unitManager_.isAutoPlay_);
+		// Two units behind their base, out of its supply range and of the enemy's: one under half its troops, one over.
+		UnitControl weak = field.playerList_[0], strong = field.playerList_[1];
+		BuildingControl home = field.playerBuildingList_.First(b => b.buildingType_ == GlobalScript.BUILDING_TYPE_Base);
+		Vector3 behind = home.myTransform_.position - new Vector3(0f, 0f, home.supplyRange_ + 3f);
+		foreach (UnitControl unit in new[] { weak, strong })
+		{
+			unit.myTransform_.position = behind;
+			unit.StopMove();
+		}
+		weak.unitInfo_.troopsPoint_ = weak.unitInfo_.maxTroopsPoint_ * 2 / 5;
+		strong.unitInfo_.troopsPoint_ = strong.unitInfo_.maxTroopsPoint_ * 3 / 5;
+		Commands.Wait(1f);
+
+		Assert.Equal(UnitControl.STATE_BACK, weak.unitBehaviourState_);
+		Assert.NotEqual(UnitControl.STATE_BACK, strong.unitBehaviourState_);
+	}
+
+	/// <summary>The buildings of a side of the given type, at least one, brought down on a running battle.</summary>
+	static void BringDown(GameFieldManager field, System.Collections.Generic.List<BuildingControl> buildings, int type)
+	{
+		// While the buildings stand, the battle goes on.
+		Commands.Wait(0.5f);
+		Assert.True(field.bStart_);
+		var fallen = buildings.Where(b => b.buildingType_ == type).ToList();
+		Assert.NotEmpty(fallen);
+		fallen.ForEach(b => b.buildingHP_ = 0);
+	}
+
+	[Fact]
+	public void Rule_TheEnemyGateFallingWinsTheBattle()
+	{
+		Account account = Play.StartInGame();
+		GameFieldManager field = StartFirstStage();
+		BringDown(field, field.enemyBuildingList_, GlobalScript.BUILDING_TYPE_Gate);
+		Commands.Wait(0.5f);
+
+		Assert.False(field.bStart_);
+		Assert.True(field.fieldUIManager_.battleWinImageTween_.gameObject.activeSelf);
+		Assert.Contains(field.enemyList_, u => u != null && u.unitInfo_.troopsPoint_ > 0);
+		Play.Until(() => account.questClears[0].Count == 1, 10f);
+	}
+
+	[Fact]
+	public void Rule_ThePlayerBaseFallingLosesTheBattle()
+	{
+		Play.StartInGame();
+		GameFieldManager field = StartFirstStage();
+		BringDown(field, field.playerBuildingList_, GlobalScript.BUILDING_TYPE_Base);
+		Commands.Wait(3f);
+
+		Assert.False(field.bStart_);
+		Assert.True(field.fieldUIManager_.battleLoseImageTween_.gameObject.activeSelf);
+		Assert.Contains(field.playerList_, u => u != null && u.unitInfo_.troopsPoint_ > 0);
+		Assert.True(field.fieldUIManager_.continueControl_.isShowContinue_);
+	}
+
 	[Fact]
 	public void Job29_ANewInstallPlaysTheTutorialToItsReward()
 	{
