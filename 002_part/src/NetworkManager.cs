@@ -110,6 +110,34 @@ public partial class NetworkManager : MonoBehaviour
 		Core.SendServerMsg(buffer);
 	}
 
+	/// <summary>A request with no body.</summary>
+	void SendRequest(ushort msgType)
+	{
+		OverlapBuff buffer = Core.GetBuffer();
+		buffer.InitMsg(msgType);
+		Send(buffer);
+	}
+
+	/// <summary>A request of LONGLONG values, in order.</summary>
+	void SendLongs(ushort msgType, params long[] values)
+	{
+		OverlapBuff buffer = Core.GetBuffer();
+		buffer.InitMsg(msgType);
+		foreach (long value in values)
+			buffer.AddLongLong(value);
+		Send(buffer);
+	}
+
+	/// <summary>A request of DWORD values, in order.</summary>
+	void SendDwords(ushort msgType, params long[] values)
+	{
+		OverlapBuff buffer = Core.GetBuffer();
+		buffer.InitMsg(msgType);
+		foreach (long value in values)
+			buffer.AddDword((uint)value);
+		Send(buffer);
+	}
+
 	void Update()
 	{
 		if (Core == null || Core.GetSocket() == null)
@@ -197,10 +225,7 @@ public partial class NetworkManager : MonoBehaviour
 
 	public void SendLogin(long uid)
 	{
-		OverlapBuff buffer = Core.GetBuffer();
-		buffer.InitMsg(MsgType.LOGIN);
-		buffer.AddLongLong(uid);
-		Send(buffer);
+		SendLongs(MsgType.LOGIN, uid);
 	}
 
 	void RecvLogin(OverlapBuff buffer)
@@ -238,9 +263,7 @@ public partial class NetworkManager : MonoBehaviour
 	/// </summary>
 	public void SendLoginEvent()
 	{
-		OverlapBuff buffer = Core.GetBuffer();
-		buffer.InitMsg(MsgType.LOGIN_EVENT);
-		Send(buffer);
+		SendRequest(MsgType.LOGIN_EVENT);
 	}
 
 	void RecvLoginEvent(OverlapBuff buffer)
@@ -285,10 +308,7 @@ public partial class NetworkManager : MonoBehaviour
 	// * 로그인 데이터: 아이템 -> 장수 -> 퀘스트 클리어 목록 -----
 	public void SendItemList(long lastItemDbId)
 	{
-		OverlapBuff buffer = Core.GetBuffer();
-		buffer.InitMsg(MsgType.ITEM_LIST);
-		buffer.AddLongLong(lastItemDbId);
-		Send(buffer);
+		SendLongs(MsgType.ITEM_LIST, lastItemDbId);
 	}
 
 	/// <summary>
@@ -337,10 +357,7 @@ public partial class NetworkManager : MonoBehaviour
 
 	public void SendGeneralList(long lastGeneralDbId)
 	{
-		OverlapBuff buffer = Core.GetBuffer();
-		buffer.InitMsg(MsgType.GENERAL_LIST);
-		buffer.AddLongLong(lastGeneralDbId);
-		Send(buffer);
+		SendLongs(MsgType.GENERAL_LIST, lastGeneralDbId);
 	}
 
 	/// <summary>

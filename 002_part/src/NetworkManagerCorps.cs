@@ -21,30 +21,17 @@ public partial class NetworkManager
 
 	public void SendTeamSelect(int teamIndex)
 	{
-		OverlapBuff buffer = Core.GetBuffer();
-		buffer.InitMsg(MsgType.TEAM_SELECT);
-		buffer.AddDword((uint)teamIndex);
-		Send(buffer);
+		SendDwords(MsgType.TEAM_SELECT, teamIndex);
 	}
 
 	public void SendCorpsExpansion()
 	{
-		OverlapBuff buffer = Core.GetBuffer();
-		buffer.InitMsg(MsgType.CORPS_EXPANSION);
-		Send(buffer);
+		SendRequest(MsgType.CORPS_EXPANSION);
 	}
 
 	public void SendGeneralGrowUp(long generalDbId, long spendDbId1, long spendDbId2, long spendDbId3, long spendDbId4, long spendDbId5)
 	{
-		OverlapBuff buffer = Core.GetBuffer();
-		buffer.InitMsg(MsgType.GENERAL_GROWUP);
-		buffer.AddLongLong(generalDbId);
-		buffer.AddLongLong(spendDbId1);
-		buffer.AddLongLong(spendDbId2);
-		buffer.AddLongLong(spendDbId3);
-		buffer.AddLongLong(spendDbId4);
-		buffer.AddLongLong(spendDbId5);
-		Send(buffer);
+		SendLongs(MsgType.GENERAL_GROWUP, generalDbId, spendDbId1, spendDbId2, spendDbId3, spendDbId4, spendDbId5);
 	}
 
 	public void SendGeneralGradeUp(long generalDbId, long spendGeneralDbId, int useCash)
@@ -95,36 +82,17 @@ public partial class NetworkManager
 
 	public void SendAbilityReset(long generalDbId)
 	{
-		OverlapBuff buffer = Core.GetBuffer();
-		buffer.InitMsg(MsgType.ABILITY_RESET);
-		buffer.AddLongLong(generalDbId);
-		Send(buffer);
+		SendLongs(MsgType.ABILITY_RESET, generalDbId);
 	}
 
 	public void SendGeneralSell(long dbId1, long dbId2, long dbId3, long dbId4, long dbId5, long dbId6, long dbId7, long dbId8, long dbId9, long dbId10)
 	{
-		OverlapBuff buffer = Core.GetBuffer();
-		buffer.InitMsg(MsgType.GENERAL_SELL);
-		buffer.AddLongLong(dbId1);
-		buffer.AddLongLong(dbId2);
-		buffer.AddLongLong(dbId3);
-		buffer.AddLongLong(dbId4);
-		buffer.AddLongLong(dbId5);
-		buffer.AddLongLong(dbId6);
-		buffer.AddLongLong(dbId7);
-		buffer.AddLongLong(dbId8);
-		buffer.AddLongLong(dbId9);
-		buffer.AddLongLong(dbId10);
-		Send(buffer);
+		SendLongs(MsgType.GENERAL_SELL, dbId1, dbId2, dbId3, dbId4, dbId5, dbId6, dbId7, dbId8, dbId9, dbId10);
 	}
 
 	public void SendItemEquip(long generalDbId, long itemDbId)
 	{
-		OverlapBuff buffer = Core.GetBuffer();
-		buffer.InitMsg(MsgType.ITEM_EQUIP);
-		buffer.AddLongLong(generalDbId);
-		buffer.AddLongLong(itemDbId);
-		Send(buffer);
+		SendLongs(MsgType.ITEM_EQUIP, generalDbId, itemDbId);
 	}
 
 	public void SendItemBuildUp(long itemDbId, int useCash)
@@ -138,28 +106,12 @@ public partial class NetworkManager
 
 	public void SendItemSell(long dbId1, long dbId2, long dbId3, long dbId4, long dbId5, long dbId6, long dbId7, long dbId8, long dbId9, long dbId10)
 	{
-		OverlapBuff buffer = Core.GetBuffer();
-		buffer.InitMsg(MsgType.ITEM_SELL);
-		buffer.AddLongLong(dbId1);
-		buffer.AddLongLong(dbId2);
-		buffer.AddLongLong(dbId3);
-		buffer.AddLongLong(dbId4);
-		buffer.AddLongLong(dbId5);
-		buffer.AddLongLong(dbId6);
-		buffer.AddLongLong(dbId7);
-		buffer.AddLongLong(dbId8);
-		buffer.AddLongLong(dbId9);
-		buffer.AddLongLong(dbId10);
-		Send(buffer);
+		SendLongs(MsgType.ITEM_SELL, dbId1, dbId2, dbId3, dbId4, dbId5, dbId6, dbId7, dbId8, dbId9, dbId10);
 	}
 
 	public void SendItemSlotClear(long generalDbId, long itemDbId)
 	{
-		OverlapBuff buffer = Core.GetBuffer();
-		buffer.InitMsg(MsgType.ITEM_SLOT_CLEAR);
-		buffer.AddLongLong(generalDbId);
-		buffer.AddLongLong(itemDbId);
-		Send(buffer);
+		SendLongs(MsgType.ITEM_SLOT_CLEAR, generalDbId, itemDbId);
 	}
 
 	/// <summary>Parses a reply of this area into GlobalManager and calls its handler; false when the id is not this area's.</summary>

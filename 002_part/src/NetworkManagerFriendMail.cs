@@ -10,10 +10,7 @@ public partial class NetworkManager
 {
 	public void SendFriendList(long lastFriendDbId)
 	{
-		OverlapBuff buffer = Core.GetBuffer();
-		buffer.InitMsg(MsgType.FRIEND_LIST);
-		buffer.AddLongLong(lastFriendDbId);
-		Send(buffer);
+		SendLongs(MsgType.FRIEND_LIST, lastFriendDbId);
 	}
 
 	public void SendFindFriend(string nickName)
@@ -26,67 +23,42 @@ public partial class NetworkManager
 
 	public void SendAddFriend(long friendUId)
 	{
-		OverlapBuff buffer = Core.GetBuffer();
-		buffer.InitMsg(MsgType.ADD_FRIEND);
-		buffer.AddLongLong(friendUId);
-		Send(buffer);
+		SendLongs(MsgType.ADD_FRIEND, friendUId);
 	}
 
 	public void SendFriendAccept(long friendDbId, long friendUId)
 	{
-		OverlapBuff buffer = Core.GetBuffer();
-		buffer.InitMsg(MsgType.FRIEND_ACCEPT);
-		buffer.AddLongLong(friendDbId);
-		buffer.AddLongLong(friendUId);
-		Send(buffer);
+		SendLongs(MsgType.FRIEND_ACCEPT, friendDbId, friendUId);
 	}
 
 	public void SendFriendDeny(long friendDbId, long friendUId)
 	{
-		OverlapBuff buffer = Core.GetBuffer();
-		buffer.InitMsg(MsgType.FRIEND_DENY);
-		buffer.AddLongLong(friendDbId);
-		buffer.AddLongLong(friendUId);
-		Send(buffer);
+		SendLongs(MsgType.FRIEND_DENY, friendDbId, friendUId);
 	}
 
 	public void SendFriendDel(long friendDbId, long friendUId)
 	{
-		OverlapBuff buffer = Core.GetBuffer();
-		buffer.InitMsg(MsgType.FRIEND_DEL);
-		buffer.AddLongLong(friendDbId);
-		buffer.AddLongLong(friendUId);
-		Send(buffer);
+		SendLongs(MsgType.FRIEND_DEL, friendDbId, friendUId);
 	}
 
 	public void SendFriendRecommendList()
 	{
-		OverlapBuff buffer = Core.GetBuffer();
-		buffer.InitMsg(MsgType.FRIEND_RECOMMEND_LIST);
-		Send(buffer);
+		SendRequest(MsgType.FRIEND_RECOMMEND_LIST);
 	}
 
 	public void SendMailList(long lastMailId)
 	{
-		OverlapBuff buffer = Core.GetBuffer();
-		buffer.InitMsg(MsgType.MAIL_LIST);
-		buffer.AddLongLong(lastMailId);
-		Send(buffer);
+		SendLongs(MsgType.MAIL_LIST, lastMailId);
 	}
 
 	public void SendMailGet(long mailId)
 	{
-		OverlapBuff buffer = Core.GetBuffer();
-		buffer.InitMsg(MsgType.MAIL_GET);
-		buffer.AddLongLong(mailId);
-		Send(buffer);
+		SendLongs(MsgType.MAIL_GET, mailId);
 	}
 
 	public void SendMailAllGet()
 	{
-		OverlapBuff buffer = Core.GetBuffer();
-		buffer.InitMsg(MsgType.MAIL_ALL_GET);
-		Send(buffer);
+		SendRequest(MsgType.MAIL_ALL_GET);
 	}
 
 	/// <summary>Parses a reply of this area into GlobalManager and calls its handler; false when the id is not this area's.</summary>

@@ -10,67 +10,42 @@ public partial class NetworkManager
 {
 	public void SendQuestStart(uint questId, int difficulty, int currentMastery, int missionType)
 	{
-		OverlapBuff buffer = Core.GetBuffer();
-		buffer.InitMsg(MsgType.QUEST_START);
-		buffer.AddDword(questId);
-		buffer.AddDword((uint)difficulty);
-		buffer.AddDword((uint)currentMastery);
-		buffer.AddDword((uint)missionType);
-		Send(buffer);
+		SendDwords(MsgType.QUEST_START, questId, difficulty, currentMastery, missionType);
 	}
 
 	public void SendQuestEnd(int result)
 	{
-		OverlapBuff buffer = Core.GetBuffer();
-		buffer.InitMsg(MsgType.QUEST_END);
-		buffer.AddDword((uint)result);
-		Send(buffer);
+		SendDwords(MsgType.QUEST_END, result);
 	}
 
 	public void SendQuestRetry()
 	{
-		OverlapBuff buffer = Core.GetBuffer();
-		buffer.InitMsg(MsgType.QUEST_RETRY);
-		Send(buffer);
+		SendRequest(MsgType.QUEST_RETRY);
 	}
 
 	public void SendSecretMissionTime()
 	{
-		OverlapBuff buffer = Core.GetBuffer();
-		buffer.InitMsg(MsgType.SECRET_MISSION_TIME);
-		Send(buffer);
+		SendRequest(MsgType.SECRET_MISSION_TIME);
 	}
 
 	public void SendAchievementList(int lastAchievementId)
 	{
-		OverlapBuff buffer = Core.GetBuffer();
-		buffer.InitMsg(MsgType.ACHIEVEMENT_LIST);
-		buffer.AddDword((uint)lastAchievementId);
-		Send(buffer);
+		SendDwords(MsgType.ACHIEVEMENT_LIST, lastAchievementId);
 	}
 
 	public void SendTutorialReward()
 	{
-		OverlapBuff buffer = Core.GetBuffer();
-		buffer.InitMsg(MsgType.TUTORIAL_REWARD);
-		Send(buffer);
+		SendRequest(MsgType.TUTORIAL_REWARD);
 	}
 
 	public void SendFriendUse(long friendDbId, long friendUId)
 	{
-		OverlapBuff buffer = Core.GetBuffer();
-		buffer.InitMsg(MsgType.FRIEND_USE);
-		buffer.AddLongLong(friendDbId);
-		buffer.AddLongLong(friendUId);
-		Send(buffer);
+		SendLongs(MsgType.FRIEND_USE, friendDbId, friendUId);
 	}
 
 	public void SendFriendPaid(int friendNpcId)
 	{
-		OverlapBuff buffer = Core.GetBuffer();
-		buffer.InitMsg(MsgType.FRIEND_PAID);
-		buffer.AddDword((uint)friendNpcId);
-		Send(buffer);
+		SendDwords(MsgType.FRIEND_PAID, friendNpcId);
 	}
 
 	/// <summary>Parses a reply of this area into GlobalManager and calls its handler; false when the id is not this area's.</summary>

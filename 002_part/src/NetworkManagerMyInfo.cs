@@ -10,53 +10,37 @@ public partial class NetworkManager
 {
 	public void SendStaminaRefresh(long uid)
 	{
-		OverlapBuff buffer = Core.GetBuffer();
-		buffer.InitMsg(MsgType.STAMINA_REFRESH);
-		buffer.AddLongLong(uid);
-		Send(buffer);
+		SendLongs(MsgType.STAMINA_REFRESH, uid);
 	}
 
 	public void SendPremiumRefresh()
 	{
-		OverlapBuff buffer = Core.GetBuffer();
-		buffer.InitMsg(MsgType.PREMIUM_REFRESH);
-		Send(buffer);
+		SendRequest(MsgType.PREMIUM_REFRESH);
 	}
 
 	public void SendPremiumBuy(int premiumType)
 	{
-		OverlapBuff buffer = Core.GetBuffer();
-		buffer.InitMsg(MsgType.PREMIUM_BUY);
-		buffer.AddDword((uint)premiumType);
-		Send(buffer);
+		SendDwords(MsgType.PREMIUM_BUY, premiumType);
 	}
 
 	public void SendConnectionCheck()
 	{
-		OverlapBuff buffer = Core.GetBuffer();
-		buffer.InitMsg(MsgType.CONNECTION_CHECK);
-		Send(buffer);
+		SendRequest(MsgType.CONNECTION_CHECK);
 	}
 
 	public void SendReview()
 	{
-		OverlapBuff buffer = Core.GetBuffer();
-		buffer.InitMsg(MsgType.REVIEW);
-		Send(buffer);
+		SendRequest(MsgType.REVIEW);
 	}
 
 	public void SendNewInfo()
 	{
-		OverlapBuff buffer = Core.GetBuffer();
-		buffer.InitMsg(MsgType.NEW_INFO);
-		Send(buffer);
+		SendRequest(MsgType.NEW_INFO);
 	}
 
 	public void SendWorldMyInfo()
 	{
-		OverlapBuff buffer = Core.GetBuffer();
-		buffer.InitMsg(MsgType.WORLD_MY_INFO);
-		Send(buffer);
+		SendRequest(MsgType.WORLD_MY_INFO);
 	}
 
 	/// <summary>Parses a reply of this area into GlobalManager and calls its handler; false when the id is not this area's.</summary>

@@ -10,17 +10,12 @@ public partial class NetworkManager
 {
 	public void SendGeneralBoost(int boostType)
 	{
-		OverlapBuff buffer = Core.GetBuffer();
-		buffer.InitMsg(MsgType.GENERAL_BOOST);
-		buffer.AddDword((uint)boostType);
-		Send(buffer);
+		SendDwords(MsgType.GENERAL_BOOST, boostType);
 	}
 
 	public void SendTenGeneralBoost()
 	{
-		OverlapBuff buffer = Core.GetBuffer();
-		buffer.InitMsg(MsgType.TEN_GENERAL_BOOST);
-		Send(buffer);
+		SendRequest(MsgType.TEN_GENERAL_BOOST);
 	}
 
 	public void SendCashCharge(uint gold, uint price, string orderId)
@@ -35,31 +30,22 @@ public partial class NetworkManager
 
 	public void SendStaminaCharge(int chargeType)
 	{
-		OverlapBuff buffer = Core.GetBuffer();
-		buffer.InitMsg(MsgType.STAMINA_CHARGE);
-		buffer.AddDword((uint)chargeType);
-		Send(buffer);
+		SendDwords(MsgType.STAMINA_CHARGE, chargeType);
 	}
 
 	public void SendFriendExpansion()
 	{
-		OverlapBuff buffer = Core.GetBuffer();
-		buffer.InitMsg(MsgType.FRIEND_EXPANSION);
-		Send(buffer);
+		SendRequest(MsgType.FRIEND_EXPANSION);
 	}
 
 	public void SendGeneralSlotExpansion()
 	{
-		OverlapBuff buffer = Core.GetBuffer();
-		buffer.InitMsg(MsgType.GENERAL_SLOT_EXPANSION);
-		Send(buffer);
+		SendRequest(MsgType.GENERAL_SLOT_EXPANSION);
 	}
 
 	public void SendGoldConsumption()
 	{
-		OverlapBuff buffer = Core.GetBuffer();
-		buffer.InitMsg(MsgType.GOLD_CONSUMPTION);
-		Send(buffer);
+		SendRequest(MsgType.GOLD_CONSUMPTION);
 	}
 
 	/// <summary>Parses a reply of this area into GlobalManager and calls its handler; false when the id is not this area's.</summary>

@@ -10,32 +10,22 @@ public partial class NetworkManager
 {
 	public void SendWorldInfo()
 	{
-		OverlapBuff buffer = Core.GetBuffer();
-		buffer.InitMsg(MsgType.WORLD_INFO);
-		Send(buffer);
+		SendRequest(MsgType.WORLD_INFO);
 	}
 
 	public void SendGainStipend()
 	{
-		OverlapBuff buffer = Core.GetBuffer();
-		buffer.InitMsg(MsgType.GAIN_STIPEND);
-		Send(buffer);
+		SendRequest(MsgType.GAIN_STIPEND);
 	}
 
 	public void SendCastleInfo(int castleId)
 	{
-		OverlapBuff buffer = Core.GetBuffer();
-		buffer.InitMsg(MsgType.CASTLE_INFO);
-		buffer.AddDword((uint)castleId);
-		Send(buffer);
+		SendDwords(MsgType.CASTLE_INFO, castleId);
 	}
 
 	public void SendNationChoice(int nation)
 	{
-		OverlapBuff buffer = Core.GetBuffer();
-		buffer.InitMsg(MsgType.NATION_CHOICE);
-		buffer.AddDword((uint)nation);
-		Send(buffer);
+		SendDwords(MsgType.NATION_CHOICE, nation);
 	}
 
 	public void SendWorldCorpsDepoly(long generalDbId, int worldTeamIndex, int positionIndex, long prevGeneralDbId, int deployType)
@@ -52,79 +42,47 @@ public partial class NetworkManager
 
 	public void SendWorldGuardDepoly(int castleId, int deployType)
 	{
-		OverlapBuff buffer = Core.GetBuffer();
-		buffer.InitMsg(MsgType.WORLD_GUARD_DEPOLY);
-		buffer.AddDword((uint)castleId);
-		buffer.AddDword((uint)deployType);
-		Send(buffer);
+		SendDwords(MsgType.WORLD_GUARD_DEPOLY, castleId, deployType);
 	}
 
 	public void SendWorldCorpsReinforcement(int castleId)
 	{
-		OverlapBuff buffer = Core.GetBuffer();
-		buffer.InitMsg(MsgType.WORLD_CORPS_REINFORCEMENT);
-		buffer.AddDword((uint)castleId);
-		Send(buffer);
+		SendDwords(MsgType.WORLD_CORPS_REINFORCEMENT, castleId);
 	}
 
 	public void SendCastleAttackStart(int castleId, int worldTeamSlot)
 	{
-		OverlapBuff buffer = Core.GetBuffer();
-		buffer.InitMsg(MsgType.CASTLE_ATTACK_START);
-		buffer.AddDword((uint)castleId);
-		buffer.AddDword((uint)worldTeamSlot);
-		Send(buffer);
+		SendDwords(MsgType.CASTLE_ATTACK_START, castleId, worldTeamSlot);
 	}
 
 	public void SendCastleAttackEnd(int result)
 	{
-		OverlapBuff buffer = Core.GetBuffer();
-		buffer.InitMsg(MsgType.CASTLE_ATTACK_END);
-		buffer.AddDword((uint)result);
-		Send(buffer);
+		SendDwords(MsgType.CASTLE_ATTACK_END, result);
 	}
 
 	public void SendInternalAffairs(int castleId, int targetLevel, int affairsType, int useCash)
 	{
-		OverlapBuff buffer = Core.GetBuffer();
-		buffer.InitMsg(MsgType.INTERNAL_AFFAIRS);
-		buffer.AddDword((uint)castleId);
-		buffer.AddDword((uint)targetLevel);
-		buffer.AddDword((uint)affairsType);
-		buffer.AddDword((uint)useCash);
-		Send(buffer);
+		SendDwords(MsgType.INTERNAL_AFFAIRS, castleId, targetLevel, affairsType, useCash);
 	}
 
 	public void SendNationOfficerList(int nation)
 	{
-		OverlapBuff buffer = Core.GetBuffer();
-		buffer.InitMsg(MsgType.NATION_OFFICER_LIST);
-		buffer.AddDword((uint)nation);
-		Send(buffer);
+		SendDwords(MsgType.NATION_OFFICER_LIST, nation);
 	}
 
 	public void SendCastleOfficerList(int castleId)
 	{
-		OverlapBuff buffer = Core.GetBuffer();
-		buffer.InitMsg(MsgType.CASTLE_OFFICER_LIST);
-		buffer.AddDword((uint)castleId);
-		Send(buffer);
+		SendDwords(MsgType.CASTLE_OFFICER_LIST, castleId);
 	}
 
 	public void SendWorldTotalRank(int nation, int lastRank)
 	{
-		OverlapBuff buffer = Core.GetBuffer();
-		buffer.InitMsg(MsgType.WORLD_TOTAL_RANK);
-		buffer.AddDword((uint)nation);
-		buffer.AddDword((uint)lastRank);
-		Send(buffer);
+		SendDwords(MsgType.WORLD_TOTAL_RANK, nation, lastRank);
 	}
 
 	public void SendNationMissionRankInfo()
 	{
-		OverlapBuff buffer = Core.GetBuffer();
-		buffer.InitMsg(MsgType.NATION_MISSION_RANK_INFO);
-		Send(buffer);
+		SendRequest(MsgType.NATION_MISSION_RANK_INFO);
 	}
 
 	public void SendWorldBoardList(int boardTab, long lastBoardId)
@@ -147,18 +105,12 @@ public partial class NetworkManager
 
 	public void SendBattleList(long lastBattleId)
 	{
-		OverlapBuff buffer = Core.GetBuffer();
-		buffer.InitMsg(MsgType.BATTLE_LIST);
-		buffer.AddLongLong(lastBattleId);
-		Send(buffer);
+		SendLongs(MsgType.BATTLE_LIST, lastBattleId);
 	}
 
 	public void SendBattleCorps(long battleId)
 	{
-		OverlapBuff buffer = Core.GetBuffer();
-		buffer.InitMsg(MsgType.BATTLE_CORPS);
-		buffer.AddLongLong(battleId);
-		Send(buffer);
+		SendLongs(MsgType.BATTLE_CORPS, battleId);
 	}
 
 	public void SendFriendlyMatchStart(long friendUId, int worldTeamSlot)
@@ -172,10 +124,7 @@ public partial class NetworkManager
 
 	public void SendFriendlyMatchEnd(int result)
 	{
-		OverlapBuff buffer = Core.GetBuffer();
-		buffer.InitMsg(MsgType.FRIENDLY_MATCH_END);
-		buffer.AddDword((uint)result);
-		Send(buffer);
+		SendDwords(MsgType.FRIENDLY_MATCH_END, result);
 	}
 
 	/// <summary>Parses a reply of this area into GlobalManager and calls its handler; false when the id is not this area's.</summary>

@@ -114,12 +114,17 @@ namespace UnityEngine
 
 		public Component AddComponent(Type type)
 		{
+			Component c = Attach(type);
+			if (type != typeof(Transform)) Engine.Created(c);
+			return c;
+		}
+		Component Attach(Type type)
+		{
 			Component c = (Component)Activator.CreateInstance(type, true);
 			c.gameObject_ = this;
 			c.name = name;
 			components_.Add(c);
 			Engine.Added(c);
-			if (type != typeof(Transform)) Engine.Created(c);
 			return c;
 		}
 		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
@@ -206,12 +211,17 @@ namespace UnityEngine
 			copy.transform.position = position;
 			copy.transform.rotation = rotation;
 			copy.transform.localScale = transform.localScale;
+			// Every component is on the copy before any is filled and woken, so the fill finds its siblings, as the
+			// prefab's references to its own components would.
+			var added = new List<Component>();
 			foreach (Component c in components_.Skip(1))
 			{
 				if (c.destroyed_) continue;
-				Component nc = copy.AddComponent(c.GetType());
+				Component nc = copy.Attach(c.GetType());
 				if (c is Behaviour b) ((Behaviour)nc).enabled = b.enabled;
+				added.Add(nc);
 			}
+			foreach (Component nc in added) Engine.Created(nc);
 			foreach (Transform child in transform.children_.ToArray())
 			{
 				GameObject cc = child.gameObject.Clone(child.position, child.rotation);
