@@ -312,14 +312,6 @@ namespace UnityEngine
 			return Normalized(new Quaternion(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t, a.z + (b.z - a.z) * t, a.w + (b.w - a.w) * t));
 		}
 
-		/// <summary>Turns from toward to by at most maxDegreesDelta.</summary>
-		public static Quaternion RotateTowards(Quaternion from, Quaternion to, float maxDegreesDelta)
-		{
-			float angle = Angle(from, to);
-			if (angle == 0f) return to;
-			return Slerp(from, to, Mathf.Min(1f, maxDegreesDelta / angle));
-		}
-
 		static Quaternion Normalized(Quaternion q)
 		{
 			float m = Mathf.Sqrt(Dot(q, q));
@@ -479,9 +471,6 @@ namespace UnityEngine
 		public Vector3 normal { get { return normal_; } set { normal_ = value; } }
 		public float distance { get { return distance_; } set { distance_ = value; } }
 
-		/// <summary>Signed distance of point from the plane (positive on the normal's side).</summary>
-		public float GetDistanceToPoint(Vector3 point) { return Vector3.Dot(normal_, point) + distance_; }
-
 		/// <summary>
 		/// Where the ray meets the plane: true with enter = distance along the ray when it meets it ahead;
 		/// false when the ray is parallel (enter = 0) or the plane is behind it (enter negative).
@@ -506,7 +495,6 @@ namespace UnityEngine
 	{
 		public const float PI = (float)System.Math.PI;
 		public const float Infinity = float.PositiveInfinity;
-		public const float NegativeInfinity = float.NegativeInfinity;
 		public const float Deg2Rad = PI / 180f;
 		public const float Rad2Deg = 180f / PI;
 		public static readonly float Epsilon = float.Epsilon;
@@ -518,7 +506,6 @@ namespace UnityEngine
 		public static float Max(float a, float b) { return a > b ? a : b; }
 		public static int Max(int a, int b) { return a > b ? a : b; }
 		public static float Sqrt(float f) { return System.MathF.Sqrt(f); }
-		public static float Pow(float f, float p) { return System.MathF.Pow(f, p); }
 		public static float Sin(float f) { return System.MathF.Sin(f); }
 		public static float Cos(float f) { return System.MathF.Cos(f); }
 		public static float Asin(float f) { return System.MathF.Asin(f); }
@@ -526,12 +513,8 @@ namespace UnityEngine
 		public static float Atan2(float y, float x) { return System.MathF.Atan2(y, x); }
 		public static float Sign(float f) { return f >= 0f ? 1f : -1f; }
 		public static float Floor(float f) { return System.MathF.Floor(f); }
-		public static float Ceil(float f) { return System.MathF.Ceiling(f); }
 		/// <summary>Rounds to the nearest whole number; a half goes to the even neighbour.</summary>
 		public static float Round(float f) { return System.MathF.Round(f); }
-		public static int FloorToInt(float f) { return (int)System.MathF.Floor(f); }
-		public static int CeilToInt(float f) { return (int)System.MathF.Ceiling(f); }
-		public static int RoundToInt(float f) { return (int)System.MathF.Round(f); }
 
 		public static float Clamp(float value, float min, float max) { return value < min ? min : value > max ? max : value; }
 		public static int Clamp(int value, int min, int max) { return value < min ? min : value > max ? max : value; }
