@@ -277,40 +277,32 @@ namespace GameServerStandIn
 		OverlapBuff ItemList(Session session, OverlapBuff request)
 		{
 			long lastDbId = request.GetLongLong();
-			OverlapBuff reply = Reply(MsgType.ITEM_LIST);
-			if (session.account == null)
-			{
-				reply.AddByte(Result.NOT_LOGIN);
-				return Done(reply);
-			}
-			List<ItemData> page;
-			bool more;
-			lock (session.account) Page(session.account.items.FindAll(i => i.dbId > lastDbId), out page, out more);
-
-			reply.AddByte(Result.SUCCESS);
-			reply.AddByte((byte)(more ? 1 : 0));
-			reply.AddWord((ushort)page.Count);
-			foreach (ItemData item in page) item.Write(reply);
-			return Done(reply);
+			return ListPage(session, MsgType.ITEM_LIST, a => a.items.FindAll(i => i.dbId > lastDbId), (item, reply) => item.Write(reply));
 		}
 
 		OverlapBuff GeneralList(Session session, OverlapBuff request)
 		{
 			long lastDbId = request.GetLongLong();
-			OverlapBuff reply = Reply(MsgType.GENERAL_LIST);
+			return ListPage(session, MsgType.GENERAL_LIST, a => a.generals.FindAll(g => g.dbId > lastDbId), (general, reply) => general.Write(reply));
+		}
+
+		/// <summary>A page of the account's list after the last one sent: result, bMore, count, the entries.</summary>
+		static OverlapBuff ListPage<T>(Session session, ushort msgType, Func<Account, List<T>> rest, Action<T, OverlapBuff> write)
+		{
+			OverlapBuff reply = Reply(msgType);
 			if (session.account == null)
 			{
 				reply.AddByte(Result.NOT_LOGIN);
 				return Done(reply);
 			}
-			List<GeneralData> page;
+			List<T> page;
 			bool more;
-			lock (session.account) Page(session.account.generals.FindAll(g => g.dbId > lastDbId), out page, out more);
+			lock (session.account) Page(rest(session.account), out page, out more);
 
 			reply.AddByte(Result.SUCCESS);
 			reply.AddByte((byte)(more ? 1 : 0));
 			reply.AddWord((ushort)page.Count);
-			foreach (GeneralData general in page) general.Write(reply);
+			foreach (T entry in page) write(entry, reply);
 			return Done(reply);
 		}
 
