@@ -31,7 +31,7 @@ public static partial class GameScene
 		}
 
 		// The card prefab of the team formation's general list: the card and its click handler on its own object
-		// (its clones list the generals; a clone's card gets a fresh placeholder handler, so a click carries no id).
+		// (its clones list the generals, each card with its own clone's handler, so a click carries the general's id).
 		GameObject prefab = Find<GeneralScrollListManager>().generalItem_;
 		prefab.AddComponent<CardDeckControl>().itemEventHandler_ = prefab.AddComponent<ScrollItemEventHandler>();
 

@@ -213,20 +213,20 @@ namespace UnityEngine
 			copy.transform.localScale = transform.localScale;
 			// Every component is on the copy before any is filled and woken, so the fill finds its siblings, as the
 			// prefab's references to its own components would.
-			var added = new List<Component>();
+			var added = new List<(Component, Component)>();
 			foreach (Component c in components_.Skip(1))
 			{
 				if (c.destroyed_) continue;
 				Component nc = copy.Attach(c.GetType());
 				if (c is Behaviour b) ((Behaviour)nc).enabled = b.enabled;
-				added.Add(nc);
+				added.Add((nc, SceneFill.InPrefab(this) ? c : null));
 			}
-			foreach (Component nc in added) Engine.Created(nc);
+			foreach ((Component nc, Component prefab) in added) Engine.Created(nc, prefab);
 			foreach (Transform child in transform.children_.ToArray())
 			{
-				GameObject cc = child.gameObject.Clone(child.position, child.rotation);
+				GameObject cc = child.gameObject.Clone(child.localPosition, child.localRotation);
 				cc.name = child.gameObject.name;
-				cc.transform.SetParent(copy.transform, true);
+				cc.transform.SetParent(copy.transform, false);
 			}
 			return copy;
 		}
@@ -529,7 +529,7 @@ namespace UnityEngine
 			catch (TargetInvocationException e)
 			{
 				Debug.LogException(e.InnerException);
-				if (ThrowErrors) throw new Exception(mb.GetType().Name + "." + name, e.InnerException);
+				if (ThrowErrors) throw new Exception(mb.GetType().Name + "." + name + " on " + mb.gameObject.name, e.InnerException);
 			}
 			return true;
 		}
@@ -537,9 +537,9 @@ namespace UnityEngine
 		/// <summary>Tests set this so that an exception in game code fails them instead of being logged.</summary>
 		public static bool ThrowErrors;
 
-		internal static void Created(Component c)
+		internal static void Created(Component c, Component prefab = null)
 		{
-			SceneFill.Fill(c);
+			SceneFill.Fill(c, prefab);
 			if (c is MonoBehaviour mb && c.gameObject.activeInHierarchy) Wake(mb);
 		}
 

@@ -279,7 +279,8 @@ namespace UnityEngine
 	/// </summary>
 	public static class Physics
 	{
-		public static float BodyRadius = 1f;
+		/// <summary>A unit's reach on the battlefield's scale (the field's bypass range).</summary>
+		public static float BodyRadius = 0.1f;
 		static readonly HashSet<(GameObject, GameObject)> touching_ = new HashSet<(GameObject, GameObject)>();
 
 		static readonly Dictionary<Type, bool> isBody_ = new Dictionary<Type, bool>();

@@ -26,12 +26,13 @@ namespace UnityEngine
 						yield return f;
 		}
 
-		internal static void Fill(Component owner)
+		/// <summary>Fills a new component's empty fields; a copy of a prefab's component keeps empty what the prefab leaves empty.</summary>
+		internal static void Fill(Component owner, Component prefab = null)
 		{
 			if (IsEngineType(owner.GetType())) return;
 			foreach (FieldInfo f in Fields(owner.GetType()))
 			{
-				if (f.GetValue(owner) != null) continue;
+				if (f.GetValue(owner) != null || (prefab != null && f.GetValue(prefab) == null)) continue;
 				Type ft = f.FieldType;
 				string name = owner.gameObject.name + "." + f.Name;
 				object value = null;
@@ -61,8 +62,10 @@ namespace UnityEngine
 				if (!IsEngineType(type) && !fresh)
 				{
 					// A prefab's own component comes first (a card's event handler), then the scene's.
-					Component existing = owner.gameObject.components_.FirstOrDefault(c => c.GetType() == type && !c.destroyed_) ?? FindInstance(type);
-					if (existing != null) return existing;
+					// A prefab refers to nothing outside itself.
+					bool prefab = InPrefab(owner.gameObject);
+					Component existing = owner.gameObject.components_.FirstOrDefault(c => c.GetType() == type && !c.destroyed_) ?? (prefab ? null : FindInstance(type));
+					if (existing != null || prefab) return existing;
 					var go = new GameObject(type.Name) { placeholder_ = true };
 					return go.AddComponent(type);
 				}
@@ -80,6 +83,25 @@ namespace UnityEngine
 			go.transform.SetParent(owner.transform, false);
 			return go;
 		}
+
+		static GameObject prefabs_;
+
+		/// <summary>
+		/// Makes a placeholder a prefab of the scene's data: it is kept under an inactive holder, out of the running
+		/// scene, what is added to it refers to nothing outside it, and a field it leaves empty stays empty in the copies
+		/// that Instantiate makes (which are scene objects).
+		/// </summary>
+		public static void MakePrefab(GameObject go)
+		{
+			if (prefabs_ == null)
+			{
+				prefabs_ = new GameObject("prefabs");
+				prefabs_.SetActive(false);
+			}
+			go.transform.SetParent(prefabs_.transform, false);
+		}
+
+		internal static bool InPrefab(GameObject go) { return prefabs_ != null && go.transform.root == prefabs_.transform; }
 
 		/// <summary>The scene's existing instance of a type, active or not.</summary>
 		public static Component FindInstance(Type type)

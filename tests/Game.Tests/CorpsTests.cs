@@ -100,6 +100,40 @@ public class CorpsTests
 		Assert.Equal(4, GlobalManager.Instance.myAvatarInfo_g.teamSlotCnt_);
 	}
 
+	/// <summary>The team formation list's card of the general, as `NAME N` (its copies share one name).</summary>
+	static string FormationCard(long dbId)
+	{
+		GameObject card = GameScene.Find<TeamFormationUIManager>().generalListManager_.generalItemList_.First(g => g.GetComponent<ScrollItemEventHandler>().generalDbId_ == dbId);
+		return card.name + " " + Engine.Objects.Where(g => g.name == card.name && g.activeInHierarchy).ToList().IndexOf(card);
+	}
+
+	[Fact]
+	public void Job11_PlaceAGeneralFromTheListAndRefuseOneInTheTeam()
+	{
+		Account account = StartWithMaterials();
+		long general = account.generals[3].dbId;
+		const string change = "click TeamFormationUIManager.teamFormationSlots_[0].generalChangeButton_[3]";
+		Play.Run("click MenuMainUIManager.teamButton_");
+		Commands.Wait(1f);
+		Play.Run(change);
+		Commands.Wait(1f);
+		Play.Run("click " + FormationCard(general));
+		Play.Run("click GeneralSimpleInfoConfirmControl.confirmButton_");
+		Reply();
+		Assert.Equal(general, account.teams[0].generalDbIds[3]);
+		Assert.Equal(general, GlobalManager.Instance.myAvatarInfo_g.teamFormations_[0].generalDbIds_[3]);
+		Assert.Equal(general, GameScene.Find<TeamFormationUIManager>().teamFormationSlots_[0].slotGeneralDbIds_[3]);
+		// The leader, already in the team: the code's popup, the team unchanged.
+		Commands.Wait(1f);
+		Play.Run(change);
+		Commands.Wait(1f);
+		Play.Run("click " + FormationCard(account.generals[0].dbId));
+		Play.Run("click GeneralSimpleInfoConfirmControl.confirmButton_");
+		Reply();
+		Assert.Equal(GlobalManager.Instance.GetLocalText(GlobalScript.TEXT_TEAM_USED_GENERAL_DESC), GameScene.Find<PopupControl>().msgText_.text);
+		Assert.Equal(general, account.teams[0].generalDbIds[3]);
+	}
+
 	[Fact]
 	public void Job12_GrowUpSpendsPickedGeneralsForLevelAndExp()
 	{

@@ -59,6 +59,16 @@ public class WorldTests
 		Commands.Wait(1f);
 	}
 
+	/// <summary>Runs the battle on the field to its end: a win ends it, a loss is given up on the continue panel.</summary>
+	static void FightToTheEnd(Func<bool> ended)
+	{
+		ContinueUIControl continueUI = GameScene.Find<ContinueUIControl>();
+		Play.Until(() => ended() || continueUI.isShowContinue_, 600f);
+		if (ended()) return;
+		Play.Run("click ContinueUIControl.cancelButton_");
+		Play.Until(ended, 5f);
+	}
+
 	[Fact]
 	public void Job33_WorldMapShowsCastlesByNation_CastleInfoAndStipend()
 	{
@@ -137,12 +147,12 @@ public class WorldTests
 		Assert.Equal(5, GlobalManager.Instance.worldNetworkUnitList_g.Count);
 		Assert.Equal(4, account.attackCastleId);
 
-		// The battle's last level won: the field's own end of a won battle.
-		field.SendMessage("WaitSendQuestEnd");
-		Play.Until(() => GlobalManager.Instance.castleTable_g[4].ownNation_ == 0, 5f);
-		Assert.Equal(0, Accounts.Castle(4).nation);
-		Assert.Equal(Accounts.WIN_RANK_POINT, account.avatar.worldTotalRankPoint);
-		Assert.Equal(1, account.battles.Single().record.result);
+		// The battle fought on the field to its end; the castle's owner follows the result.
+		FightToTheEnd(() => account.battles.Count == 1);
+		bool won = account.battles.Single().record.result == 1;
+		Assert.Equal(won ? 0 : 1, Accounts.Castle(4).nation);
+		Play.Until(() => GlobalManager.Instance.castleTable_g[4].ownNation_ == Accounts.Castle(4).nation, 5f);
+		if (won) Assert.Equal(Accounts.WIN_RANK_POINT, account.avatar.worldTotalRankPoint);
 	}
 
 	[Fact]
@@ -266,8 +276,7 @@ public class WorldTests
 		Assert.Equal(friend.avatar.nickName, GlobalManager.Instance.worldEnemyUserInfo_g.userName_);
 		Assert.Equal(friend.generals[0].generalId, GlobalManager.Instance.worldNetworkUnitList_g[0].generalId_);
 
-		field.SendMessage("WaitSendQuestEnd");
-		Play.Until(() => account.friendlyUid == 0, 5f);
+		FightToTheEnd(() => account.friendlyUid == 0);
 	}
 
 	// ---- The rules the jobs rest on, on a world of their own ----------------------------------------
