@@ -38,6 +38,20 @@ public static class Commands
 				Engine.Frame();
 				return "";
 			}
+			case "drag":
+			{
+				// A finger put down at one screen point (pixels from the lower left) and lifted at another: the game reads
+				// the press on the frame after it, and the lift on the frame after that.
+				float[] p = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries).Skip(1)
+					.Select(w => float.TryParse(w, NumberStyles.Float, CultureInfo.InvariantCulture, out float v) ? v : float.NaN).ToArray();
+				if (p.Length != 4 || p.Any(float.IsNaN)) return "usage: drag X1 Y1 X2 Y2";
+				Input.Touch(new Vector3(p[0], p[1], 0f));
+				Engine.Frame();
+				Engine.Frame();
+				Input.mousePosition = new Vector3(p[2], p[3], 0f);
+				Engine.Frame();
+				return "";
+			}
 			case "key":
 				if (words.Length < 2 || words[1] != "escape") return "usage: key escape";
 				Input.PressKey(KeyCode.Escape);

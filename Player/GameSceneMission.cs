@@ -19,6 +19,9 @@ public static partial class GameScene
 		// places (0-5 enemy towers, 6 a player tower, 7 the player's base, 8 the enemy base, 9 the enemy gate) and the
 		// places the enemy's AI sends its units to (its gate and towers when defending, the player's base when attacking).
 		var field = Find<GameFieldManager>();
+		// The field camera looks down at the field at 45 degrees (a screen's height shows the field's depth times 1.4).
+		field.fieldCamera_.transform.rotation = Quaternion.Euler(45f, 0f, 0f);
+		field.fieldCamera_.transform.position = field.fieldCamera_.transform.rotation * new Vector3(0f, 0f, -10f);
 		for (int i = 0; i < 5; i++)
 		{
 			float x = -0.4f + 0.2f * i;

@@ -245,16 +245,15 @@ namespace UnityEngine
 		public float aspect = 640f / 960f;
 		public static Camera[] allCameras { get { return Object.FindObjectsOfType(typeof(Camera)).Cast<Camera>().Where(c => c.enabled).ToArray(); } }
 		public static Camera main { get { return allCameras.FirstOrDefault(c => c.CompareTag("MainCamera")); } }
-		/// <summary>A straight-down ray: the field is the X-Z plane, one world unit a screen pixel from the camera's position.</summary>
+		/// <summary>
+		/// An orthographic camera's ray (the game sets every camera orthographic): from the screen point on the
+		/// camera's plane, half the screen's height being orthographicSize world units, along the camera's forward.
+		/// </summary>
 		public Ray ScreenPointToRay(Vector3 screenPoint)
 		{
-			Vector3 origin = transform.position + new Vector3(screenPoint.x - Screen.width / 2f, 0f, screenPoint.y - Screen.height / 2f) * orthographicSize;
-			return new Ray(new Vector3(origin.x, origin.y + 500f, origin.z), Vector3.down);
-		}
-		public Vector3 WorldToScreenPoint(Vector3 p)
-		{
-			Vector3 d = (p - transform.position) / orthographicSize;
-			return new Vector3(d.x + Screen.width / 2f, d.z + Screen.height / 2f, 0f);
+			float unit = orthographicSize / (Screen.height / 2f);
+			Vector3 onPlane = new Vector3((screenPoint.x - Screen.width / 2f) * unit, (screenPoint.y - Screen.height / 2f) * unit, 0f);
+			return new Ray(transform.position + transform.rotation * onPlane, transform.rotation * Vector3.forward);
 		}
 	}
 

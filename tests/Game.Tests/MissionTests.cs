@@ -392,8 +392,10 @@ public class MissionTests
 		Play.Run("click TutorialUIControl.yesButton_");
 		GameFieldManager field = GameScene.Find<GameFieldManager>();
 		Play.Until(() => field.bStart_ && Text("TutorialUIControl.tutorialTitleText_") == "Tutorial 1/4", 20f);
-		// Step 1 asks for a drag that moves a unit; the move marks its target (the drag's two-camera mapping is not stood in).
-		field.fieldUIManager_.SetTargetPositionEffect(field.playerList_[0].myTransform_.position);
+		// Step 1: the first unit dragged ahead (a field place is x * 480 pixels right of the screen's middle, z * 0.707 * 480 up).
+		Vector3 unit = field.playerList_[0].myTransform_.position;
+		float x = 320 + unit.x * 480, y = 480 + unit.z * 0.707f * 480;
+		Play.Run(FormattableString.Invariant($"drag {x} {y} {x} {y + 150}"));
 		Play.Run("click GameFieldUIManager.myUnitSlotButtons_[2]");
 		Play.Run("click GameFieldUIManager.myUnitSkillButton_");
 		Play.Run("click CommandUIControl.commandButton_[0]");
