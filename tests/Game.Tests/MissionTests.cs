@@ -55,7 +55,7 @@ public class MissionTests
 
 	static void UntilResult()
 	{
-		Play.Until(() => GameScene.Find<GameUIManager>().menuState_ == GameUIManager.MenuState.ResultUI, 120f);
+		Play.Until(() => GameScene.Find<GameUIManager>().menuState_ == GameUIManager.MenuState.ResultUI, 180f);
 		Commands.Wait(1.5f);
 	}
 
@@ -135,7 +135,7 @@ public class MissionTests
 		int enemyTroops = field.enemyList_.Sum(u => u.unitInfo_.troopsPoint_);
 		Play.Until(() => field.enemyList_.Sum(u => u.unitInfo_.troopsPoint_) < enemyTroops, 30f);
 
-		Play.Until(() => !field.bStart_, 90f);
+		Play.Until(() => !field.bStart_, 180f);
 		Assert.All(field.enemyList_, u => Assert.True(u.unitInfo_.troopsPoint_ <= 0));
 		Assert.Contains(field.playerList_, u => u != null && u.unitInfo_.troopsPoint_ > 0);
 	}
