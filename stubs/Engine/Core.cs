@@ -214,14 +214,15 @@ namespace UnityEngine
 			// Every component is on the copy before any is filled and woken, so the fill finds its siblings, as the
 			// prefab's references to its own components would.
 			var added = new List<(Component, Component)>();
+			bool prefab = SceneFill.InPrefab(this);
 			foreach (Component c in components_.Skip(1))
 			{
 				if (c.destroyed_) continue;
 				Component nc = copy.Attach(c.GetType());
 				if (c is Behaviour b) ((Behaviour)nc).enabled = b.enabled;
-				added.Add((nc, SceneFill.InPrefab(this) ? c : null));
+				added.Add((nc, prefab ? c : null));
 			}
-			foreach ((Component nc, Component prefab) in added) Engine.Created(nc, prefab);
+			foreach ((Component nc, Component original) in added) Engine.Created(nc, original);
 			foreach (Transform child in transform.children_.ToArray())
 			{
 				GameObject cc = child.gameObject.Clone(child.localPosition, child.localRotation);
