@@ -1006,6 +1006,7 @@ public class GlobalScript
     public const int TEXT_NOTICE_CHARGE_STAMINA = 316;
     public const int TEXT_ID_CHANGE = 317;
     public const int TEXT_ID_CHANGE_DESC = 318;
+    public const int TEXT_NOTICE_MSG_CHANGEPASSWORD_DONE = 319;
 
     // Daily check, tutorial and events
     public const int TEXT_DAILY_TITLE_POPUP = 400;

@@ -182,15 +182,32 @@ public partial class NetworkManager
 		CallHandler("RecvAchieveListSuccess");
 	}
 
-	/// <summary>A finished achievement (a notice, on any screen): its reward is in the account, and the field's popup tells it.</summary>
+	/// <summary>
+	/// A finished achievement (a notice, on any screen): its reward is in the account, and the field's popup tells it.
+	/// The notice follows a quest end whose gains the result screen works out as the quest-end totals less the local
+	/// level, exp and silver, so those keep their values and a silver reward is added to both.
+	/// </summary>
 	void RecvAchievementFinish(OverlapBuff buffer)
 	{
 		if (buffer.GetByte() != Result.SUCCESS)
 			return;
 		int id = (int)buffer.GetDWord();
+		AvatarInfo avatar = GlobalManager.Instance.myAvatarInfo_g;
+		int level = avatar.level_, totalExp = avatar.totalExp_, money = avatar.money_;
 		SetAvatarInfo(AvatarData.Read(buffer));
-		if (GlobalManager.Instance.achievementTable_g.ContainsKey(id))
-			GlobalManager.Instance.achievementTable_g[id].bClear_ = true;
+		avatar.level_ = level;
+		avatar.totalExp_ = totalExp;
+		avatar.money_ = money;
+		AchievementInfo info;
+		if (GlobalManager.Instance.achievementTable_g.TryGetValue(id, out info))
+		{
+			info.bClear_ = true;
+			if (info.rewardType_ == 2)
+			{
+				avatar.money_ += info.rewardValue_;
+				GlobalManager.Instance.networkQuestResultInfo_g.money_ += info.rewardValue_;
+			}
+		}
 		if (Field() != null)
 			Field().RecvAchievementFinishSuccess(id);
 	}

@@ -39,7 +39,7 @@ public partial class NetworkManager
 		byte result = buffer.GetByte();
 		int textId = GlobalScript.TEXT_NOTICE_MSG_NETWORK_ERROR;
 		if (result == Result.SUCCESS)
-			textId = GlobalScript.TEXT_NOTICE_MSG_CHANGEPASSWORD;
+			textId = GlobalScript.TEXT_NOTICE_MSG_CHANGEPASSWORD_DONE;
 		else if (result == Result.WRONG_PASSWORD)
 			textId = GlobalScript.TEXT_NOTICE_USER_RECOVERY;
 		ShowOptionPopup(GlobalScript.TEXT_PASSWORD_CREATE_TITLE, GlobalManager.Instance.GetLocalText(textId));

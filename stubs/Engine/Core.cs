@@ -486,6 +486,8 @@ namespace UnityEngine
 		static readonly List<KeyValuePair<Object, double>> destroyQueue_ = new List<KeyValuePair<Object, double>>();
 		static string pendingScene_;
 		static AsyncOperation pendingOp_;
+		/// <summary>The frame at whose end the pending scene comes in: the one after the request, as LoadLevelAsync's does.</summary>
+		static int pendingFrame_;
 		static readonly Dictionary<string, MethodInfo> methods_ = new Dictionary<string, MethodInfo>();
 
 		/// <summary>Clears every object and timer, for a fresh start in the same process.</summary>
@@ -671,6 +673,7 @@ namespace UnityEngine
 		internal static AsyncOperation LoadScene(string name)
 		{
 			pendingScene_ = name;
+			pendingFrame_ = FrameCount + 1;
 			pendingOp_ = new AsyncOperation();
 			return pendingOp_;
 		}
@@ -701,7 +704,7 @@ namespace UnityEngine
 				if (mb.enabled && !mb.destroyed_ && mb.gameObject.activeInHierarchy) yield return mb;
 		}
 
-		/// <summary>One frame: Start, FixedUpdate, Update, timers, coroutines, LateUpdate, then destruction and scene loading.</summary>
+		/// <summary>One frame: Start, FixedUpdate, Update, timers, coroutines, LateUpdate, then destruction and a scene asked for in the frame before.</summary>
 		public static void Frame()
 		{
 			FrameCount++;
@@ -737,7 +740,7 @@ namespace UnityEngine
 			}
 			Input.EndFrame();
 			if (destroyedCount_ > 1000) Compact();
-			if (pendingScene_ != null)
+			if (pendingScene_ != null && FrameCount >= pendingFrame_)
 			{
 				string scene = pendingScene_;
 				AsyncOperation op = pendingOp_;

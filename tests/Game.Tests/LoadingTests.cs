@@ -9,9 +9,14 @@ public class LoadingTests
 	public void Job1_LoadingSceneLoadsEveryTableAndOpensTheTitle()
 	{
 		Play.Start();
-		UILabel progress = Commands.Find("AllTableLoader.progressText_", 0).GetComponent<UILabel>();
+		// What each frame leaves on the screen, as `show` would list it.
 		var shown = new List<string>();
-		Play.Until(() => { shown.Add(progress.text); return Engine.LoadedScene == "SceneTitle"; });
+		Play.Until(() =>
+		{
+			GameObject progress = Commands.Find("AllTableLoader.progressText_", 0);
+			if (progress != null) shown.Add(progress.GetComponent<UILabel>().text);
+			return Engine.LoadedScene == "SceneTitle";
+		});
 
 		List<int> percents = shown.Where(t => t.StartsWith("Data Loading ")).Select(t => int.Parse(t.Substring(13).TrimEnd('%'))).Distinct().ToList();
 		Assert.InRange(percents.First(), 0, 9);
@@ -29,7 +34,8 @@ public class LoadingTests
 		Assert.NotEmpty(g.npcTable_g);
 		Assert.NotEmpty(g.activeSkillTable_g);
 		Assert.NotEmpty(g.leaderSkillTable_g);
-		Assert.NotEmpty(g.buildingTable_g);
+		// A building's volley is nine pooled arrows over 0.4 s (BuildingControl): a faster attack speed runs past its pool.
+		Assert.All(g.buildingTable_g, b => Assert.True(b.attackSpeed_ >= 0.4f, "building " + b.id_));
 		Assert.NotEmpty(g.accountTable_g);
 		Assert.NotEmpty(g.achievementTable_g);
 		Assert.NotEmpty(g.generalNeedExpTable_g);

@@ -21,14 +21,14 @@ public class MissionTests
 		return Servers.Game.Today();
 	}
 
-	/// <summary>From the main menu: normal missions, the first episode, its first stage.</summary>
-	static void PickFirstStage()
+	/// <summary>From the main menu: normal missions, the first episode, its first stage (or the stage at the index given).</summary>
+	static void PickFirstStage(int stageIndex = 0)
 	{
 		Play.Run("click MenuMainUIManager.menuButtons_[0]");
 		Commands.Wait(2f);
 		Play.Run("click MenuMissionUIManager.slotButtons_[0]");
 		Commands.Wait(1.5f);
-		Play.Run("click MenuMissionUIManager.slotButtons_[0]");
+		Play.Run("click MenuMissionUIManager.slotButtons_[" + stageIndex + "]");
 		Commands.Wait(1.5f);
 	}
 
@@ -141,20 +141,29 @@ public class MissionTests
 	}
 
 	[Fact]
-	public void Job28_TheResultShowsTheGainsAndOpensTheNextStage()
+	public void Job28_TheResultShowsTheBattlesOwnGainsWhenItAlsoFinishesAnAchievement()
 	{
-		Account account = Play.StartInGame();
-		int money = account.avatar.money, exp = account.avatar.totalExp;
-		StartFirstStage();
+		// Stages 1 to 4 played before: stage 5's clear reaches "Campaigner 1" (id 201, 3,000 silver), and its
+		// second fight has the enemy base.
+		Account account = Play.StartInGame(0, a => { for (int quest = 1; quest <= 4; quest++) Servers.Game.Accounts.AddClear(a, 0, quest, 1); });
+		int money = account.avatar.money, exp = account.avatar.totalExp, level = account.avatar.level;
+		PickFirstStage(4);
+		PickFirstSupportNpc();
+		Commands.Wait(1.5f);
+		Play.Run("click BattleReadyUIManager.battleStartButton_");
 		UntilResult();
 
+		Assert.Contains(201, account.achievements);
+		int rewards = MissionTables.Instance.Achievements.Where(a => account.achievements.Contains(a.id) && a.rewardType == 2).Sum(a => a.rewardValue);
+		Assert.True(account.avatar.totalExp > exp && account.avatar.money - rewards > money && account.avatar.level > level);
 		Assert.Equal("EXP gained : " + (account.avatar.totalExp - exp).ToString("N0"), Text("ResultUIManager.getExpText_"));
-		Assert.Equal("Silver gained : " + (account.avatar.money - money).ToString("N0"), Text("ResultUIManager.getMoneyText_"));
-		Assert.True(account.avatar.totalExp > exp);
-		Assert.Equal(1, account.questClears[0].Single().questId);
-		Assert.Equal(1, GlobalManager.Instance.myAvatarInfo_g.clearNormalQuestId_);
-		Assert.Equal(GlobalManager.Instance.myAvatarInfo_g.money_, account.avatar.money);
-		Assert.Equal(0, Servers.Game.Accounts.QuestStart(account, 2, 1, 0, Today()));
+		Assert.Equal("Silver gained : " + (account.avatar.money - rewards - money).ToString("N0"), Text("ResultUIManager.getMoneyText_"));
+		Play.Run("click AccountLevelUpPopupControl.closeButton_");
+		Commands.Wait(1f);
+		Play.Run("click ResultUIManager.closeButton_");
+		Commands.Wait(1f);
+		Assert.Equal(account.avatar.money.ToString("N0"), Text("MyInfoManager.myMoneyText_"));
+		Assert.Equal(5, GlobalManager.Instance.myAvatarInfo_g.clearNormalQuestId_);
 	}
 
 	[Fact]

@@ -160,7 +160,7 @@ public class OptionTests
 
 		Play.Run("type ChangePasswordControl.oldPasswordText_ pass1");
 		Play.Run("click ChangePasswordControl.confirmButtonObj_");
-		Assert.Equal(GlobalManager.Instance.GetLocalText(GlobalScript.TEXT_NOTICE_MSG_CHANGEPASSWORD), PopupMessage());
+		Assert.Equal("The password has been changed.", PopupMessage());
 
 		// A fresh install (the tutorial played) recovers the account on the title screen with the new password.
 		string prefs = System.IO.Path.GetTempFileName();
@@ -185,6 +185,7 @@ public class OptionTests
 		string name = "New" + account.avatar.uid;
 		Play.Run("type IdChangePopupControl.inputText_ " + name);
 		Play.Run("click IdChangePopupControl.confirmButton_");
+		Assert.Equal("Change your ID to this one?", GameScene.Find<GameUIManager>().popupControl_.msgText_.text);
 		Play.Run("click PopupControl.confirmButton_");
 		Play.Until(() => account.avatar.nickName == name, 5f);
 		Commands.Wait(0.2f);
@@ -224,7 +225,7 @@ public class OptionTests
 		Play.Run("type ChangePasswordControl.oldPasswordText_ pass1");
 		Play.Run("type ChangePasswordControl.newPasswordText_ abc");
 		Play.Run("click ChangePasswordControl.confirmButtonObj_");
-		Assert.Equal(GlobalManager.Instance.GetLocalText(GlobalScript.TEXT_NOTICE_MSG_CHANGEPASSWORD), PopupMessage());
+		Assert.Equal("The new password must be at least 4 characters.", PopupMessage());
 		Commands.Wait(0.5f);
 		Assert.Equal(name, account.avatar.nickName);
 		Assert.Equal("pass1", account.password);

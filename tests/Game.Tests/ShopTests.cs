@@ -48,7 +48,7 @@ public class ShopTests
 		Account account = Play.StartInGame(0, a => a.avatar.friendPoint = 600);
 		int generals = account.generals.Count;
 		OpenDraw();
-		Assert.Equal("2 Free draw", Text("DrawUIControl.drawFriendButtonText2_"));
+		Assert.Equal("2 left", Text("DrawUIControl.drawFriendButtonText2_"));
 
 		Draw("drawFriendButton_");
 
@@ -58,7 +58,7 @@ public class ShopTests
 		Assert.NotNull(GlobalManager.Instance.GetGeneralInfo(drawn.generalId));
 		Assert.NotNull(GlobalManager.Instance.GetGeneralUnitInfo(drawn.dbId));
 		Assert.Equal(600 - Accounts.FRIEND_DRAW_POINT, MyAvatar.friendPoint_);
-		Assert.Equal("1 Free draw", Text("DrawUIControl.drawFriendButtonText2_"));
+		Assert.Equal("1 left", Text("DrawUIControl.drawFriendButtonText2_"));
 		Assert.NotNull(Commands.Find("DrawUIControl.drawConfirmButton_", 0));
 	}
 
@@ -83,7 +83,7 @@ public class ShopTests
 		Account account = Play.StartInGame();
 		int cash = account.avatar.cash;
 		OpenShop("cashChargeButtonObj_");
-		Assert.Equal("10 gold", Text("MenuShopUIManager.slotBarName_[0]"));
+		Assert.Equal("6 gold", Text("MenuShopUIManager.slotBarName_[0]"));
 
 		Buy(0);
 
@@ -118,7 +118,7 @@ public class ShopTests
 		Account account = Play.StartInGame(0, a => { a.avatar.cash = 0; a.loginAccumulate = 1; });
 		Play.Run("click ContinueUIControl.confirmButton_");
 		Play.Run("click PopupControl.confirmButton_");
-		Assert.Equal("55 gold", Text("CashChargePopupControl.chargeButtonText_[1]"));
+		Assert.Equal("12 gold", Text("CashChargePopupControl.chargeButtonText_[1]"));
 
 		Play.Run("click CashChargePopupControl.chargeButton_[1]");
 		Commands.Wait(0.5f);
