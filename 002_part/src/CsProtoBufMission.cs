@@ -24,7 +24,7 @@ namespace CsProtoBuf.ClientMessage
 		/// reply:   result BYTE, bMore BYTE, count WORD, clearedId DWORD x count (ascending)
 		public const ushort ACHIEVEMENT_LIST		= 0x0505;
 		/// request: (nothing)
-		/// reply:   result BYTE (ALREADY_REWARDED), AvatarData (after TUTORIAL_REWARD_CASH)
+		/// reply:   result BYTE (ALREADY_REWARDED), AvatarData (TUTORIAL_REWARD_CASH goes to the mailbox)
 		public const ushort TUTORIAL_REWARD			= 0x0109;
 		/// request: friendDbId LONGLONG, friendUId LONGLONG
 		/// reply:   result BYTE (NO_USER), friendPoint DWORD (after the gain),

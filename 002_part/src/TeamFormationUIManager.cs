@@ -538,6 +538,7 @@ public class TeamFormationUIManager : MonoBehaviour
             else
             {
                 teamCost_[i] = 0;
+                teamFormationSlots_[0].slotGeneralDbIds_[i] = 0;
                 teamFormationSlots_[0].itemType1_[i].SetActive(true);
                 teamFormationSlots_[0].cardDeck_[i].SetCardImage ("CardBackImage", 0);
                 teamFormationSlots_[0].cardDeck_[i].SetCardUITextByNameAndLevelBuildup(null, false, GlobalManager.Instance.myAvatarInfo_g.nation_, 0);

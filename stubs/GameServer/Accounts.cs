@@ -28,10 +28,15 @@ namespace GameServerStandIn
 
 	public partial class Accounts
 	{
-		/// <summary>What a new account holds besides its generals and items.</summary>
+		/// <summary>
+		/// What a new account holds besides its generals and items: gold for a ten draw and four gold draws,
+		/// friend points for a friend draw, a free and a high draw ticket.
+		/// </summary>
 		public const int START_MONEY = 10000;
-		public const int START_CASH = 50;
-		public const int START_FRIEND_POINT = 100;
+		public const int START_CASH = 390;
+		public const int START_FRIEND_POINT = 250;
+		public const int START_DRAW_TICKETS = 1;
+		public const int START_HIGH_DRAW_TICKETS = 1;
 		/// <summary>The starter general shown for each nation slot of the title screen (W, C, O, H, G).</summary>
 		public static readonly int[] STARTER_GENERALS = { 109, 349, 126, 355, 344 };
 		/// <summary>Generals a new account holds: the starter and the lowest-grade others of its nation.</summary>
@@ -39,6 +44,9 @@ namespace GameServerStandIn
 		/// <summary>The login event: 28 days, the reward type turning over 1..8 (LoginEventDay).</summary>
 		public const int EVENT_DAYS = 28;
 		static readonly int[] EVENT_AMOUNTS = { 0, 5, 1000, 50, 1, 1, 1, 1, 10 };
+		/// <summary>The mail reward kind of each login-event reward type; none for the item draw (5), which no mail carries.</summary>
+		static readonly int[] EVENT_MAIL_GAINS = { 0, MailData.GAIN_CASH, MailData.GAIN_MONEY, MailData.GAIN_FRIEND_POINT, MailData.GAIN_DRAW,
+			MailData.GAIN_NONE, MailData.GAIN_ITEM, MailData.GAIN_GENERAL, MailData.GAIN_STAMINA };
 
 		readonly Tables tables_;
 		readonly Dictionary<long, Account> byUid_ = new Dictionary<long, Account>();
@@ -114,6 +122,8 @@ namespace GameServerStandIn
 			v.cash = START_CASH;
 			v.money = START_MONEY;
 			v.friendPoint = START_FRIEND_POINT;
+			v.generalBoost = START_DRAW_TICKETS;
+			v.highGeneralBoost = START_HIGH_DRAW_TICKETS;
 			v.maxStamina = level.stamina;
 			v.stamina = level.stamina;
 			v.cost = level.cost;
@@ -133,6 +143,9 @@ namespace GameServerStandIn
 				a.teams[0].generalDbIds[i] = general.dbId;
 				a.worldTeams[0].generalDbIds[i] = general.dbId;
 			}
+			// Every other team starts with the starter as its leader, so that a team can be picked and then filled.
+			for (int t = 1; t < a.teams.Length; t++)
+				a.teams[t].generalDbIds[0] = a.teams[0].generalDbIds[0];
 
 			// One item of each kind (weapon, armor, vehicle), the lowest grade.
 			for (int type = 0; type < 3; type++)
@@ -178,7 +191,8 @@ namespace GameServerStandIn
 
 		/// <summary>
 		/// The daily check: the first request of a day moves the account to its next event day
-		/// (after the last day, the first again) and gives that day's reward. Returns whether it did.
+		/// (after the last day, the first again) and sends that day's reward as a mail (the item draw,
+		/// which no mail carries, is given at once). Returns whether it did.
 		/// </summary>
 		public bool DailyCheck(Account a, int today)
 		{
@@ -188,7 +202,14 @@ namespace GameServerStandIn
 				a.lastCheckDate = today;
 				a.loginAccumulate = a.loginAccumulate % EVENT_DAYS + 1;
 				LoginEventDay day = EventDays()[a.loginAccumulate - 1];
-				GiveReward(a, day.gainType, day.attachInfo);
+				int gain = EVENT_MAIL_GAINS[day.gainType];
+				if (gain == MailData.GAIN_NONE)
+					GiveReward(a, day.gainType, day.attachInfo);
+				else
+				{
+					int value = gain == MailData.GAIN_ITEM ? BoxItem(a).id : gain == MailData.GAIN_GENERAL ? BoxGeneral(a).id : day.attachInfo;
+					SendMail(a, MailData.TYPE_EVENT, gain, value, "Login event day " + a.loginAccumulate);
+				}
 				return true;
 			}
 		}
@@ -204,23 +225,26 @@ namespace GameServerStandIn
 				case 4: v.generalBoost += amount; break;
 				case 5: v.itemBoost += amount; break;
 				case 6:
-				{
-					// An item box: the lowest-grade item of the kind the account holds fewest of.
-					int type = Enumerable.Range(0, 3).OrderBy(t => a.items.Count(i => ItemType(i.itemId) == t)).First();
-					ItemRow item = tables_.ItemsOf(type).FirstOrDefault();
-					if (item != null && a.items.Count < v.itemSlotCnt) AddItem(a, item.id);
+					if (a.items.Count < v.itemSlotCnt) AddItem(a, BoxItem(a).id);
 					break;
-				}
 				case 7:
-				{
-					// A general box: the lowest-grade general of the account's nation it does not hold yet.
-					GeneralRow general = tables_.GeneralsOf(v.nation).FirstOrDefault(g => !a.generals.Any(h => h.generalId == g.id))
-						?? tables_.GeneralsOf(v.nation).FirstOrDefault();
-					if (general != null && a.generals.Count < v.generalSlotCnt) AddGeneral(a, general.id);
+					if (a.generals.Count < v.generalSlotCnt) AddGeneral(a, BoxGeneral(a).id);
 					break;
-				}
 				case 8: v.freeRation += amount; break;
 			}
+		}
+
+		/// <summary>An item box: the lowest-grade item of the kind the account holds fewest of.</summary>
+		ItemRow BoxItem(Account a)
+		{
+			int type = Enumerable.Range(0, 3).OrderBy(t => a.items.Count(i => ItemType(i.itemId) == t)).First();
+			return tables_.ItemsOf(type).First();
+		}
+
+		/// <summary>A general box: the lowest-grade general of the account's nation it does not hold yet.</summary>
+		GeneralRow BoxGeneral(Account a)
+		{
+			return tables_.GeneralsOf(a.avatar.nation).FirstOrDefault(g => !a.generals.Any(h => h.generalId == g.id)) ?? tables_.GeneralsOf(a.avatar.nation).First();
 		}
 
 		int ItemType(int itemId)

@@ -266,14 +266,14 @@ namespace GameServerStandIn
 			return done;
 		}
 
-		/// <summary>The tutorial's reward, once an account.</summary>
+		/// <summary>The tutorial's reward, once an account: its gold as a mail.</summary>
 		public byte TutorialReward(Account a)
 		{
 			lock (lock_)
 			{
 				if (a.tutorialRewarded) return MissionResult.ALREADY_REWARDED;
 				a.tutorialRewarded = true;
-				a.avatar.cash += TUTORIAL_REWARD_CASH;
+				SendMail(a, MailData.TYPE_EVENT, MailData.GAIN_CASH, TUTORIAL_REWARD_CASH, "Tutorial");
 				return Result.SUCCESS;
 			}
 		}

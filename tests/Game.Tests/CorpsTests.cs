@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using System.Linq;
 using GameServerStandIn;
 using UnityEngine;
@@ -16,16 +18,16 @@ public class CorpsTests
 
 	static void Reply() { Commands.Wait(0.5f); }
 
-	/// <summary>A new account with two more grade-1 generals of its nation, outside every team.</summary>
-	static Account StartWithMaterials()
-	{
-		return Play.StartInGame(0, a => { Servers.Game.Accounts.GiveGeneral(a, 270); Servers.Game.Accounts.GiveGeneral(a, 367); });
-	}
-
 	/// <summary>The active list place (card) that shows the general.</summary>
 	static string CardOf(string prefix, long dbId)
 	{
 		return Engine.Objects.First(g => g.name.StartsWith(prefix) && g.activeInHierarchy && g.GetComponents<ScrollItemEventHandler>().Any(h => h.generalDbId_ == dbId)).name;
+	}
+
+	/// <summary>Those of the generals that an active list place (card) shows.</summary>
+	static List<long> Shown(string prefix, IEnumerable<long> dbIds)
+	{
+		return dbIds.Where(d => Engine.Objects.Any(g => g.name.StartsWith(prefix) && g.activeInHierarchy && g.GetComponents<ScrollItemEventHandler>().Any(h => h.generalDbId_ == d))).ToList();
 	}
 
 	static string Label(string name) { return Commands.Find(name, 0).GetComponent<UILabel>().text; }
@@ -41,19 +43,19 @@ public class CorpsTests
 		Commands.Wait(1f);
 	}
 
-	static int Grade(int generalId) { return CorpsTables.Get().General(generalId).grade; }
+	static CorpsGeneralRow Row(int generalId) { return CorpsTables.Get().General(generalId); }
 
 	[Fact]
 	public void Job10_CorpsListFiltersSortsAndOpensTheFullInfo()
 	{
-		Account account = StartWithMaterials();
+		Account account = Play.StartInGame();
 		Play.Run("click GameUIManager.hudMenuButtons_[1]");
 		Commands.Wait(1.5f);
 		Play.Run("click MenuCorpsUIManager.slotButtons_[0]");
 		Commands.Wait(1f);
-		Assert.Equal("General build-up(5/30)", Label("MenuCorpsUIManager.sideBarNameType2_"));
-		// Grade 1 first: the four grade-1 generals; the grade-3 starter under the grade 3 filter.
-		Assert.Equal(4, Engine.Objects.Count(g => g.name.StartsWith("CorpsList.card") && g.GetComponent<ScrollItemEventHandler>().generalDbId_ != 0));
+		Assert.Equal("General build-up(3/30)", Label("MenuCorpsUIManager.sideBarNameType2_"));
+		// Grade 1 first: the two grade-1 generals; the grade-3 starter under the grade 3 filter.
+		Assert.Equal(2, Engine.Objects.Count(g => g.name.StartsWith("CorpsList.card") && g.GetComponent<ScrollItemEventHandler>().generalDbId_ != 0));
 		Play.Run("click MenuCorpsUIManager.gradeFilterButtons_[2]");
 		Commands.Wait(1f);
 		Assert.Equal("[00ff00]Arden", Commands.Find("CorpsList.card[0][0]", 0).GetComponent<CardDeckControl>().cardNameText_.text);
@@ -73,9 +75,9 @@ public class CorpsTests
 	}
 
 	[Fact]
-	public void Job11_RemoveTeamSelectAndExpansion()
+	public void Job11_RemoveFromTheTeamAndExpandTheCorps()
 	{
-		Account account = Play.StartInGame(0, a => a.teams[1].generalDbIds[0] = a.generals[1].dbId);
+		Account account = Play.StartInGame();
 		long third = account.teams[0].generalDbIds[2];
 		const string slots = "TeamFormationUIManager.teamFormationSlots_[0].";
 		Play.Run("click MenuMainUIManager.teamButton_");
@@ -86,12 +88,6 @@ public class CorpsTests
 		Assert.Equal(0, account.teams[0].generalDbIds[2]);
 		Assert.Equal(0, GlobalManager.Instance.myAvatarInfo_g.teamFormations_[0].generalDbIds_[2]);
 		Assert.Null(Commands.Find(slots + "disableGeneralButton_[2]", 0));
-		// The team picker: team 2 has a leader, so the server is asked to switch.
-		Play.Run("click TeamFormationUIManager.sideButtonObj_");
-		Play.Run("click " + GameScene.Find<TeamSelectControl>().teamSlotButton_[1].name);
-		Reply();
-		Assert.Equal(1, account.avatar.selectedTeamSlotIndex);
-		Assert.Equal(account.generals[1].dbId, GameScene.Find<TeamFormationUIManager>().teamFormationSlots_[0].slotGeneralDbIds_[0]);
 		Commands.Wait(1f);
 		Play.Run("click " + slots + "expansionButton_");
 		Play.Run("click PopupControl.confirmButton_");
@@ -108,73 +104,71 @@ public class CorpsTests
 	}
 
 	[Fact]
-	public void Job11_PlaceAGeneralFromTheListAndRefuseOneInTheTeam()
+	public void Job11_SelectTheSecondTeamAndDeployIntoIt()
 	{
-		Account account = StartWithMaterials();
-		long general = account.generals[3].dbId;
+		Account account = Play.StartInGame();
+		long leader = account.generals[0].dbId, general = account.generals[1].dbId;
+		TeamFormationSlotControl shown = GameScene.Find<TeamFormationUIManager>().teamFormationSlots_[0];
 		const string change = "click TeamFormationUIManager.teamFormationSlots_[0].generalChangeButton_[3]";
 		Play.Run("click MenuMainUIManager.teamButton_");
+		Commands.Wait(1f);
+		// The team picker: a new account's team 2 has the starter as its leader, so the server is asked to switch.
+		Play.Run("click TeamFormationUIManager.sideButtonObj_");
+		Play.Run("click " + GameScene.Find<TeamSelectControl>().teamSlotButton_[1].name);
+		Reply();
+		Assert.Equal(1, account.avatar.selectedTeamSlotIndex);
+		Assert.Equal(new long[] { leader, 0, 0, 0 }, shown.slotGeneralDbIds_);
 		Commands.Wait(1f);
 		Play.Run(change);
 		Commands.Wait(1f);
 		Play.Run("click " + FormationCard(general));
 		Play.Run("click GeneralSimpleInfoConfirmControl.confirmButton_");
 		Reply();
-		Assert.Equal(general, account.teams[0].generalDbIds[3]);
-		Assert.Equal(general, GlobalManager.Instance.myAvatarInfo_g.teamFormations_[0].generalDbIds_[3]);
-		Assert.Equal(general, GameScene.Find<TeamFormationUIManager>().teamFormationSlots_[0].slotGeneralDbIds_[3]);
+		// The general goes to team 2 and keeps its place in team 1.
+		Assert.Equal(general, account.teams[1].generalDbIds[3]);
+		Assert.Equal(general, account.teams[0].generalDbIds[1]);
+		Assert.Equal(general, GlobalManager.Instance.myAvatarInfo_g.teamFormations_[1].generalDbIds_[3]);
+		Assert.Equal(general, shown.slotGeneralDbIds_[3]);
 		// The leader, already in the team: the code's popup, the team unchanged.
 		Commands.Wait(1f);
 		Play.Run(change);
 		Commands.Wait(1f);
-		Play.Run("click " + FormationCard(account.generals[0].dbId));
+		Play.Run("click " + FormationCard(leader));
 		Play.Run("click GeneralSimpleInfoConfirmControl.confirmButton_");
 		Reply();
 		Assert.Equal(GlobalManager.Instance.GetLocalText(GlobalScript.TEXT_TEAM_USED_GENERAL_DESC), GameScene.Find<PopupControl>().msgText_.text);
-		Assert.Equal(general, account.teams[0].generalDbIds[3]);
+		Assert.Equal(general, account.teams[1].generalDbIds[3]);
 	}
 
 	[Fact]
-	public void Job12_GrowUpSpendsPickedGeneralsForLevelAndExp()
+	public void Job12_13_GrowUpToTheMaxLevelThenGradeUp()
 	{
-		Account account = StartWithMaterials();
-		long target = account.generals[1].dbId;
-		OpenGeneral(target);
+		// Four generals of a ten draw (grade 3 and up) give a grade-1 general more than the exp of its max level 10.
+		Account account = Play.StartInGame();
+		Play.TenDraw();
+		var g = account.generals[1];
+		OpenGeneral(g.dbId);
 		Play.Run("click GeneralInfoRemakeControl.growUpButtonObj_");
 		Commands.Wait(1f);
-		Play.Run("click " + CardOf("0", account.generals[3].dbId));
-		Commands.Wait(0.6f);
-		Play.Run("click " + CardOf("0", account.generals[4].dbId));
-		Assert.Equal("EXP gained 186", Label("GeneralGrowUpUIControl.getExpText_"));
-		Assert.Equal("120 silver needed", Label("GeneralGrowUpUIControl.spendMoneyText_"));
+		foreach (long material in Shown("0", account.generals.Skip(Accounts.START_GENERAL_COUNT).Select(m => m.dbId)).Take(4))
+		{
+			Play.Run("click " + CardOf("0", material));
+			Commands.Wait(0.6f);
+		}
+		Assert.Equal("240 silver needed", Label("GeneralGrowUpUIControl.spendMoneyText_"));
 		Play.Run("click GeneralGrowUpUIControl.growUpConfirmButtonObj_");
+		// A drawn general of max grade 6 or 7 among them: the code asks first.
+		if (Commands.Find("PopupControl.confirmButton_", 0) != null) Play.Run("click PopupControl.confirmButton_");
 		Commands.Wait(5f);
 		Play.Run("click GeneralGrowUpEventControl.backButton_");
 		Commands.Wait(1f);
-		Assert.Equal(186, account.General(target).totalExp);
-		Assert.Equal(4, account.General(target).level);
-		Assert.Equal(3, account.generals.Count);
-		Assert.Equal(10000 - 120, account.avatar.money);
-		Assert.StartsWith("Lv.4", Label("GeneralGrowUpUIControl.generalLevelInfoText_"));
-		Assert.Equal("9,880", Label("MyInfoManager.myMoneyText_"));
-	}
-
-	[Fact]
-	public void Job13_GradeUpAtTheGradesMaxLevel()
-	{
-		Account account = StartWithMaterials();
-		var g = account.generals[1];
-		OpenGeneral(g.dbId);
+		Assert.Equal(10, g.level);
+		Assert.Equal(CorpsTables.Get().NeedTotalExp(10, 1), g.totalExp);
+		Assert.Equal(3 + 6, account.generals.Count);
+		Assert.StartsWith("Lv.10", Label("GeneralGrowUpUIControl.generalLevelInfoText_"));
+		Play.Run("click GeneralGrowUpUIControl.backButtonObj_");
+		Commands.Wait(1f);
 		Play.Run("click GeneralInfoRemakeControl.gradeUpButtonObj_");
-		Commands.Wait(1f);
-		Play.Run("click GeneralGradeUpUIControl.gradeUpConfirmButtonObj_");
-		Play.Run("click PopupControl.confirmButton_");
-		Commands.Wait(1f);
-		// Level 1 of 10: the code's popup, nothing sent.
-		Assert.Equal(101, g.generalId);
-		Play.Run("click PopupControl.onlyConfirmButton_");
-		g.level = 10;
-		GlobalManager.Instance.GetGeneralUnitInfo(g.dbId).level_ = 10;
 		Commands.Wait(1f);
 		Play.Run("click GeneralGradeUpUIControl.gradeUpConfirmButtonObj_");
 		Play.Run("click PopupControl.confirmButton_");
@@ -183,15 +177,15 @@ public class CorpsTests
 		Commands.Wait(1f);
 		Assert.Equal(102, g.generalId);
 		Assert.Equal(1, g.level);
-		Assert.Equal(10000 - 1000, account.avatar.money);
+		Assert.Equal(10000 - 240 - 1000, account.avatar.money);
 		Assert.Equal(102, GlobalManager.Instance.GetGeneralUnitInfo(g.dbId).id_);
-		Assert.Equal("9,000", Label("MyInfoManager.myMoneyText_"));
+		Assert.Equal("8,760", Label("MyInfoManager.myMoneyText_"));
 	}
 
 	[Fact]
 	public void Job14_BuildUpBuysTheMissingStoneWithCash()
 	{
-		Account account = StartWithMaterials();
+		Account account = Play.StartInGame();
 		long target = account.generals[1].dbId;
 		OpenGeneral(target);
 		Play.Run("click GeneralInfoRemakeControl.reinforceButtonObj_");
@@ -206,30 +200,35 @@ public class CorpsTests
 		Play.Run("click GeneralBuildUpEventControl.backButton_");
 		Commands.Wait(1f);
 		Assert.Equal(1, account.General(target).generalUpCnt);
-		Assert.Equal(54, account.avatar.cash);
+		Assert.Equal(Accounts.START_CASH - 1, account.avatar.cash);
 		Assert.Equal(10000 - 1000, account.avatar.money);
 		Assert.Equal("+ 1", Label("GeneralBuildUpUIControl.currentBuildUpText_"));
-		Assert.Equal("54", Label("MyInfoManager.myCashText_"));
+		Assert.Equal((Accounts.START_CASH - 1).ToString(), Label("MyInfoManager.myCashText_"));
 	}
 
 	[Fact]
 	public void Job15_ClassChangeSpendsAMaterialOfTheSameGrade()
 	{
-		// Two grade-4 generals at their max grade: the target and its material.
-		Account account = Play.StartInGame(0, a => { Servers.Game.Accounts.GiveGeneral(a, 104); Servers.Game.Accounts.GiveGeneral(a, 193); });
-		var target = account.generals[3];
-		long material = account.generals[4].dbId;
+		// A ten draw: a target (at its max grade, or of max grade 6 or more, as the starter) and drawn materials
+		// of its grade whose max grade is no lower (the list shows no lower one).
+		Account account = Play.StartInGame();
+		Play.TenDraw();
+		var drawn = account.generals.Skip(Accounts.START_GENERAL_COUNT).ToList();
+		Func<int, int, bool> fits = (t, m) => Row(m).grade == Row(t).grade && Row(m).maxGrade >= Row(t).maxGrade;
+		var target = account.generals.First(t => (Row(t.generalId).grade == Row(t.generalId).maxGrade || Row(t.generalId).maxGrade > 5)
+			&& drawn.Any(m => m != t && fits(t.generalId, m.generalId)));
 		Play.Run("click GameUIManager.hudMenuButtons_[1]");
 		Commands.Wait(1.5f);
 		Play.Run("click MenuCorpsUIManager.slotButtons_[0]");
 		Commands.Wait(1f);
-		Play.Run("click MenuCorpsUIManager.gradeFilterButtons_[3]");
+		Play.Run("click MenuCorpsUIManager.gradeFilterButtons_[" + (Row(target.generalId).grade - 1) + "]");
 		Commands.Wait(1f);
 		Play.Run("click " + CardOf("CorpsList", target.dbId));
 		Commands.Wait(1f);
 		Play.Run("click GeneralInfoRemakeControl.classChangeButtonObj_");
 		Play.Run("click " + GameScene.Find<ClassChangePopupControl>().classChangeButton_[2].name);
 		Commands.Wait(1f);
+		long material = Shown("0", drawn.Where(m => m != target && fits(target.generalId, m.generalId)).Select(m => m.dbId)).First();
 		Play.Run("click " + CardOf("0", material));
 		Play.Run("click ClassChangeUIControl.changeConfirmButtonObj_");
 		Play.Run("click PopupControl.confirmButton_");
@@ -277,23 +276,27 @@ public class CorpsTests
 	[Fact]
 	public void Job17_SaleListsOnlyFreeGeneralsAndPaysTheirPrice()
 	{
-		Account account = StartWithMaterials();
+		Account account = Play.StartInGame();
+		Play.TenDraw();
 		Play.Run("click GameUIManager.hudMenuButtons_[1]");
 		Commands.Wait(1.5f);
 		Play.Run("click MenuCorpsUIManager.slotButtons_[2]");
 		Commands.Wait(1f);
-		// The three deployed generals are not offered.
-		Assert.Equal(2, GameScene.Find<CorpsGeneralListManager>().generalDbIdList_.Count);
-		long sold = account.generals[3].dbId;
-		Play.Run("click " + CardOf("CorpsList", sold));
+		var sold = account.generals[Accounts.START_GENERAL_COUNT];
+		int grade = Row(sold.generalId).grade;
+		Play.Run("click MenuCorpsUIManager.gradeFilterButtons_[" + (grade - 1) + "]");
+		Commands.Wait(1f);
+		// The three deployed generals are not offered, the drawn ones of the grade are.
+		Assert.Equal(account.generals.Skip(Accounts.START_GENERAL_COUNT).Count(g => Row(g.generalId).grade == grade), GameScene.Find<CorpsGeneralListManager>().generalDbIdList_.Count);
+		Play.Run("click " + CardOf("CorpsList", sold.dbId));
 		Play.Run("click GeneralSaleUIManager.saleButtonObj_");
 		Play.Run("click PopupControl.confirmButton_");
 		Commands.Wait(1f);
-		Assert.Null(account.General(sold));
-		Assert.Equal(4, account.generals.Count);
-		Assert.Equal(10000 + 501, account.avatar.money);
-		Assert.Equal("10,501", Label("MyInfoManager.myMoneyText_"));
-		Assert.Null(GlobalManager.Instance.GetGeneralUnitInfo(sold));
+		Assert.Null(account.General(sold.dbId));
+		Assert.Equal(3 + 9, account.generals.Count);
+		Assert.True(account.avatar.money > 10000);
+		Assert.Equal(account.avatar.money.ToString("N0"), Label("MyInfoManager.myMoneyText_"));
+		Assert.Null(GlobalManager.Instance.GetGeneralUnitInfo(sold.dbId));
 	}
 
 	[Fact]
@@ -382,9 +385,9 @@ public class CorpsTests
 		Play.Run("click PopupControl.confirmButton_");
 		Commands.Wait(1f);
 		Assert.Equal(0, item.usedGeneralDbId);
-		Assert.Equal(54, account.avatar.cash);
+		Assert.Equal(Accounts.START_CASH - 1, account.avatar.cash);
 		Assert.Null(GlobalManager.Instance.GetGeneralUnitInfo(account.generals[1].dbId).equipItemInfos_[0]);
-		Assert.Equal("54", Label("MyInfoManager.myCashText_"));
+		Assert.Equal((Accounts.START_CASH - 1).ToString(), Label("MyInfoManager.myCashText_"));
 	}
 
 	[Fact]

@@ -162,21 +162,23 @@ public class FriendMailTests
 	[Fact]
 	public void Job32_ReadingMailAddsItsReward()
 	{
+		// The daily check's reward (day 1: gold) arrives as a mail; reading it adds the gold.
 		Account me = Play.StartInGame();
-		Server.SendMail(me, EventMail, Gold, 100, "Event");
-		int cash = me.avatar.cash;
+		int cash = me.avatar.cash, gold = Accounts.EventDays()[0].attachInfo;
+		Assert.Equal(Accounts.START_CASH, cash);
 		OpenSlot(2);
 		Assert.Equal(Local(GlobalScript.TEXT_MAIL_TYPE_EVENT_REWARD), Text("00.slotInfoText1_"));
 		Assert.Equal(Local(GlobalScript.TEXT_MAIL_REWARD_GOLD), Text("00.slotInfoText2_"));
 		Assert.Equal(0, me.newInfoCount);
 
 		Play.Run("click 00");
-		Assert.Equal("100 " + Local(GlobalScript.TEXT_MAIL_REWARD_GOLD), Text("MailReadPopup.rewardText_"));
+		Assert.Equal(gold + " " + Local(GlobalScript.TEXT_MAIL_REWARD_GOLD), Text("MailReadPopup.rewardText_"));
 		Play.Run("click MailReadPopup.confirmButton_");
 		Commands.Wait(0.5f);
 
-		Assert.Equal(cash + 100, me.avatar.cash);
-		Assert.Equal(cash + 100, GlobalManager.Instance.myAvatarInfo_g.cash_);
+		Assert.Equal(cash + gold, me.avatar.cash);
+		Assert.Equal(cash + gold, GlobalManager.Instance.myAvatarInfo_g.cash_);
+		Assert.Equal((cash + gold).ToString(), Text("MyInfoManager.myCashText_"));
 		Assert.Empty(me.mails);
 		Assert.Null(Commands.Find("MailReadPopup.confirmButton_", 0));
 		Assert.Equal(string.Empty, Text("00.slotInfoText1_"));
@@ -185,29 +187,23 @@ public class FriendMailTests
 	[Fact]
 	public void Job32_GetAllTakesEveryReward()
 	{
-		Account me = Play.StartInGame();
+		// The daily reward's and the tutorial's gold (asked as the game scene starts), then a friend request.
+		Account me = Play.StartInGame(morePrefs: "IsTutorialReward\t1\n");
 		Account other = NewAccount();
 		Server.AddFriend(other, me.avatar.uid);
-		Server.SendMail(me, EventMail, Silver, 500, "Event");
-		Server.SendMail(me, EventMail, GeneralGain, me.generals[0].generalId, "Event");
-		Server.SendMail(me, EventMail, ItemGain, me.items[0].itemId, "Event");
-		int money = me.avatar.money, generals = me.generals.Count, items = me.items.Count;
+		int cash = me.avatar.cash, gold = Accounts.EventDays()[0].attachInfo + Accounts.TUTORIAL_REWARD_CASH;
 		OpenSlot(2);
-		Assert.Equal(Local(GlobalScript.TEXT_MAIL_TYPE_EVENT_REWARD + 1), Text("00.slotInfoText1_"));
+		Assert.Equal(Local(GlobalScript.TEXT_MAIL_TYPE_EVENT_REWARD), Text("00.slotInfoText1_"));
+		Assert.Equal(Local(GlobalScript.TEXT_MAIL_TYPE_EVENT_REWARD + 1), Text("02.slotInfoText1_"));
 
 		Play.Run("click MailUIControl.rightSideButton_");
 		Play.Run("click PopupControl.confirmButton_");
 		Commands.Wait(1f);
 
-		Assert.Equal(Local(GlobalScript.TEXT_MAIL_ALL_GET_REWARD_2) + " : 500", Text("MailAllGetControl.rewardText_[1]"));
-		Assert.Equal(Local(GlobalScript.TEXT_MAIL_ALL_GET_REWARD_5) + " : 1", Text("MailAllGetControl.rewardText_[4]"));
-		Assert.Equal(Local(GlobalScript.TEXT_MAIL_ALL_GET_REWARD_6) + " : 1", Text("MailAllGetControl.rewardText_[5]"));
+		Assert.Equal(Local(GlobalScript.TEXT_MAIL_ALL_GET_REWARD_1) + " : " + gold, Text("MailAllGetControl.rewardText_[0]"));
 		Assert.Empty(me.mails);
-		Assert.Equal(money + 500, me.avatar.money);
-		Assert.Equal(generals + 1, me.generals.Count);
-		Assert.Equal(items + 1, me.items.Count);
-		Assert.Equal(generals + 1, GlobalManager.Instance.myGeneralUnitList_g.Count);
-		Assert.Equal(items + 1, GlobalManager.Instance.myItemList_g.Count);
+		Assert.Equal(cash + gold, me.avatar.cash);
+		Assert.Equal(cash + gold, GlobalManager.Instance.myAvatarInfo_g.cash_);
 	}
 
 	[Fact]

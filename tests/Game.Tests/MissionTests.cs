@@ -415,7 +415,9 @@ public class MissionTests
 		Account account = Play.StartInGame(morePrefs: "IsTutorialReward\t1\n");
 		Assert.True(account.tutorialRewarded);
 		Assert.Equal(2, PlayerPrefs.GetInt("IsTutorialReward"));
-		Assert.Equal(account.avatar.cash, GlobalManager.Instance.myAvatarInfo_g.cash_);
+		// Its gold comes as a mail (read in FriendMailTests' get-all).
+		Assert.Contains(account.mails, m => m.msg == "Tutorial" && m.gainValue == Accounts.TUTORIAL_REWARD_CASH);
+		Assert.Equal(Accounts.START_CASH, GlobalManager.Instance.myAvatarInfo_g.cash_);
 		Assert.Equal(ALREADY_REWARDED, Servers.Game.Accounts.TutorialReward(account));
 	}
 }

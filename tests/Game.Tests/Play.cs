@@ -68,6 +68,16 @@ public static class Play
 		return Servers.Game.Accounts.FindByNickName(name);
 	}
 
+	/// <summary>The draw screen's ten draw, paid by a new account's gold: ten generals after its own, in no team.</summary>
+	public static void TenDraw()
+	{
+		Run("click GameUIManager.hudMenuButtons_[2]");
+		Commands.Wait(1.5f);
+		Run("click DrawUIControl.draw10Button_");
+		Run("click PopupControl.confirmButton_");
+		Commands.Wait(3f);
+	}
+
 	/// <summary>Runs frames until the scene is loaded, failing after the given simulated seconds.</summary>
 	public static void Until(Func<bool> done, float seconds = 30f)
 	{

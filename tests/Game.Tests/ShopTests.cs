@@ -45,21 +45,29 @@ public class ShopTests
 	[Fact]
 	public void Job23_FriendPointDrawAddsAGeneralFromTheTableForItsPoints()
 	{
-		Account account = Play.StartInGame(0, a => a.avatar.friendPoint = 600);
-		int generals = account.generals.Count;
+		// A new account's friend points pay one friend draw; a second is refused.
+		Account account = Play.StartInGame();
+		int generals = account.generals.Count, left = Accounts.START_FRIEND_POINT - Accounts.FRIEND_DRAW_POINT;
 		OpenDraw();
-		Assert.Equal("2 Free draw", Text("DrawUIControl.drawFriendButtonText2_"));
+		Assert.Equal("1 Free draw", Text("DrawUIControl.drawFriendButtonText2_"));
 
 		Draw("drawFriendButton_");
 
 		Assert.Equal(generals + 1, account.generals.Count);
-		Assert.Equal(600 - Accounts.FRIEND_DRAW_POINT, account.avatar.friendPoint);
+		Assert.Equal(left, account.avatar.friendPoint);
 		var drawn = account.generals[generals];
 		Assert.NotNull(GlobalManager.Instance.GetGeneralInfo(drawn.generalId));
 		Assert.NotNull(GlobalManager.Instance.GetGeneralUnitInfo(drawn.dbId));
-		Assert.Equal(600 - Accounts.FRIEND_DRAW_POINT, MyAvatar.friendPoint_);
-		Assert.Equal("1 Free draw", Text("DrawUIControl.drawFriendButtonText2_"));
-		Assert.NotNull(Commands.Find("DrawUIControl.drawConfirmButton_", 0));
+		Assert.Equal(left, MyAvatar.friendPoint_);
+		Assert.Equal("0 Free draw", Text("DrawUIControl.drawFriendButtonText2_"));
+		Play.Run("click DrawUIControl.drawConfirmButton_");
+		Commands.Wait(1f);
+
+		Draw("drawFriendButton_");
+		Assert.Equal(generals + 1, account.generals.Count);
+		Assert.Equal(left, MyAvatar.friendPoint_);
+		Assert.Contains("General draw refused : " + FAIL, Play.Log.ToString());
+		Assert.Null(Commands.Find("DrawUIControl.drawConfirmButton_", 0));
 	}
 
 	[Fact]
@@ -114,8 +122,16 @@ public class ShopTests
 	[Fact]
 	public void Job24_BattleContinueChargeEndsUnpaid()
 	{
-		// Day 2 of the login event gives silver, so the account keeps no gold and the continue asks for a charge.
-		Account account = Play.StartInGame(0, a => { a.avatar.cash = 0; a.loginAccumulate = 1; });
+		// A new account's gold spent on a ten draw and four gold draws: the continue asks for a charge.
+		Account account = Play.StartInGame();
+		Play.TenDraw();
+		for (int i = 0; i < 4; i++)
+		{
+			Play.Run("click DrawUIControl.drawConfirmButton_");
+			Commands.Wait(1f);
+			Draw("drawCashButton_");
+		}
+		Assert.Equal(0, MyAvatar.cash_);
 		Play.Run("click ContinueUIControl.confirmButton_");
 		Play.Run("click PopupControl.confirmButton_");
 		Assert.Equal("55 gold", Text("CashChargePopupControl.chargeButtonText_[1]"));
@@ -132,7 +148,7 @@ public class ShopTests
 	[Fact]
 	public void FreeAndHighDrawsUseTheirTickets()
 	{
-		Account account = Play.StartInGame(0, a => { a.avatar.generalBoost = 1; a.avatar.highGeneralBoost = 1; });
+		Account account = Play.StartInGame();
 		int generals = account.generals.Count;
 		OpenDraw();
 
@@ -147,52 +163,41 @@ public class ShopTests
 		Assert.Equal(0, MyAvatar.generalBoost_);
 		Assert.Equal(0, MyAvatar.highGeneralBoost_);
 		Assert.InRange(GlobalManager.Instance.GetGeneralInfo(account.generals[generals + 1].generalId).grade_, 4, 7);
+
+		// Without a high draw ticket, the high draw offers the gold charge instead of asking the server.
+		Play.Run("click DrawUIControl.drawConfirmButton_");
+		Commands.Wait(1f);
+		Play.Run("click DrawUIControl.highDrawButton_");
+		Assert.Equal("Use gold for a high draw?", Text("PopupControl.msgText_"));
+		Commands.Wait(0.5f);
+		Assert.Equal(generals + 2, account.generals.Count);
 	}
 
 	[Fact]
 	public void TenDrawAddsTenGeneralsForItsGold()
 	{
-		Account account = Play.StartInGame(0, a => a.avatar.cash = Accounts.TEN_DRAW_CASH);
-		int generals = account.generals.Count, cash = account.avatar.cash;
-		OpenDraw();
+		Account account = Play.StartInGame();
+		int generals = account.generals.Count, left = Accounts.START_CASH - Accounts.TEN_DRAW_CASH;
 
-		Play.Run("click DrawUIControl.draw10Button_");
-		Play.Run("click PopupControl.confirmButton_");
-		Commands.Wait(3f);
+		Play.TenDraw();
 
 		Assert.Equal(generals + 10, account.generals.Count);
-		Assert.Equal(cash - Accounts.TEN_DRAW_CASH, account.avatar.cash);
+		Assert.Equal(left, account.avatar.cash);
 		Assert.Equal(Accounts.TEN_DRAW_CASH, account.avatar.useGold);
-		Assert.Equal(cash - Accounts.TEN_DRAW_CASH, MyAvatar.cash_);
+		Assert.Equal(left, MyAvatar.cash_);
 		DrawGeneralSlotControl last = GameScene.Find<DrawUIControl>().drawGeneralSlotControl_[9];
 		Assert.True(last.gameObject.activeSelf);
 		Assert.StartsWith(GlobalManager.Instance.GetGeneralInfo(account.generals[generals + 9].generalId).name_, last.generalName_.text);
-	}
 
-	[Fact]
-	public void DrawsWithoutPointsOrGoldAreRefused()
-	{
-		Account account = Play.StartInGame(0, a => a.avatar.cash = 0);
-		int generals = account.generals.Count;
-		OpenDraw();
-
-		Draw("drawFriendButton_");
+		// The gold left is short of a second ten draw: refused.
+		Play.Run("click DrawUIControl.drawConfirmButton_");
+		Commands.Wait(1f);
 		Play.Run("click DrawUIControl.draw10Button_");
 		Play.Run("click PopupControl.confirmButton_");
 		Commands.Wait(2f);
-
-		Assert.Equal(generals, account.generals.Count);
-		Assert.Equal(Accounts.START_FRIEND_POINT, account.avatar.friendPoint);
-		Assert.Equal(Accounts.START_FRIEND_POINT, MyAvatar.friendPoint_);
-		Assert.Contains("General draw refused : " + FAIL, Play.Log.ToString());
+		Assert.Equal(generals + 10, account.generals.Count);
+		Assert.Equal(left, account.avatar.cash);
 		Assert.Contains("Ten general draw refused : " + NOT_ENOUGH_CASH, Play.Log.ToString());
-		Assert.Null(Commands.Find("DrawUIControl.drawConfirmButton_", 0));
-
-		// Without a high draw ticket, the high draw offers the gold charge instead of asking the server.
-		Play.Run("click DrawUIControl.highDrawButton_");
-		Assert.Equal("Use gold for a high draw?", Text("PopupControl.msgText_"));
-		Commands.Wait(0.5f);
-		Assert.Equal(generals, account.generals.Count);
 	}
 
 	[Fact]

@@ -217,10 +217,11 @@ public class TitleTests
 		Assert.Equal(Accounts.EVENT_DAYS, info.eventCount_);
 		Assert.Equal(1, info.gainType_g[0]);
 
-		// Day 1 gives cash: the popup names it, and the account holds it.
+		// Day 1 gives cash: the popup names it, and a mail brings it (the gold is not added yet).
 		Assert.Equal("1", Label("DailyCheckPopup.todayDate_").text);
 		Assert.Equal(info.attachInfo_g[0] + " " + Text(GlobalScript.TEXT_CASH_GOLD), Label("DailyCheckPopup.todayItemText_").text);
-		Assert.Equal(Accounts.START_CASH + info.attachInfo_g[0], GlobalManager.Instance.myAvatarInfo_g.cash_);
+		Assert.Equal(Accounts.START_CASH, GlobalManager.Instance.myAvatarInfo_g.cash_);
+		Assert.Equal(Text(GlobalScript.TEXT_TUTORIAL_REWARD_NOTICE), Label("DailyCheckPopup.dailyCheckText2_").text);
 		Assert.Equal("CheckImage", Commands.Find("DailyCheckManager.dailyCheckImage_[0]", 0).GetComponent<UISprite>().spriteName);
 		Assert.Equal(PlayerPrefs.GetInt("TodayDate"), Servers.Game.Today());
 
