@@ -290,11 +290,14 @@ public class CorpsTests
 		Assert.Equal(account.generals.Skip(Accounts.START_GENERAL_COUNT).Count(g => Row(g.generalId).grade == grade), GameScene.Find<CorpsGeneralListManager>().generalDbIdList_.Count);
 		Play.Run("click " + CardOf("CorpsList", sold.dbId));
 		Play.Run("click GeneralSaleUIManager.saleButtonObj_");
+		// Of max grade 6 or 7, the code warns first; then it shows the price.
+		if (Row(sold.generalId).maxGrade > 5) Play.Run("click PopupControl.confirmButton_");
+		int price = int.Parse(Label("PopupControl.msgText_").Split(' ')[0], System.Globalization.NumberStyles.Number);
 		Play.Run("click PopupControl.confirmButton_");
 		Commands.Wait(1f);
 		Assert.Null(account.General(sold.dbId));
 		Assert.Equal(3 + 9, account.generals.Count);
-		Assert.True(account.avatar.money > 10000);
+		Assert.Equal(10000 + price, account.avatar.money);
 		Assert.Equal(account.avatar.money.ToString("N0"), Label("MyInfoManager.myMoneyText_"));
 		Assert.Null(GlobalManager.Instance.GetGeneralUnitInfo(sold.dbId));
 	}

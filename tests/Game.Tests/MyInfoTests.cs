@@ -103,15 +103,22 @@ public class MyInfoTests
 	[Fact]
 	public void Job8_NewInfoBadgeFollowsTheServer()
 	{
+		// The daily reward's mail is new until the mailbox shows it.
 		Account account = Play.StartInGame();
 		var menu = GameScene.Find<MenuMainUIManager>();
 		menu.ShowNewMsgInfo();
 		Commands.Wait(1f);
-		Assert.False(Shown("MenuMainUIManager.newMsgBg_"));
-		account.newInfoCount = 2;
+		Assert.True(Shown("MenuMainUIManager.newMsgBg_"));
+		Play.Run("click GameUIManager.hudMenuButtons_[5]");
+		Commands.Wait(1.5f);
+		Play.Run("click MenuFriendMailUIManager.slotButtons_[2]");
+		Commands.Wait(1.5f);
+		Play.Run("click GameUIManager.hudMenuButtons_[0]");
+		Commands.Wait(1.5f);
 		menu.ShowNewMsgInfo();
 		Commands.Wait(1f);
-		Assert.True(Shown("MenuMainUIManager.newMsgBg_"));
+		Assert.Equal(0, account.newInfoCount);
+		Assert.False(Shown("MenuMainUIManager.newMsgBg_"));
 	}
 
 	[Fact]
