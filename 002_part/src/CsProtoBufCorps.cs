@@ -62,6 +62,8 @@ namespace CsProtoBuf.Common
 		public const int CORPS_EXPANSION_CASH = 10;
 		public const int SLOT_CLEAR_CASH = 1;
 		public const int MAX_BUILD_UP = 9;
+		/// <summary>Ability points a general holds for each grade above the first (GeneralStatAddControl's reset).</summary>
+		public const int ABILITY_POINTS_PER_GRADE = 10;
 		/// <summary>Money for a grade-up to grade n (index n): GlobalScript.GRADE_UP_COST_TO_n.</summary>
 		public static readonly int[] GRADE_UP_COST = { 0, 0, 1000, 5000, 20000, 50000, 100000, 200000 };
 		/// <summary>Money for a build-up to +n (index n): GlobalScript.BUILD_UP_COST_TO_n.</summary>

@@ -151,6 +151,7 @@ namespace GameServerStandIn
 			g.generalId = generalId;
 			g.unitClass = row != null ? row.class1 : 0;
 			g.level = 1;
+			g.levelRemainPoint = row != null ? (row.grade - 1) * CorpsRules.ABILITY_POINTS_PER_GRADE : 0;
 			a.generals.Add(g);
 			return g;
 		}

@@ -235,7 +235,7 @@ namespace GameServerStandIn
 					g.unitClass = next.class1;
 					g.level = 1;
 					g.totalExp = g.currentExp = g.generalUpCnt = 0;
-					g.levelRemainPoint += 10;
+					g.levelRemainPoint += CorpsRules.ABILITY_POINTS_PER_GRADE;
 					Console.WriteLine("general grade up " + v.uid + ": " + g.dbId + " to " + next.id + " (grade " + next.grade + ")");
 					reply.AddByte(Result.SUCCESS);
 					reply.AddDword((uint)next.id);
@@ -302,7 +302,7 @@ namespace GameServerStandIn
 				{
 					GeneralData g = a.General(request.GetLongLong());
 					if (g == null) break;
-					g.levelRemainPoint += g.levelPoint.Sum();
+					g.levelRemainPoint = (tables.General(g.generalId).grade - 1) * CorpsRules.ABILITY_POINTS_PER_GRADE;
 					g.levelPoint = new int[5];
 					result = Result.SUCCESS;
 					break;
@@ -336,7 +336,7 @@ namespace GameServerStandIn
 					List<ItemData> sold = LongLongs(request, 10).Where(d => d != 0).Distinct().Select(d => a.Item(d)).ToList();
 					if (sold.Count == 0 || sold.Any(i => i == null || i.usedGeneralDbId != 0)) break;
 					foreach (ItemData item in sold) a.items.Remove(item);
-					v.money += sold.Sum(i => tables.ItemPrice(i.itemId) * (i.buildUp + 1));
+					v.money += sold.Sum(i => tables.ItemPrice(i.itemId));
 					reply.AddByte(Result.SUCCESS);
 					v.Write(reply);
 					return;

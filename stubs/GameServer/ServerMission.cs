@@ -90,6 +90,8 @@ namespace GameServerStandIn
 		public const int TUTORIAL_REWARD_CASH = 10;
 		public const int FRIEND_USE_POINT = 5;
 		public const int MAX_FRIEND_POINT = 1000;
+		/// <summary>Friend points a support gives instead when it is one of the account's friends (RecvFriendUseSuccess adds the same).</summary>
+		public const int OWN_FRIEND_USE_POINT = 20;
 		/// <summary>How long an opened secret mission stays open.</summary>
 		public const int SECRET_MISSION_SECONDS = 24 * 3600;
 		public const int MAX_MASTERY = 100;
@@ -311,7 +313,7 @@ namespace GameServerStandIn
 			}
 		}
 
-		/// <summary>A support friend: friend points for the account (capped), and the friend leader's three items.</summary>
+		/// <summary>A support friend: friend points for the account (more from one of its friends; capped), and the friend leader's three items.</summary>
 		public byte FriendUse(Account a, long friendUId, int[] itemIds, int[] buildUps)
 		{
 			Account friend = Get(friendUId);
@@ -326,7 +328,8 @@ namespace GameServerStandIn
 					itemIds[type] = item.itemId;
 					buildUps[type] = item.buildUp;
 				}
-				a.avatar.friendPoint = Math.Min(MAX_FRIEND_POINT, a.avatar.friendPoint + FRIEND_USE_POINT);
+				bool own = a.friends.Any(f => f.uid == friendUId && f.status == FriendData.STATUS_FRIEND);
+				a.avatar.friendPoint = Math.Min(MAX_FRIEND_POINT, a.avatar.friendPoint + (own ? OWN_FRIEND_USE_POINT : FRIEND_USE_POINT));
 				return Result.SUCCESS;
 			}
 		}

@@ -245,8 +245,8 @@ public class CorpsTests
 	[Fact]
 	public void Job16_AbilityPointsSetAndReset()
 	{
-		// The grade-3 starter with the 20 points of its two grades above the first.
-		Account account = Play.StartInGame(0, a => a.generals[0].levelRemainPoint = 20);
+		// The grade-3 starter holds the 20 points of its two grades above the first.
+		Account account = Play.StartInGame();
 		var g = account.generals[0];
 		Play.Run("click GameUIManager.hudMenuButtons_[1]");
 		Commands.Wait(1.5f);
@@ -356,17 +356,22 @@ public class CorpsTests
 	[Fact]
 	public void Job21_ItemSaleSellsThePickedItem()
 	{
+		// A sword built up to +1 (1,000 silver) sells for its table price, as the popup promises.
 		Account account = Play.StartInGame();
 		var item = account.items[0];
+		Net().SendItemBuildUp(item.dbId, 1);
+		Reply();
+		Assert.Equal(1, item.buildUp);
 		OpenItems(3);
 		Play.Run(ItemRow(item.dbId));
 		Assert.Equal("1/10", Label("ItemSaleUIManager.selectedItemCntText_"));
 		Play.Run("click ItemSaleUIManager.saleButtonObj_");
+		Assert.Equal("200 silver will be received.", Label("PopupControl.msgText_"));
 		Play.Run("click PopupControl.confirmButton_");
 		Commands.Wait(1f);
 		Assert.Null(account.Item(item.dbId));
-		Assert.True(account.avatar.money > 10000);
-		Assert.Equal(account.avatar.money.ToString("N0"), Label("MyInfoManager.myMoneyText_"));
+		Assert.Equal(10000 - 1000 + 200, account.avatar.money);
+		Assert.Equal("9,200", Label("MyInfoManager.myMoneyText_"));
 		Assert.Null(GlobalManager.Instance.GetMyItemInfo(item.dbId));
 		Assert.Equal("0/10", Label("ItemSaleUIManager.selectedItemCntText_"));
 	}

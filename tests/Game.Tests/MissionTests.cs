@@ -110,21 +110,29 @@ public class MissionTests
 	[Fact]
 	public void Job26_ASupportFriendGivesFriendPoints()
 	{
-		Play.StartServers();
-		Assert.Equal(0, Servers.Game.Accounts.Make(Play.NewName(), "pass1", 2, out long friendUid));
+		// A friend of the account (its request accepted), first in the support list: 20 points, as the client adds.
 		Account account = Play.StartInGame();
+		Accounts server = Servers.Game.Accounts;
+		Assert.Equal(0, server.Make(Play.NewName(), "pass1", 2, out long friendUid));
+		Assert.Equal(0, server.AddFriend(account, friendUid));
+		Assert.Equal(0, server.AcceptFriend(server.Get(friendUid), account.friends[0].dbId, account.avatar.uid));
 		int friendPoint = account.avatar.friendPoint;
 		PickFirstStage();
 		Assert.True(GameScene.Find<SupportFriendUIManager>().bFreeList_);
 		Play.Run("click 00");
+		Assert.True(GameScene.Find<SupportFriendUIManager>().bSelectedMyFriend_);
 		Commands.Wait(1.5f);
 		Play.Run("click BattleReadyUIManager.battleStartButton_");
 		GameFieldManager field = GameScene.Find<GameFieldManager>();
 		Play.Until(() => field.bStart_, 15f);
 
-		Assert.Equal(friendPoint + Accounts.FRIEND_USE_POINT, account.avatar.friendPoint);
+		Assert.Equal(friendPoint + 20, account.avatar.friendPoint);
 		Assert.Equal(account.avatar.friendPoint, GlobalManager.Instance.myAvatarInfo_g.friendPoint_);
 		Assert.NotNull(field.playerList_[4]);
+		// Anyone else's support gives 5.
+		Assert.Equal(0, server.Make(Play.NewName(), "pass1", 2, out long otherUid));
+		Assert.Equal(0, server.FriendUse(account, otherUid, new int[3], new int[3]));
+		Assert.Equal(friendPoint + 20 + 5, account.avatar.friendPoint);
 	}
 
 	[Fact]

@@ -147,12 +147,19 @@ public class WorldTests
 		Assert.Equal(5, GlobalManager.Instance.worldNetworkUnitList_g.Count);
 		Assert.Equal(4, account.attackCastleId);
 
-		// The battle fought on the field to its end; the castle's owner follows the result.
-		FightToTheEnd(() => account.battles.Count == 1);
-		bool won = account.battles.Single().record.result == 1;
-		Assert.Equal(won ? 0 : 1, Accounts.Castle(4).nation);
-		Play.Until(() => GlobalManager.Instance.castleTable_g[4].ownNation_ == Accounts.Castle(4).nation, 5f);
-		if (won) Assert.Equal(Accounts.WIN_RANK_POINT, account.avatar.worldTotalRankPoint);
+		// Each of the battle's levels won by the enemy gate's fall: the castle is the attacker's nation's, with the rank point the result shows.
+		for (int level = 0; level < field.currentMissionMaxLevel_; level++)
+		{
+			Play.Until(() => field.bStart_ && field.enemyBuildingList_.Any(b => b.buildingHP_ > 0), 15f);
+			field.enemyBuildingList_.Where(b => b.buildingType_ == GlobalScript.BUILDING_TYPE_Gate).ToList().ForEach(b => b.buildingHP_ = 0);
+			Play.Until(() => !field.bStart_, 5f);
+		}
+		Play.Until(() => account.battles.Count == 1, 10f);
+		Assert.Equal(1, account.battles.Single().record.result);
+		Assert.Equal(0, Accounts.Castle(4).nation);
+		Play.Until(() => GlobalManager.Instance.castleTable_g[4].ownNation_ == 0, 5f);
+		Play.Until(() => Shown("ResultUIManager.worldRankPointText_")?.EndsWith(" +1") == true, 10f);
+		Assert.Equal(1, account.avatar.worldTotalRankPoint);
 	}
 
 	[Fact]
