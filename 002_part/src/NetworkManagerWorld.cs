@@ -246,7 +246,10 @@ public partial class NetworkManager
 				int castleId = buffer.GetWord();
 				int ownNation = buffer.GetByte();
 				global.myAvatarInfo_g.worldGainRankPoint_ = (int)buffer.GetDWord();
+				// The result screen adds a win's premium item to the local count itself.
+				int premiumItems = global.myAvatarInfo_g.itemCintamaniCnt_;
 				SetAvatarInfo(AvatarData.Read(buffer));
+				global.myAvatarInfo_g.itemCintamaniCnt_ = premiumItems;
 				// A castle that changed hands is shown as the server's castle state notice shows it.
 				if (global.castleTable_g.ContainsKey(castleId) && global.castleTable_g[castleId].ownNation_ != ownNation)
 				{

@@ -160,6 +160,9 @@ public class WorldTests
 		Play.Until(() => GlobalManager.Instance.castleTable_g[4].ownNation_ == 0, 5f);
 		Play.Until(() => Shown("ResultUIManager.worldRankPointText_")?.EndsWith(" +1") == true, 10f);
 		Assert.Equal(1, account.avatar.worldTotalRankPoint);
+		Assert.EndsWith(" +1", Shown("ResultUIManager.worldGetDragonBallText_"));
+		Assert.Equal(1, account.avatar.itemCintamaniCnt);
+		Assert.Equal(1, GlobalManager.Instance.myAvatarInfo_g.itemCintamaniCnt_);
 	}
 
 	[Fact]
