@@ -164,10 +164,13 @@ namespace GameServerStandIn
 			g.generalId = generalId;
 			g.unitClass = row != null ? row.class1 : 0;
 			g.level = 1;
-			g.levelRemainPoint = row != null ? (row.grade - 1) * CorpsRules.ABILITY_POINTS_PER_GRADE : 0;
+			g.levelRemainPoint = row != null ? GradePoints(row.grade) : 0;
 			a.generals.Add(g);
 			return g;
 		}
+
+		/// <summary>The ability points a general of the grade holds before it spends any.</summary>
+		public static int GradePoints(int grade) { return (grade - 1) * CorpsRules.ABILITY_POINTS_PER_GRADE; }
 
 		ItemData AddItem(Account a, int itemId)
 		{

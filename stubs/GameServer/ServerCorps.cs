@@ -302,7 +302,7 @@ namespace GameServerStandIn
 				{
 					GeneralData g = a.General(request.GetLongLong());
 					if (g == null) break;
-					g.levelRemainPoint = (tables.General(g.generalId).grade - 1) * CorpsRules.ABILITY_POINTS_PER_GRADE;
+					g.levelRemainPoint = Accounts.GradePoints(tables.General(g.generalId).grade);
 					g.levelPoint = new int[5];
 					result = Result.SUCCESS;
 					break;

@@ -67,6 +67,9 @@ namespace GameServerStandIn
 			}
 		}
 
+		/// <summary>Whether the account and that user are friends (a request either way is not).</summary>
+		public static bool IsFriend(Account a, long uid) { return a.friends.Any(f => f.uid == uid && f.status == FriendData.STATUS_FRIEND); }
+
 		/// <summary>Deny (a request received) or delete (a friend, or a request made): the link goes on both sides.</summary>
 		public byte RemoveFriend(Account a, long friendDbId, long friendUId, params int[] statuses)
 		{

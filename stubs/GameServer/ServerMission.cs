@@ -328,8 +328,7 @@ namespace GameServerStandIn
 					itemIds[type] = item.itemId;
 					buildUps[type] = item.buildUp;
 				}
-				bool own = a.friends.Any(f => f.uid == friendUId && f.status == FriendData.STATUS_FRIEND);
-				a.avatar.friendPoint = Math.Min(MAX_FRIEND_POINT, a.avatar.friendPoint + (own ? OWN_FRIEND_USE_POINT : FRIEND_USE_POINT));
+				a.avatar.friendPoint = Math.Min(MAX_FRIEND_POINT, a.avatar.friendPoint + (IsFriend(a, friendUId) ? OWN_FRIEND_USE_POINT : FRIEND_USE_POINT));
 				return Result.SUCCESS;
 			}
 		}
