@@ -27,7 +27,8 @@ namespace CsProtoBuf.ClientMessage
 		/// reply:   result BYTE (FAIL: +9 already; NOT_ENOUGH_MONEY; NOT_ENOUGH_CASH: stones short), success BYTE (1: +1), AvatarData
 		public const ushort GENERAL_BUILDUP			= 0x0305;
 		/// request: generalDbId LONGLONG, classIndex DWORD (from 1), spendDbId LONGLONG x 4 (0 for none)
-		/// reply:   result BYTE (FAIL: no material, one of another grade or in a team), success BYTE (1), classIndex DWORD
+		/// reply:   result BYTE (FAIL: no material, one of a lower max grade or in a team; NOT_ENOUGH_CASH), success BYTE (1; 0: failed,
+		///          the materials spent all the same), classIndex DWORD (the general's class after it), AvatarData (cash less CLASS_CHANGE_CASH)
 		public const ushort CHANGE_CLASS			= 0x0306;
 		/// request: generalDbId LONGLONG, levelPoint DWORD x 5, remainPoint DWORD
 		/// reply:   result BYTE (FAIL: the points do not add up to the general's, or one is taken back)
@@ -70,5 +71,9 @@ namespace CsProtoBuf.Common
 		public static readonly int[] BUILD_UP_COST = { 0, 1000, 2000, 4000, 8000, 15000, 30000, 50000, 80000, 120000 };
 		/// <summary>Stones (itemCintamaniCnt) for a build-up from +n (index n), as the build-up screens' GetNeedItemCnt.</summary>
 		public static readonly int[] BUILD_UP_STONES = { 1, 3, 5, 10, 30, 60, 70, 80, 90 };
+		/// <summary>Cash for a class change of a target of max grade 3 to 7 (index grade - 3), as ClassChangePopupControl shows it.</summary>
+		public static readonly int[] CLASS_CHANGE_CASH = { 5, 10, 15, 20, 30 };
+		/// <summary>A material's share of the success rate in percent by its max grade, as ClassChangeUIControl.ResetRateText adds it.</summary>
+		public static int ClassChangeRate(int maxGrade) { return maxGrade >= 7 ? 25 : maxGrade == 6 ? 9 : maxGrade == 5 ? 6 : maxGrade == 4 ? 3 : 1; }
 	}
 }

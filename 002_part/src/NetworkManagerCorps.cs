@@ -186,8 +186,10 @@ public partial class NetworkManager
 			case MsgType.CHANGE_CLASS:
 				if (ok)
 				{
-					CallHandler("RecvClassChangeSuccess", (int)buffer.GetByte());
-					CallHandler("RecvClassChangeSuccessClassIndex", (int)buffer.GetDWord());
+					int success = buffer.GetByte(), classIndex = (int)buffer.GetDWord();
+					SetAvatarInfo(AvatarData.Read(buffer));
+					CallHandler("RecvClassChangeSuccess", success);
+					CallHandler("RecvClassChangeSuccessClassIndex", classIndex);
 				}
 				return true;
 			case MsgType.ABILITY_SETTING:

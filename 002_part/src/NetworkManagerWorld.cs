@@ -8,6 +8,8 @@ using CsProtoBuf.ClientMessage;
 /// <summary>NetworkManager's requests and replies of one area: World (jobs 33-38).</summary>
 public partial class NetworkManager
 {
+	bool castleStatePending_;
+
 	public void SendWorldInfo()
 	{
 		SendRequest(MsgType.WORLD_INFO);
@@ -199,6 +201,9 @@ public partial class NetworkManager
 					info.truceTime_ = data.truceTime;
 					global.worldCastleSimpleList_g.Add(info);
 				}
+				if (castleStatePending_ && worldHandler_ != null)
+					worldHandler_.SendMessage("RecvCastleStateSuccess", 3, SendMessageOptions.DontRequireReceiver);
+				castleStatePending_ = false;
 				break;
 			}
 			case MsgType.GAIN_STIPEND:
@@ -250,15 +255,11 @@ public partial class NetworkManager
 				int premiumItems = global.myAvatarInfo_g.itemCintamaniCnt_;
 				SetAvatarInfo(AvatarData.Read(buffer));
 				global.myAvatarInfo_g.itemCintamaniCnt_ = premiumItems;
-				// A castle that changed hands is shown as the server's castle state notice shows it.
-				if (global.castleTable_g.ContainsKey(castleId) && global.castleTable_g[castleId].ownNation_ != ownNation)
-				{
-					global.worldCastleStateId_g = castleId;
-					global.worldCastleStateNation_g = ownNation;
-					global.castleTable_g[castleId].ownNation_ = ownNation;
-					if (worldHandler_ != null)
-						worldHandler_.SendMessage("RecvCastleStateSuccess", 3, SendMessageOptions.DontRequireReceiver);
-				}
+				// A castle that changed hands is shown as the server's castle state notice shows it, once the result (which
+				// names the castle's owner in the battle) is closed and the world map has the world's info again.
+				castleStatePending_ = global.castleTable_g.ContainsKey(castleId) && global.castleTable_g[castleId].ownNation_ != ownNation;
+				global.worldCastleStateId_g = castleId;
+				global.worldCastleStateNation_g = ownNation;
 				break;
 			}
 			case MsgType.INTERNAL_AFFAIRS:

@@ -275,14 +275,21 @@ namespace GameServerStandIn
 					int classIndex = (int)request.GetDWord();
 					List<GeneralData> spend = a.Materials(g != null ? g.dbId : 0, LongLongs(request, 4));
 					if (g == null || spend == null || spend.Count == 0 || classIndex < 1) break;
-					int grade = tables.General(g.generalId).grade;
-					if (spend.Any(s => tables.General(s.generalId).grade != grade)) break;
+					// The list offers materials of the target's max grade or higher; the price and each material's share are the screens'.
+					int maxGrade = tables.General(g.generalId).maxGrade;
+					if (spend.Any(s => s.generalId >= 10000 || tables.General(s.generalId).maxGrade < maxGrade)) break;
+					int price = maxGrade < 3 || maxGrade > 7 ? 0 : CorpsRules.CLASS_CHANGE_CASH[maxGrade - 3];
+					if (v.cash < price) { result = Result.NOT_ENOUGH_CASH; break; }
+					v.cash -= price;
+					int rate = spend.Sum(s => CorpsRules.ClassChangeRate(tables.General(s.generalId).maxGrade));
 					a.RemoveGenerals(spend);
-					g.unitClass = classIndex;
-					Console.WriteLine("class change " + v.uid + ": " + g.dbId + " to class " + classIndex);
+					bool success = corpsRandom_.Next(100) < rate;
+					if (success) g.unitClass = classIndex;
+					Console.WriteLine("class change " + v.uid + ": " + g.dbId + (success ? " to class " + classIndex : " failed") + " at " + rate + "% for " + price + " cash");
 					reply.AddByte(Result.SUCCESS);
-					reply.AddByte(1);
-					reply.AddDword((uint)classIndex);
+					reply.AddByte((byte)(success ? 1 : 0));
+					reply.AddDword((uint)g.unitClass);
+					v.Write(reply);
 					return;
 				}
 				case MsgType.ABILITY_SETTING:

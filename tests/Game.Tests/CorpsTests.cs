@@ -207,16 +207,17 @@ public class CorpsTests
 	}
 
 	[Fact]
-	public void Job15_ClassChangeSpendsAMaterialOfTheSameGrade()
+	public void Job15_ClassChangeTakesAListedMaterialOfAnotherGradeAndThePriceShown()
 	{
-		// A ten draw: a target (at its max grade, or of max grade 6 or more, as the starter) and drawn materials
-		// of its grade whose max grade is no lower (the list shows no lower one).
+		// A ten draw: a target (at its max grade, or of max grade 6 or more, as the starter) and a drawn material
+		// of another grade whose max grade is no lower (the list shows no lower one).
 		Account account = Play.StartInGame();
 		Play.TenDraw();
 		var drawn = account.generals.Skip(Accounts.START_GENERAL_COUNT).ToList();
-		Func<int, int, bool> fits = (t, m) => Row(m).grade == Row(t).grade && Row(m).maxGrade >= Row(t).maxGrade;
+		Func<int, int, bool> fits = (t, m) => Row(m).grade != Row(t).grade && Row(m).maxGrade >= Row(t).maxGrade;
 		var target = account.generals.First(t => (Row(t.generalId).grade == Row(t.generalId).maxGrade || Row(t.generalId).maxGrade > 5)
 			&& drawn.Any(m => m != t && fits(t.generalId, m.generalId)));
+		int oldClass = target.unitClass, cash = account.avatar.cash;
 		Play.Run("click GameUIManager.hudMenuButtons_[1]");
 		Commands.Wait(1.5f);
 		Play.Run("click MenuCorpsUIManager.slotButtons_[0]");
@@ -226,6 +227,8 @@ public class CorpsTests
 		Play.Run("click " + CardOf("CorpsList", target.dbId));
 		Commands.Wait(1f);
 		Play.Run("click GeneralInfoRemakeControl.classChangeButtonObj_");
+		string price = Label("ClassChangePopupControl.needCashText_");
+		Assert.EndsWith(" gold", price);
 		Play.Run("click " + GameScene.Find<ClassChangePopupControl>().classChangeButton_[2].name);
 		Commands.Wait(1f);
 		long material = Shown("0", drawn.Where(m => m != target && fits(target.generalId, m.generalId)).Select(m => m.dbId)).First();
@@ -235,10 +238,13 @@ public class CorpsTests
 		Commands.Wait(5f);
 		Play.Run("click ClassChangeEventControl.backButton_");
 		Commands.Wait(1f);
-		Assert.Equal(3, target.unitClass);
+		// The class changes, or the failure event plays and it stays: the material is spent either way.
+		Assert.Contains(target.unitClass, new[] { 3, oldClass });
+		Assert.Equal(target.unitClass, GlobalManager.Instance.GetGeneralUnitInfo(target.dbId).unitClass_);
 		Assert.Null(account.General(material));
-		Assert.Equal(3, GlobalManager.Instance.GetGeneralUnitInfo(target.dbId).unitClass_);
 		Assert.Null(GlobalManager.Instance.GetGeneralUnitInfo(material));
+		Assert.Equal(cash - int.Parse(price.Split(' ')[0]), account.avatar.cash);
+		Assert.Equal(account.avatar.cash.ToString("N0"), Label("MyInfoManager.myCashText_"));
 	}
 
 	[Fact]
@@ -411,6 +417,20 @@ public class CorpsTests
 		Reply();
 		Assert.Equal(0, target.totalExp);
 		Assert.Equal(3, account.generals.Count);
+	}
+
+	[Fact]
+	public void Rules_ClassChangeRefusedWithoutThePrice()
+	{
+		Account account = Play.StartInGame();
+		var target = account.generals[0];
+		var material = Servers.Game.Accounts.GiveGeneral(account, target.generalId);
+		int oldClass = target.unitClass;
+		account.avatar.cash = 0;
+		Net().SendChangeClass(target.dbId, oldClass % 5 + 1, material.dbId, 0, 0, 0);
+		Reply();
+		Assert.NotNull(account.General(material.dbId));
+		Assert.Equal(oldClass, target.unitClass);
 	}
 
 	[Fact]

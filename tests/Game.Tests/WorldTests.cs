@@ -157,12 +157,17 @@ public class WorldTests
 		Play.Until(() => account.battles.Count == 1, 10f);
 		Assert.Equal(1, account.battles.Single().record.result);
 		Assert.Equal(0, Accounts.Castle(4).nation);
-		Play.Until(() => GlobalManager.Instance.castleTable_g[4].ownNation_ == 0, 5f);
 		Play.Until(() => Shown("ResultUIManager.worldRankPointText_")?.EndsWith(" +1") == true, 10f);
 		Assert.Equal(1, account.avatar.worldTotalRankPoint);
 		Assert.EndsWith(" +1", Shown("ResultUIManager.worldGetDragonBallText_"));
 		Assert.Equal(1, account.avatar.itemCintamaniCnt);
 		Assert.Equal(1, GlobalManager.Instance.myAvatarInfo_g.itemCintamaniCnt_);
+		// The result names the nation that held the castle in the battle; once it is closed the castle is the winner's.
+		Assert.StartsWith("Kingdom of Shu ", Shown("ResultUIManager.missionCategoryName_"));
+		Assert.StartsWith("Opponent : [Shu]", Shown("ResultUIManager.epAndStageText_"));
+		Play.Run("click ResultUIManager.closeButton_");
+		Play.Until(() => GlobalManager.Instance.castleTable_g[4].ownNation_ == 0, 5f);
+		Play.Until(() => Commands.Find("WorldStateMapUIControl.castleButtons_[3]", 0) != null, 5f);
 	}
 
 	[Fact]
