@@ -136,7 +136,7 @@ public class CorpsTests
 		Play.Run("click " + FormationCard(leader));
 		Play.Run("click GeneralSimpleInfoConfirmControl.confirmButton_");
 		Reply();
-		Assert.Equal(GlobalManager.Instance.GetLocalText(GlobalScript.TEXT_TEAM_USED_GENERAL_DESC), GameScene.Find<PopupControl>().msgText_.text);
+		Assert.Equal("This general is already in a team.", GameScene.Find<PopupControl>().msgText_.text);
 		Assert.Equal(general, account.teams[1].generalDbIds[3]);
 	}
 
@@ -190,6 +190,7 @@ public class CorpsTests
 		OpenGeneral(target);
 		Play.Run("click GeneralInfoRemakeControl.reinforceButtonObj_");
 		Commands.Wait(1f);
+		Assert.Equal("Cintamani Stone 1 needed (0 owned)", Label("GeneralBuildUpUIControl.spendItemNameText_"));
 		Play.Run("click GeneralBuildUpUIControl.buildUpConfirmButtonObj_");
 		Reply();
 		Assert.Equal(0, account.General(target).generalUpCnt);

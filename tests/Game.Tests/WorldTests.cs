@@ -159,6 +159,7 @@ public class WorldTests
 		Assert.Equal(0, Accounts.Castle(4).nation);
 		Play.Until(() => GlobalManager.Instance.castleTable_g[4].ownNation_ == 0, 5f);
 		Play.Until(() => Shown("ResultUIManager.worldRankPointText_")?.EndsWith(" +1") == true, 10f);
+		Assert.EndsWith(" Ji Province Dunhollow under attack", Shown("ResultUIManager.missionCategoryName_"));
 		Assert.Equal(1, account.avatar.worldTotalRankPoint);
 		Assert.EndsWith(" +1", Shown("ResultUIManager.worldGetDragonBallText_"));
 		Assert.Equal(1, account.avatar.itemCintamaniCnt);
@@ -256,6 +257,7 @@ public class WorldTests
 		Play.Run("click WorldMainUIManager.nationChangeButton_");
 		Commands.Wait(0.6f);
 		Play.Run("click NationSelectPopupUIControl.nationSelectButtons_[1]");
+		Play.Until(() => Shown("PopupControl.msgText_") == "Change your nation for 30 gold? You will leave any guard post you hold.", 5f);
 		Confirm();
 		Assert.Equal(1, account.avatar.nation);
 		Assert.Equal(cash - Accounts.NATION_CHANGE_CASH, account.avatar.cash);
