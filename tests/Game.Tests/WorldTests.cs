@@ -158,6 +158,7 @@ public class WorldTests
 		Assert.Equal(1, account.battles.Single().record.result);
 		Assert.Equal(0, Accounts.Castle(4).nation);
 		Play.Until(() => Shown("ResultUIManager.worldRankPointText_")?.EndsWith(" +1") == true, 10f);
+		Assert.EndsWith(" Ji Province Dunhollow under attack", Shown("ResultUIManager.missionCategoryName_"));
 		Assert.Equal(1, account.avatar.worldTotalRankPoint);
 		Assert.EndsWith(" +1", Shown("ResultUIManager.worldGetDragonBallText_"));
 		Assert.Equal(1, account.avatar.itemCintamaniCnt);
@@ -261,6 +262,7 @@ public class WorldTests
 		Play.Run("click WorldMainUIManager.nationChangeButton_");
 		Commands.Wait(0.6f);
 		Play.Run("click NationSelectPopupUIControl.nationSelectButtons_[1]");
+		Play.Until(() => Shown("PopupControl.msgText_") == "Change your nation for 30 gold? You will leave any guard post you hold.", 5f);
 		Confirm();
 		Assert.Equal(1, account.avatar.nation);
 		Assert.Equal(cash - Accounts.NATION_CHANGE_CASH, account.avatar.cash);
