@@ -158,13 +158,12 @@ public class WorldTests
 		Assert.Equal(1, account.battles.Single().record.result);
 		Assert.Equal(0, Accounts.Castle(4).nation);
 		Play.Until(() => Shown("ResultUIManager.worldRankPointText_")?.EndsWith(" +1") == true, 10f);
-		Assert.EndsWith(" Ji Province Dunhollow under attack", Shown("ResultUIManager.missionCategoryName_"));
 		Assert.Equal(1, account.avatar.worldTotalRankPoint);
 		Assert.EndsWith(" +1", Shown("ResultUIManager.worldGetDragonBallText_"));
 		Assert.Equal(1, account.avatar.itemCintamaniCnt);
 		Assert.Equal(1, GlobalManager.Instance.myAvatarInfo_g.itemCintamaniCnt_);
 		// The result names the nation that held the castle in the battle; once it is closed the castle is the winner's.
-		Assert.StartsWith("Kingdom of Shu ", Shown("ResultUIManager.missionCategoryName_"));
+		Assert.Equal("Kingdom of Shu Ji Province Dunhollow under attack", Shown("ResultUIManager.missionCategoryName_"));
 		Assert.StartsWith("Opponent : [Shu]", Shown("ResultUIManager.epAndStageText_"));
 		Play.Run("click ResultUIManager.closeButton_");
 		Play.Until(() => GlobalManager.Instance.castleTable_g[4].ownNation_ == 0, 5f);
