@@ -589,7 +589,8 @@ public partial class NetworkManager : MonoBehaviour
 
 	/// <summary>
 	/// Team places from the formations: teamIndex_[team] is the team number from 1 and
-	/// teamPositionIndex_[team] the place in it, as MailUIControl sets them after a reload.
+	/// teamPositionIndex_[team] the place in it, as MailUIControl sets them after a reload;
+	/// worldTeamIndex_ and worldTeamPositionIndex_ alike from the world corps, as WorldTeamFormationUIControl sets them.
 	/// </summary>
 	void SetTeamIndexes(List<UnitInfo> units)
 	{
@@ -610,6 +611,15 @@ public partial class NetworkManager : MonoBehaviour
 						unitInfo.teamIndex_[team] = team + 1;
 						unitInfo.teamPositionIndex_[team] = position;
 					}
+				}
+			}
+			for (int team = 0; team < avatar.worldTeamFormations_.Length; team++)
+			{
+				int position = avatar.worldTeamFormations_[team] == null ? -1 : System.Array.IndexOf(avatar.worldTeamFormations_[team].generalDbIds_, unitInfo.dbId_);
+				if (position >= 0 && unitInfo.dbId_ != 0)
+				{
+					unitInfo.worldTeamIndex_ = team + 1;
+					unitInfo.worldTeamPositionIndex_ = position;
 				}
 			}
 		}

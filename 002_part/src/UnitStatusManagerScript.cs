@@ -91,6 +91,8 @@ public class UnitStatusManagerScript : MonoBehaviour {
 			
 			unitInfo.teamIndex_ = GlobalManager.Instance.networkGeneralUnitList_g[i].teamIndex_;
 			unitInfo.teamPositionIndex_ = GlobalManager.Instance.networkGeneralUnitList_g[i].teamPositionIndex_;
+			unitInfo.worldTeamIndex_ = GlobalManager.Instance.networkGeneralUnitList_g[i].worldTeamIndex_;
+			unitInfo.worldTeamPositionIndex_ = GlobalManager.Instance.networkGeneralUnitList_g[i].worldTeamPositionIndex_;
 			for(int o = 0; o < 3; ++o)
 			{
 				unitInfo.equipItemInfos_[o] = GlobalManager.Instance.networkGeneralUnitList_g[i].equipItemInfos_[o];

@@ -94,6 +94,14 @@ public class CorpsTests
 		Reply();
 		Assert.Equal(4, account.avatar.teamSlotCnt);
 		Assert.Equal(4, GlobalManager.Instance.myAvatarInfo_g.teamSlotCnt_);
+		// Still in the world corps, the removed general is not offered for sale.
+		Play.Run("click GameUIManager.hudMenuButtons_[1]");
+		Commands.Wait(1.5f);
+		Play.Run("click MenuCorpsUIManager.slotButtons_[2]");
+		Commands.Wait(1f);
+		Play.Run("click MenuCorpsUIManager.gradeFilterButtons_[" + (Row(account.General(third).generalId).grade - 1) + "]");
+		Commands.Wait(1f);
+		Assert.DoesNotContain(third, GameScene.Find<CorpsGeneralListManager>().generalDbIdList_);
 	}
 
 	/// <summary>The team formation list's card of the general, as `NAME N` (its copies share one name).</summary>
