@@ -38,6 +38,7 @@ public class ASkillDefenseControl : MonoBehaviour {
 
 			// stateType_ decides which immunity to drop, and it has to be set by one of the Enable
 			// methods before the lifetime ends.
+			if(targetUnit_ != null) {
 			if(stateType_ == GlobalScript.Active_Skill_Defense_SoldierTypeNoDemage)
 				targetUnit_.GetComponent<UnitControl>().DisableSkillDefenseSoldierTypeNoDemage();
 			else if(stateType_ == GlobalScript.Active_Skill_Defense_CavalryTypeNoDemage)
@@ -58,6 +59,7 @@ public class ASkillDefenseControl : MonoBehaviour {
 				targetUnit_.GetComponent<UnitControl>().DisableSkillDefenseBlockSkill();
 			else if(stateType_ == GlobalScript.Active_Skill_Defense_BlockSkillLongTime)
 				targetUnit_.GetComponent<UnitControl>().DisableSkillDefenseBlockSkillLongTime();
+			}
 
 			bDie_ = true;
 			// "Destroy" here is the local no-argument method below, called by name through Invoke
