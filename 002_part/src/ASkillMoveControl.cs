@@ -31,6 +31,14 @@ public class ASkillMoveControl : MonoBehaviour {
 	/// </summary>
 	void FixedUpdate () 
 	{
+		if (targetUnit_ == null) {
+			if (bDie_ == false) {
+				bDie_ = true;
+				Destroy(gameObject);
+			}
+			return;
+		}
+
 		// 수명이 끝나면 소멸
 		if (lifeTimer_.GetCurrentTime () >= lifeTime_ && bDie_ == false) {
 			bDie_ = true;
