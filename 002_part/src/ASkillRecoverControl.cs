@@ -35,7 +35,8 @@ public class ASkillRecoverControl : MonoBehaviour {
 			Destroy(gameObject, 1.5f);
 			
 		}
-		transform.position = targetUnit_.transform.position;
+		if (targetUnit_ != null)
+			transform.position = targetUnit_.transform.position;
 	}
 
 	/// <summary>
