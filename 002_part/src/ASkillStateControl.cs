@@ -26,10 +26,11 @@ public class ASkillStateControl : MonoBehaviour {
 
 	void FixedUpdate () 
 	{
-		// The null check means a destroyed target skips the cleanup and the effect stays alive
-		// indefinitely, because the destroy call sits inside this branch.
-		if (targetUnit_ != null && lifeTimer_.GetCurrentTime () >= lifeTime_ && bDie_ == false) {
+		// When the lifetime ends the effect is removed; the debuff is undone only while the
+		// target still exists.
+		if (lifeTimer_.GetCurrentTime () >= lifeTime_ && bDie_ == false) {
 			bDie_ = true;
+			if (targetUnit_ != null) {
 
 			if(stateType_ == GlobalScript.Active_Skill_State_Dont_Move)
 				targetUnit_.GetComponent<UnitControl>().DisableSkillDontMove();
@@ -58,6 +59,7 @@ public class ASkillStateControl : MonoBehaviour {
 			else if(stateType_ == GlobalScript.Active_Skill_State_Attack_Only_One)
 			{
 				targetUnit_.GetComponent<UnitControl>().DisableSkillStateAttackOnlyOne();
+			}
 			}
 			Destroy(gameObject,0.1f);
 		}
