@@ -2569,9 +2569,8 @@ public class ActiveSkillManager :  MonoBehaviour
 			skillAttackControlScript.targetUnitControl_ = targetUnitList[i];
 		}
 		
-		// The damage applied to the caster is computed from playerList_ even when bPlayer is
-		// false.
-		int destroySlotIndex = fieldManager_.playerList_[unitControl.index_].unitInfo_.troopsPoint_ - Object_Active_Skill_Rush;
+		// The damage applied to the caster equals the caster's own troops.
+		int destroySlotIndex = unitControl.unitInfo_.troopsPoint_;
 		
 		if(bPlayer == true)
 		{
@@ -2759,7 +2758,7 @@ public class ActiveSkillManager :  MonoBehaviour
 	/// </summary>
 	private void	CreatePlayerUsePunishSkill()
 	{
-		if(playerUsePunishUnitList_[playerUsePunishUnitIndex_] != null && playerUsePunishUnitList_[playerUsePunishUnitIndex_].unitInfo_.troopsPoint_ > 0)
+		if(playerUsePunishUnitIndex_ < playerUsePunishUnitList_.Count && playerUsePunishUnitList_[playerUsePunishUnitIndex_] != null && playerUsePunishUnitList_[playerUsePunishUnitIndex_].unitInfo_.troopsPoint_ > 0)
 		{
 			GameObject skillObj = (GameObject)Instantiate(activeSkillObject_[1]);
 		
@@ -2802,7 +2801,7 @@ public class ActiveSkillManager :  MonoBehaviour
 	private void	CreateEnemyUsePunishSkill()
 	{
 
-		if(enemyUsePunishUnitList_[enemyUsePunishUnitIndex_] != null && enemyUsePunishUnitList_[enemyUsePunishUnitIndex_].unitInfo_.troopsPoint_ > 0)
+		if(enemyUsePunishUnitIndex_ < enemyUsePunishUnitList_.Count && enemyUsePunishUnitList_[enemyUsePunishUnitIndex_] != null && enemyUsePunishUnitList_[enemyUsePunishUnitIndex_].unitInfo_.troopsPoint_ > 0)
 		{
 			GameObject skillObj = (GameObject)Instantiate(activeSkillObject_[1]);
 		
