@@ -757,6 +757,11 @@ public class BattleReadyUIManager : MonoBehaviour {
 			
 			generalUnit = GlobalManager.Instance.GetGeneralUnitInfo(generalDbId);
 
+			if(generalUnit == null){
+
+				return;
+			}
+
 			generalInfoControl_.pReceiver_ = null;
 			
 			generalInfoControl_.ShowGeneralFullInfoGuideUI(generalUnit.dbId_, true, null);
@@ -786,6 +791,11 @@ public class BattleReadyUIManager : MonoBehaviour {
 			long generalDbId = GlobalManager.Instance.myAvatarInfo_g.teamFormations_[gameUIManager_.teamFormationUIManager_.currentSelectTeamSlot_].generalDbIds_[index];
 			
 			generalUnit = GlobalManager.Instance.GetGeneralUnitInfo(generalDbId);
+
+			if(generalUnit == null){
+
+				return;
+			}
 			
 			generalInfoControl_.pReceiver_ = null;
 			

@@ -41,12 +41,14 @@ public class MissionTests
 		Play.Run("click 00");
 	}
 
-	/// <summary>The first stage with the first support NPC (a free one), started; returns when the field runs.</summary>
-	static GameFieldManager StartFirstStage()
+	/// <summary>The first stage with the first support NPC (a free one), started after a tap on tapFirst if given; returns when the field runs.</summary>
+	static GameFieldManager StartFirstStage(string tapFirst = null)
 	{
 		PickFirstStage();
 		PickFirstSupportNpc();
 		Commands.Wait(1.5f);
+		if (tapFirst != null)
+			Play.Run("click " + tapFirst);
 		Play.Run("click BattleReadyUIManager.battleStartButton_");
 		GameFieldManager field = GameScene.Find<GameFieldManager>();
 		Play.Until(() => field.bStart_, 15f);
@@ -96,7 +98,8 @@ public class MissionTests
 	{
 		Account account = Play.StartInGame();
 		int stamina = account.avatar.stamina;
-		GameFieldManager field = StartFirstStage();
+		// The team's fourth place is empty for a new account: tapping it opens nothing.
+		GameFieldManager field = StartFirstStage("BattleReadyUIManager.generalSlotButton_[3]");
 
 		// The first support NPC's general (Dara) leads the fifth place on the field.
 		Assert.Equal(358, GameScene.Find<SupportFriendUIManager>().selectedGeneralId_);
