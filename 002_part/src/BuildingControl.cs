@@ -236,14 +236,14 @@ public class BuildingControl : MonoBehaviour
 		int tempDemage;
 		
 		// Classes 5 and 10 deal five times their attack and ignore defence; others deal half minus
-		// meleDefensePoint_, e.g. 30 attack with 5 defence gives 10.
+		// rangeDefensePoint_, e.g. 30 attack with 5 defence gives 10.
 		if(unitClass == 5 || unitClass == 10)
 		{
 			tempDemage = (int)(attackPoiont * 5.0f);
 		}
 		else
 		{
-			tempDemage = (int)(attackPoiont * 0.5f) - meleDefensePoint_;
+			tempDemage = (int)(attackPoiont * 0.5f) - rangeDefensePoint_;
 		}
 		
 		// Any hit deals at least 1, unless the no-damage skill sets it to 0.
