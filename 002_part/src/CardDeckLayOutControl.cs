@@ -35,6 +35,7 @@ public class CardDeckLayOutControl : MonoBehaviour
         currentScale_.x = Mathf.SmoothDamp(myTransform_.localScale.x, targetScale_, ref yVelocity_, smoothTime_);
         currentScale_.y = Mathf.SmoothDamp(myTransform_.localScale.y, targetScale_, ref yVelocity_, smoothTime_);
         
+        currentScale_.z = myTransform_.localScale.z;
         myTransform_.localScale = currentScale_;
     }
     
