@@ -230,9 +230,9 @@ public class CastleHistoryUIControl : MonoBehaviour
 			}
 		}
 		
-		// listCnt_ follows the rows made, not the records read; a skipped id-0 record makes the
-		// next page start one entry earlier and re-read records.
-		listCnt_ = recordList_.Count;
+		// listCnt_ follows the records read, not the rows made, so a skipped id-0 record does not
+		// shift where the next page starts.
+		listCnt_ = Mathf.Min(listCnt_ + 10, GlobalManager.Instance.worldBattleRecordList_g.Count);
 		grid_.Reposition();
 		rankListPanel_.ResetPosition();
 	}
