@@ -700,9 +700,10 @@ public class ClassChangeUIControl : MonoBehaviour
 	{
 		scrollPopupControl_.OnClosePopup(null);
 		
-		// Picking the sort already in use only closes the popup and leaves the list as it is.
+		// Picking the sort already in use skips sorting and only rebuilds the list, since the slots were emptied.
 		if(currentSort_ == slotIndex)
 		{
+			generalScrollListEx_.SetGeneralList(2, selectedUnitInfo_.dbId_, 0, this.gameObject, selectedUnitInfo_.unitMaxGrade_, 0);
 			return;
 		}
 		
