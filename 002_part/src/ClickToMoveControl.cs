@@ -63,9 +63,9 @@ public class ClickToMoveControl : MonoBehaviour {
 				Vector3 targetPoint = ray.GetPoint(hitdist);
 				destinationPosition = ray.GetPoint(hitdist);
 
-				// The look direction runs from the clicked point back to the object, so the
-				// forward axis points away from the click.
-				Quaternion targetRotation = Quaternion.LookRotation (transform.position - targetPoint);
+				// The look direction runs from the object to the clicked point, so the
+				// forward axis points toward the click.
+				Quaternion targetRotation = Quaternion.LookRotation (targetPoint - transform.position);
 				myTransform.rotation = targetRotation;
 			}
 		}
