@@ -49,14 +49,16 @@ public class DailyCheckManager : MonoBehaviour
             dailyItemText_[index].GetComponent<UILabel>().text = string.Empty;
         }
 
+        GlobalManager.Instance.dailyNumList_g.Clear();
+
         // eventCount_ must not exceed 31 or the slot lists run out; gainType_g needs at least
         // eventCount_ entries.
         for (int i = 0; i < listMaxCount; i++)
 		{
             dailyCheckBox_[i].spriteName = "empty_box3";//빈상자ui오브젝트 보이게
 
-            // This appends to the shared global list and never clears it, so reading
-            // dailyNumList_g[i] below relies on the first eventCount_ entries being this event's.
+            // This appends to the shared global list, which is cleared above, so reading
+            // dailyNumList_g[i] below gets this event's entries.
             GlobalManager.Instance.dailyNumList_g.Add(GlobalManager.Instance.loginEventInfo_g.gainType_g[i]);
         }
 
