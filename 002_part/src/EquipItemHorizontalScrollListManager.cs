@@ -46,7 +46,7 @@ public class EquipItemHorizontalScrollListManager : MonoBehaviour {
 		currentFilter_ = filter;
 
 		int		loadingCnt	= 0;
-		for (int i = 0; i < GlobalManager.Instance.myItemList_g.Count; i++) {
+		for (int i = 0; i < MAX_LOADING_CNT; i++) {
 			// Stops when the window runs past the end of the global list, e.g. 70 items with
 			// loadPosition_ 50 scans only indices 50 to 69.
 			if (GlobalManager.Instance.myItemList_g.Count <= loadPosition_ + i) {
@@ -71,7 +71,7 @@ public class EquipItemHorizontalScrollListManager : MonoBehaviour {
 			equipItemControl.selectedImage_.SetActive (false);
 			// The slot index counts only items that passed the filter, so it matches the position
 			// in equipItemList_.
-			equipItemControl.SetSlotInfo (GlobalManager.Instance.GetItemIconFileName (itemInfo.id_), loadingCnt, itemInfo);
+			equipItemControl.SetSlotInfo (GlobalManager.Instance.GetItemIconFileName (itemInfo.id_), equipItemList_.Count, itemInfo);
 			equipItemControl.usedText_.text = string.Empty;
 			loadingCnt++;
 
