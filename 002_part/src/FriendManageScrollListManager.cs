@@ -126,6 +126,8 @@ public class FriendManageScrollListManager : MonoBehaviour
         if (index >= this.itemUIdList_.Count)
         {
             itemCtr.selectText_.text = string.Empty;
+            itemCtr.status_ = 0;
+            itemCtr.friendUId_ = 0;
             itemCtr.startBoxImage_.color = this.disableColor_;
             itemCtr.slotBgImage_.color = this.disableColor_;
             itemCtr.SetSlotInfo("Empty", 1, 1, string.Empty, string.Empty, string.Empty, string.Empty);
