@@ -190,11 +190,12 @@ public class GameFieldManager : MonoBehaviour {
 				}
 			}
 
-			// The checks do not return after GameOver, so more than one GameOver can fire in the
-			// same step. The first call clears bStart_, which stops the checks from the next step
+			// The checks return after GameOver, so only one GameOver can fire in the same step.
+			// The call clears bStart_, which stops the checks from the next step
 			// on.
 			if (bPlayerGateDie) {
 				GameOver (false);
+				return;
 			}
 
 			// The enemy side is beaten through its Gate type, not its Base. With no enemy Gate in
@@ -213,6 +214,7 @@ public class GameFieldManager : MonoBehaviour {
 			
 			if (bEnemyGateDie) {
 				GameOver (true);
+				return;
 			}
 
 			// Null slots are skipped, so a side made only of empty slots also counts as wiped out.
@@ -233,6 +235,7 @@ public class GameFieldManager : MonoBehaviour {
 
 			if (bAllUnitDie) {
 				GameOver (false);
+				return;
 			}
 
 			bAllUnitDie = true;
