@@ -832,7 +832,7 @@ public class GameFieldUIManager : MonoBehaviour
 			return;
 		}
 		
-		if ( selectedSkillInfo_ == null ) {
+		if ( selectedSkillInfo_ == null || !bUseSkillButton_ ) {
 			return;
 		}
 		
@@ -1143,6 +1143,7 @@ public class GameFieldUIManager : MonoBehaviour
 					skillRangeEffect_.SetActive( false );
 					unitFieldSelectedImage_.SetActive( false );
 					unitSlotSelectedImage_.SetActive(false);
+					selectedSkillInfo_ = null;
 				}
 				
 				// The target marker is cleared only when the active markers are on the player
