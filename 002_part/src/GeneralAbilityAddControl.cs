@@ -178,8 +178,8 @@ public class GeneralAbilityAddControl : MonoBehaviour {
 		bDisableButton_ = true;
 		Invoke ("EnableButton", 0.5f);
 		Debug.Log ("selectedUnitInfo_.levelRemainPoint_ : " + selectedUnitInfo_.levelRemainPoint_);
-		// This checks the unit's saved remaining points, not the working copy.
-		if (selectedUnitInfo_.levelRemainPoint_ == 0)
+		// This checks the working copy of the remaining points.
+		if (remainPoint_ <= 0)
 			return;
 		levelPoint_[index] += 1;
 		remainPoint_ -= 1;
