@@ -122,12 +122,15 @@ public class GeneralAllInfoControl : MonoBehaviour {
 		
 		int idLeaderSkill = GlobalManager.Instance.GetGeneralLeaderSkillId( currentUnitInfo_.id_ );
 		LeaderSkillInfo info = GlobalManager.Instance.GetLeaderSkillInfo( idLeaderSkill );
-		// With no leader skill found, the label is not cleared and keeps the text of the general
-		// shown before.
+		// With no leader skill found, the label is cleared.
 		if( info != null )
 		{
 			stringBuilder_.Remove(0, stringBuilder_.Length );	
 			leaderInfoText_.text = stringBuilder_.AppendFormat("{0} : {1}" , GlobalManager.Instance.GetLocalText( GlobalScript.TEXT_LEADER_SKILL_INFO ) , info.name_ ). ToString();
+		}
+		else
+		{
+			leaderInfoText_.text = string.Empty;
 		}
 		
 		ActiveSkillInfo infoActive = GlobalManager.Instance.GetActiveSkillInfo( currentUnitInfo_.useSkillId_ );
