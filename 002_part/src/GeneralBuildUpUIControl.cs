@@ -336,11 +336,17 @@ public class GeneralBuildUpUIControl : MonoBehaviour
 	
 	public void OnYesAllBuyButton()
 	{
+		if(bNetworkWait_)
+		{
+			return;
+		}
+		
 	    bCashBuildUp_ = true;
 	    
-		// This path does not set bNetworkWait_, so the confirm button stays usable while this
+		// This path also sets bNetworkWait_, so the confirm button is blocked while this
 		// request is pending.
 		corpUIManager_.gameUIManager_.networkManager_.SendGeneralBuildUp(selectedUnitInfo_.dbId_, 1);
+		bNetworkWait_ = true;
 	}
 	
 	public void OnNoAllBuyButton()
