@@ -353,17 +353,10 @@ public class GeneralScrollListManager : MonoBehaviour {
 			generalItemList_.Add(temp);
 		}
 
-		// Once the first pass has added more than MAX_LOADING_CNT cards, loadPosition_ advances by
-		// the card count rather than by the number of units scanned. The next AddGeneralItem then
+		// loadPosition_ advances by MAX_LOADING_CNT, the number of units the second pass scanned,
+		// whatever the card count. The next AddGeneralItem then
 		// starts from that offset into myGeneralUnitList_g.
-		if(MAX_LOADING_CNT < generalItemList_.Count)
-		{
-			loadPosition_ += generalItemList_.Count;
-		}
-		else
-		{
-			loadPosition_ += MAX_LOADING_CNT;
-		}
+		loadPosition_ += MAX_LOADING_CNT;
 
 		table_.Reposition();
 
@@ -440,6 +433,26 @@ public class GeneralScrollListManager : MonoBehaviour {
 				{
 					continue;
 				}
+			}
+
+			// Outside sale mode, units the first load already listed from the whole list are skipped.
+			if(generalListUseState_ != SaleState)
+			{
+				bool bShown = false;
+				for(int j = 0; j < 5; j++)
+				{
+					if(unitTemp.teamIndex_[j] > 0)
+					{
+						bShown = true;
+						break;
+					}
+				}
+
+				if(unitTemp.bLock_)
+					bShown = bShowLockGeneral_;
+
+				if(bShown)
+					continue;
 			}
 
 			if(generalListUseState_ != TeamState && generalListUseState_ != WorldTeamState)
