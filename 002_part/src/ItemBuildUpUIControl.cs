@@ -453,12 +453,12 @@ public class ItemBuildUpUIControl : MonoBehaviour
 				ItemInfo spendItemInfo = GlobalManager.Instance.GetItemInfo(20022);
 
 				// For levels 4 and up this overwrites the stone line written above. It shows
-				// buildUp - 3 as the count needed (level 5 shows 2, not GetNeedItemCnt's 60), and
+				// GetNeedItemCnt's count needed, and
 				// owned stones come from GetMyItemCntById instead of itemCintamaniCnt_.
 				stringBuilder_.Remove(0, stringBuilder_.Length);
 				spendItemNameText_.text = stringBuilder_.AppendFormat("{0} {1}{2} ({3}{4})", 
 					spendItemInfo.name_, 
-					selectedItemInfo_.buildUp_ - 3,
+					GetNeedItemCnt(selectedItemInfo_.buildUp_),
 					GlobalManager.Instance.GetLocalText(GlobalScript.TEXT_BUILD_UP_NEED_CNT),
 					GlobalManager.Instance.GetMyItemCntById(20022),
 					GlobalManager.Instance.GetLocalText(GlobalScript.TEXT_BUILD_UP_HAVE_CNT)).ToString();
