@@ -574,9 +574,8 @@ public class LeaderSkillManager : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Only units whose nation equals the skill's useNation_ are affected. The own-leader call only
-	/// stores sightFactor1_. The friend call then applies both factors at once, so it must run
-	/// after the leader call for the leader bonus to take effect.
+	/// Only units whose nation equals the skill's useNation_ are affected. Each call adds its own
+	/// factor to the sight range, and the fog radius is recomputed from both stored factors.
 	/// </summary>
 	void SetLeaderSkillSightUpByCategory(int skillId, int skillLevel, bool bFriend)
 	{
@@ -597,39 +596,39 @@ public class LeaderSkillManager : MonoBehaviour
 				if (bFriend == true)
 				{
 					unit.unitInfo_.sightFactor2_ = fSkillFactor;
-					
-					float fSightFactor1 = unit.unitInfo_.sightFactor1_;
-					float fSightFactor2 = unit.unitInfo_.sightFactor2_;
-					// This adds to the current range, so each friend call compounds. With range 10
-					// and factors 0.1 + 0.1, the range becomes 12, with the fraction truncated.
-					unit.unitInfo_.sightRange_ += (int)(unit.unitInfo_.sightRange_ * (fSightFactor1 + fSightFactor2));
-					
-					// Classes 2 and 7 use a fog-of-war base radius of 0.38 and all other classes
-					// use 0.35. With total factor 0.2, 0.38 becomes 0.456. The radius is
-					// recomputed from the base, not accumulated.
-					if(unit.unitInfo_.unitClass_ == 2
-						|| unit.unitInfo_.unitClass_ == 7)
-					{
-						unit.gameObject.GetComponent<FOWRevealer>().range.x = 0.38f + 0.38f * (fSightFactor1 + fSightFactor2);
-						unit.gameObject.GetComponent<FOWRevealer>().range.y = 0.38f + 0.38f * (fSightFactor1 + fSightFactor2);
-					}
-					else
-					{
-						unit.gameObject.GetComponent<FOWRevealer>().range.x = 0.35f + 0.35f * (fSightFactor1 + fSightFactor2);
-						unit.gameObject.GetComponent<FOWRevealer>().range.y = 0.35f + 0.35f * (fSightFactor1 + fSightFactor2);
-					}
 				}
 				else
 				{
 					unit.unitInfo_.sightFactor1_ = fSkillFactor;
+				}
+					
+				float fSightFactor1 = unit.unitInfo_.sightFactor1_;
+				float fSightFactor2 = unit.unitInfo_.sightFactor2_;
+				// This adds to the current range, so each call compounds. With range 10
+				// and factor 0.2, the range becomes 12, with the fraction truncated.
+				unit.unitInfo_.sightRange_ += (int)(unit.unitInfo_.sightRange_ * fSkillFactor);
+					
+				// Classes 2 and 7 use a fog-of-war base radius of 0.38 and all other classes
+				// use 0.35. With total factor 0.2, 0.38 becomes 0.456. The radius is
+				// recomputed from the base, not accumulated.
+				if(unit.unitInfo_.unitClass_ == 2
+					|| unit.unitInfo_.unitClass_ == 7)
+				{
+					unit.gameObject.GetComponent<FOWRevealer>().range.x = 0.38f + 0.38f * (fSightFactor1 + fSightFactor2);
+					unit.gameObject.GetComponent<FOWRevealer>().range.y = 0.38f + 0.38f * (fSightFactor1 + fSightFactor2);
+				}
+				else
+				{
+					unit.gameObject.GetComponent<FOWRevealer>().range.x = 0.35f + 0.35f * (fSightFactor1 + fSightFactor2);
+					unit.gameObject.GetComponent<FOWRevealer>().range.y = 0.35f + 0.35f * (fSightFactor1 + fSightFactor2);
 				}
 			}
 		}
 	}
 	
 	/// <summary>
-	/// Same pattern as the sight skill. Velocity is only changed in the friend branch, using both
-	/// stored factors, and the added amount is truncated to an int. With 5 and 0.2, velocity goes 5
+	/// Same pattern as the sight skill. Each call adds its own stored factor to velocity, and the
+	/// added amount is truncated to an int. With 5 and 0.2, velocity goes 5
 	/// to 6.
 	/// </summary>
 	void SetLeaderSkillMoveSpeedUpByCategory(int skillId, int skillLevel, bool bFriend)
@@ -651,15 +650,15 @@ public class LeaderSkillManager : MonoBehaviour
 					{
 						unit.unitInfo_.moveFactor2_ = fSkillFactor;
 						
-						float fMoveFactor1 = unit.unitInfo_.moveFactor1_;
 						float fMoveFactor2 = unit.unitInfo_.moveFactor2_;
-						unit.unitInfo_.moveVelocity_ += (int)(unit.unitInfo_.moveVelocity_ * (fMoveFactor1 + fMoveFactor2));
+						unit.unitInfo_.moveVelocity_ += (int)(unit.unitInfo_.moveVelocity_ * fMoveFactor2);
 					
 
 					}
 					else
 					{
 						unit.unitInfo_.moveFactor1_ = fSkillFactor;
+						unit.unitInfo_.moveVelocity_ += (int)(unit.unitInfo_.moveVelocity_ * unit.unitInfo_.moveFactor1_);
 					}
 				}
 			}
@@ -668,7 +667,7 @@ public class LeaderSkillManager : MonoBehaviour
 	
 	/// <summary>
 	/// Attack velocity is reduced rather than raised, so it acts as an interval. With 100 and 0.2,
-	/// it becomes 80. This is applied only in the friend branch.
+	/// it becomes 80. The leader and friend calls each apply their own factor.
 	/// </summary>
 	void SetLeaderSkillAttackSpeedUpByCategory(int skillId, int skillLevel, bool bFriend)
 	{
@@ -690,14 +689,14 @@ public class LeaderSkillManager : MonoBehaviour
 				{
 					unit.unitInfo_.attackSpeedFactor2_ = fSkillFactor;
 					
-					float fAttackSpeedFactor1 = unit.unitInfo_.attackSpeedFactor1_;
 					float fAttackSpeedFactor2 = unit.unitInfo_.attackSpeedFactor2_;
-					unit.unitInfo_.attackVelocity_ -= (int)(unit.unitInfo_.attackVelocity_ * (fAttackSpeedFactor1 + fAttackSpeedFactor2));
+					unit.unitInfo_.attackVelocity_ -= (int)(unit.unitInfo_.attackVelocity_ * fAttackSpeedFactor2);
 
 				}
 				else
 				{
 					unit.unitInfo_.attackSpeedFactor1_ = fSkillFactor;
+					unit.unitInfo_.attackVelocity_ -= (int)(unit.unitInfo_.attackVelocity_ * unit.unitInfo_.attackSpeedFactor1_);
 				}
 			}
 		}
