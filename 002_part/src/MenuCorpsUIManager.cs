@@ -315,6 +315,10 @@ public class MenuCorpsUIManager : MonoBehaviour {
 		{
 			GlobalManager.Instance.SortGeneralListByLast( bSortDown_ );
 		}
+		else if( currentSort_ == GlobalScript.SortByGainExp )
+		{
+			GlobalManager.Instance.SortGeneralListByGainExp( bSortDown_ );
+		}
 		else if( currentSort_ == GlobalScript.SortByName )
 		{
 			// Not used.
