@@ -124,6 +124,11 @@ public class MenuFriendMailUIManager : MonoBehaviour
 		{
 			findFriendUIControl_.DismissUI();
 		}			
+		
+		if(mailUIControl_.bEnabledUI_ == true)
+		{
+			mailUIControl_.DismissUI();
+		}
 	}
 	
 	public void BackButton(GameObject button)
