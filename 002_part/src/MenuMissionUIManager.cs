@@ -178,7 +178,7 @@ public class MenuMissionUIManager : MonoBehaviour
                         int day = hour / 24;
                         stringBuilder_.AppendFormat("{0} {1} {2})", day, GlobalManager.Instance.GetLocalText(GlobalScript.TEXT_DAY), GlobalManager.Instance.GetLocalText(GlobalScript.TEXT_TIME_REMAIN));
                     }
-                    else if (hour > 1)
+                    else if (hour >= 1)
                     {
                         if (hour > 9)
                             stringBuilder_.AppendFormat("{0}:", hour);
@@ -1321,15 +1321,15 @@ public class MenuMissionUIManager : MonoBehaviour
                 slotEnableCnt_ = 0;
 
                 // Slot i shows secret mission i, and FixedUpdate writes its countdown into
-                // slotBarName_[i] by the same index. The count of shown bars is the number of
-                // non-null missions, so the two line up only when the filled entries come first.
+                // slotBarName_[i] by the same index. Each live mission's bar is played in here by
+                // that same index, so the count stays 0 and the final loop plays none.
                 for (int i = 0; i < GameInfo.MAX_SECRET_MISSION_COUNT; i++)
                 {
                     MissionInfo missionInfo = GlobalManager.Instance.GetQuestInfo(GlobalManager.Instance.secretMissionIds_g[i]);
 
                     if (missionInfo != null)
                     {
-                        slotEnableCnt_++;
+                        slotBar_[i].Play(true);
 
                         // 대기 시간 표시
                         Debug.Log("missionInfo.epNames_ : " + missionInfo.epNames_);
@@ -1351,7 +1351,7 @@ public class MenuMissionUIManager : MonoBehaviour
                             int remainDay = remainHour / 24;
                             stringBuilder_.AppendFormat("{0} {1} {2})", remainDay, GlobalManager.Instance.GetLocalText(GlobalScript.TEXT_DAY), GlobalManager.Instance.GetLocalText(GlobalScript.TEXT_TIME_REMAIN));
                         }
-                        else if (remainHour > 1)
+                        else if (remainHour >= 1)
                         {
                             //"HH:MM:SS 남음"
                             if (remainHour > 9)
@@ -1754,7 +1754,7 @@ public class MenuMissionUIManager : MonoBehaviour
         }
 
         // Only the first slotEnableCnt_ bars are played in. Each branch above must leave the count
-        // equal to the number of slots it filled.
+        // equal to the number of slots it filled, except the secret list, which plays its own bars.
         for (int i = 0; i < slotEnableCnt_; i++)
         {
             slotBar_[i].Play(true);
