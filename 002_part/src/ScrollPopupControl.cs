@@ -78,7 +78,7 @@ public class ScrollPopupControl : MonoBehaviour
 	{
         isShow_ = true;
 
-        // Destroy is deferred to frame end, so old entries may still sit under the grid during
+        // Destroy is deferred to frame end, so old entries are taken off the grid before
         // this Reposition.
         DeleteItem();
         scrollItemList_.Clear();
@@ -114,6 +114,7 @@ public class ScrollPopupControl : MonoBehaviour
     {
         for (int i = 0; i < scrollItemList_.Count; ++i)
         {
+            scrollItemList_[i].transform.parent = null;
             Destroy(scrollItemList_[i]);
         }
         grid_.Reposition();
