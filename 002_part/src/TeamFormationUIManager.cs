@@ -234,6 +234,10 @@ public class TeamFormationUIManager : MonoBehaviour
                         teamCost_[k] = 0;
                     }
                 }
+                else
+                {
+                    teamCost_[k] = 0;
+                }
                 
             }
         }
@@ -769,11 +773,11 @@ public class TeamFormationUIManager : MonoBehaviour
             // character become 10, 8, 9 and 5, a total of 32.
             int maxCost = 0;
 			
-			if (bDisableGeneral_ == true)
+			if (result == 0 && bDisableGeneral_ == true)
 			{
                 teamCost_[currentSelectTeamGeneralSlot_] = 0;
 			}
-			else
+			else if (result == 0)
 			{
 	            UnitInfo unitInfo = GlobalManager.Instance.GetGeneralUnitInfo (currentSelectedGeneralDbId_);
 	            if (unitInfo != null)
