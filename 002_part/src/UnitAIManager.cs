@@ -167,10 +167,10 @@ public class UnitAIManager : MonoBehaviour {
 			
 			// enemyが次に進む方向を決める
 			int enemyCnt = fieldManager_.enemyList_.Count;
-			// Walks targetPositionList_ by enemy index, so the list must hold at least
-			// enemyList_.Count entries. The tower loop takes at most 10 and the gate loop adds at
-			// most 5; with more enemies than that the index runs past the end.
-			for (int i = 0; i < enemyCnt; i++) {
+			// Walks targetPositionList_ by enemy index, stopping at whichever of the list and
+			// enemyList_ ends first. The tower loop takes at most 10 and the gate loop adds at
+			// most 5; with more enemies than that the extra enemies keep their current target.
+			for (int i = 0; i < enemyCnt && i < targetPositionList_.Count; i++) {
 				// enemyポジションから一番近いtargetポジションを先に決定させる
 				GameObject aiGameObject = CalculateFromTargetMinDistanceEnemy(targetPositionList_[i]);
 				
