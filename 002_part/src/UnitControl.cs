@@ -1947,7 +1947,7 @@ public class UnitControl : MonoBehaviour
 					{
 						if(unitInfo_.unitGrade_ < unitGrade)
 						{
-							unitManager_.fieldManager_.leaderSkillManager_.SetLeaderSkillNo5(unitManager_.fieldManager_.activatedLeaderSkillLevels_[1], true);
+							unitManager_.fieldManager_.leaderSkillManager_.SetLeaderSkillNo7(unitManager_.fieldManager_.activatedLeaderSkillLevels_[1], true);
 						}
 						else
 						{
@@ -2380,7 +2380,7 @@ public class UnitControl : MonoBehaviour
 					{
 						if(unitInfo_.unitGrade_ < targetEnemyUnitControl_.unitInfo_.unitGrade_)
 						{
-							unitManager_.fieldManager_.leaderSkillManager_.SetLeaderSkillNo5(unitManager_.fieldManager_.activatedLeaderSkillLevels_[1], false);
+							unitManager_.fieldManager_.leaderSkillManager_.SetLeaderSkillNo5(unitManager_.fieldManager_.activatedLeaderSkillLevels_[1], true);
 						}
 						else
 						{
