@@ -875,6 +875,9 @@ public class UnitStatusManagerScript : MonoBehaviour {
 		// Item factors are reset before summing, which is what keeps repeated calls from stacking
 		// item percentages.
 		unitInfo.skillAttackItemFactor_ = 0.0f;
+		unitInfo.meleDefenseItemFactor_ = 0.0f;
+		unitInfo.rangeDefenseItemFactor_ = 0.0f;
+		unitInfo.skillCoolDownFactor_ = 0.0f;
 		for(int k = 0; k < 3; ++k)
 		{
 			if(unitInfo.equipItemInfos_[k] != null)
@@ -1228,6 +1231,7 @@ public class UnitStatusManagerScript : MonoBehaviour {
 		unitInfo.skillAttackItemFactor_ = 0.0f;
 		unitInfo.meleDefenseItemFactor_ = 0.0f;
 		unitInfo.rangeDefenseItemFactor_ = 0.0f;
+		unitInfo.skillCoolDownFactor_ = 0.0f;
 
 		
 		if(resetLeaderMySkillFactor)
@@ -1500,6 +1504,7 @@ public class UnitStatusManagerScript : MonoBehaviour {
 		unitInfo.skillAttackItemFactor_ = 0.0f;
 		unitInfo.meleDefenseItemFactor_ = 0.0f;
 		unitInfo.rangeDefenseItemFactor_ = 0.0f;
+		unitInfo.skillCoolDownFactor_ = 0.0f;
 
 		
 		if(resetLeaderMySkillFactor)
