@@ -102,6 +102,7 @@ public class WorldBoardUIControl : MonoBehaviour
 
 		// The shared list is cleared and firstLoad_ is set so the next reply recomputes maxPage_
 		// from the new total.
+		currentPage_ = 0;
 		GlobalManager.Instance.worldBoardList_g.Clear();
 		firstLoad_ = true;
 		gameUIManager_.networkManager_.SetHandler(gameObject);
@@ -121,6 +122,7 @@ public class WorldBoardUIControl : MonoBehaviour
 			memoMsgText_[i].text = string.Empty;
 		}
 
+		currentPage_ = 0;
 		GlobalManager.Instance.worldBoardList_g.Clear();
 		firstLoad_ = true;
 		gameUIManager_.networkManager_.SetHandler(gameObject);
@@ -218,8 +220,7 @@ public class WorldBoardUIControl : MonoBehaviour
 		bDisableButton_ = true;
 		Invoke("EnableButton", 0.5f);
 
-		// Opens the write screen straight away; the cost popup below is shown as well.
-		OnConfirmWrite();
+		// The write screen opens only once the cost popup below is confirmed.
 		if(currentNationTab_ == 0)
 		{
 			popupControl_.SetShowPopup(GlobalManager.Instance.GetLocalText(GlobalScript.TEXT_WORLD_BOARD),

@@ -231,9 +231,15 @@ public class WorldTests
 		OpenWorld();
 		Play.Run("click WorldMainUIManager.slotButtons_[0]");
 		Commands.Wait(1f);
+		// The write screen opens only on the cost popup's confirm; its cancel leaves the board.
 		Play.Run("click WorldBoardUIControl.writeButton_");
 		Commands.Wait(0.6f);
 		Play.Run("click PopupControl.cancelButton_");
+		Commands.Wait(0.6f);
+		Assert.Null(Commands.Find("WorldBoardWriteUIControl.confirmButton_", 0));
+		Play.Run("click WorldBoardUIControl.writeButton_");
+		Commands.Wait(0.6f);
+		Play.Run("click PopupControl.confirmButton_");
 		string post = "Hold Ashford " + account.avatar.uid;
 		int money = account.avatar.money;
 		Play.Run("type WorldBoardWriteUIControl.inputText_ " + post.Replace(" ", "_"));
