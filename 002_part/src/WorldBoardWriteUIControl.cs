@@ -123,6 +123,10 @@ public class WorldBoardWriteUIControl : MonoBehaviour
 			gameUIManager_.myInfoManager_.UpdateMoney();
 			boardUIControl_.BackToUI();
 		}
+		else
+		{
+			boardUIControl_.SetEnableUI();
+		}
 	}
 
 	void EnableButton()
