@@ -101,6 +101,7 @@ public class WorldMapUIControl : MonoBehaviour {
 		// again whenever a castle changes hands.
 		for (int i = 0; i < 14; ++i) {
 			UIEventListener.Get (stateButton_[i]).onClick = null;
+			stateButtonBgImage_[i].spriteName = "Btn_Castle_Normal";
 		}
 		
 		UIEventListener.Get (stateButton_[0]).onClick += StateButton1;
