@@ -222,10 +222,13 @@ public class WorldRankUIControl : MonoBehaviour {
             bHelpState_ = false;
 
             helpButtonText_.text = GlobalManager.Instance.GetLocalText( GlobalScript.TEXT_WORLD_HELP );
-            // Leaving help mode rebuilds the officer rows from worldNationRankList_g as it stands,
-            // without a new request, even if the total ranking is the active tab.
+            // Leaving help mode rebuilds the rows of the active tab from worldNationRankList_g as it
+            // stands, without a new request.
             RemoveItem();
-            AddRankItem();
+            if( bTotalRankState_ == true )
+                AddTotalRankItem();
+            else
+                AddRankItem();
         }
         else
         {

@@ -208,6 +208,14 @@ public class WorldTests
 		Assert.Equal(1, first.rankId_);
 		Assert.Equal(1, GlobalManager.Instance.myAvatarInfo_g.worldRankId_);
 		Assert.Contains(Commands.Show().Split('\n'), line => line.EndsWith(": " + account.avatar.nickName));
+		// The total tab, then help and back: the rows stay the total ranking's.
+		Play.Run("click WorldRankUIControl.rankTabButton_");
+		Play.Until(() => GlobalManager.Instance.worldNationRankList_g.Count > 0, 5f);
+		Commands.Wait(0.6f);
+		Play.Run("click WorldRankUIControl.helpButton_");
+		Commands.Wait(0.6f);
+		Play.Run("click WorldRankUIControl.helpButton_");
+		Assert.Equal("1 " + GlobalManager.Instance.GetLocalText(GlobalScript.TEXT_WORLD_RANK_POSITION), Shown("WorldRankUIControl.rankItem_(Clone).rankTitleText_"));
 
 		// The nation mission rank, from the missions' nation tab: the nation's best, the account first.
 		Play.Run("click GameUIManager.hudMenuButtons_[0]");
