@@ -150,6 +150,7 @@ public class WorldTeamFormationUIControl : MonoBehaviour
 			cardDeck_[i].SetCardImage("CardBackImage", 0);
 			cardDeck_[i].SetCardUITextByNameAndLevelBuildup(null, true, GlobalManager.Instance.myAvatarInfo_g.nation_, i);
 			disableGeneralButton_[i].SetActive(false);
+			teamCost_[i] = 0;
 			
 			UIEventListener.Get(generalChangeButton_[i]).onClick = null;
 			UIEventListener.Get(disableGeneralButton_[i]).onClick = null;
@@ -251,8 +252,8 @@ public class WorldTeamFormationUIControl : MonoBehaviour
 					}
 				}
 				
-				// Only reached when ui is non-null, so the else branch never runs here. This means
-				// a position with no general keeps its previous teamCost_ value. OnTeamSelect
+				// Only reached when ui is non-null, so the else branch never runs here. A position
+				// with no general was already set to 0 in the first loop. OnTeamSelect
 				// assigns the cost outside the null check instead.
 				if(ui != null)
 				{
@@ -299,6 +300,7 @@ public class WorldTeamFormationUIControl : MonoBehaviour
 		// list tweens are reversed.
 		if(bShowGeneralList_)
 		{
+			bShowGeneralList_ = false;
 			generalListTween_.Play(false);
 			scrollBarTween_.Play(false);
 		}
