@@ -314,8 +314,8 @@ public class GeneralStatAddControl : MonoBehaviour {
 		Invoke("EnableButton", 0.5f);
 		
 		Debug.Log("selectedUnitInfo_.levelRemainPoint_ : " + selectedUnitInfo_.levelRemainPoint_);
-		// This check reads the last server-confirmed count, not the pending remainPoint_.
-		if(selectedUnitInfo_.levelRemainPoint_ == 0)
+		// This check reads the pending remainPoint_, not the last server-confirmed count.
+		if(remainPoint_ <= 0)
 			return;
 
 		
