@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// The game scene's data for the corps menu (jobs 10-22): the general list is on the corps menu's object, its four rows of four cards
+/// The game scene's data for the corps menu: the general list is on the corps menu's object, its four rows of four cards
 /// sit under its wrap content, and each card, with its own click handler, is named by its place
 /// (`CorpsList.card[row][column]`), as the scene file would lay them out.
 /// </summary>

@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 
 /// <summary>
-/// The game scene's data for the options (job 40): the password change form (a scene object nothing
+/// The game scene's data for the options: the password change form (a scene object nothing
 /// references) in the panel that the options' change button plays, the ID change popup and the
 /// coupon input in their panels, and the ID input's change event (NGUI's onChange in the scene),
 /// which calls IdChangePopupControl.OnChangeInput.

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// The game scene's data for the draw and shop screens (jobs 23-24): the draw screen's panel, which
+/// The game scene's data for the draw and shop screens: the draw screen's panel, which
 /// holds its buttons and texts and starts hidden; the ten-draw slots, each shown by its own tween;
 /// the side bars holding their back buttons and titles; the shop's five slot bars, each holding its
 /// button and name; and the battle's gold charge panel (ContinueUIControl.chargeControl_), which

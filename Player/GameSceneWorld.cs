@@ -3,7 +3,7 @@ using System.Reflection;
 using UnityEngine;
 
 /// <summary>
-/// The game scene's data for the world (jobs 33-38): each world screen is a panel that its opening tween plays
+/// The game scene's data for the world: each world screen is a panel that its opening tween plays
 /// and that holds the screen's own widgets and buttons, hidden until the screen opens; the screen's other tweens
 /// (backgrounds, side bars) are empty panels. The board's message field is an input whose change event (NGUI's
 /// onChange in the scene) calls WorldBoardWriteUIControl.OnChangeInput.

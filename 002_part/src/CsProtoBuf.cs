@@ -12,7 +12,7 @@
 // result is SUCCESS unless the comment says otherwise.
 // The ids without a layout below are requested by the other screens: their request is the
 // arguments of NetworkManager's Send method in order (long LONGLONG, int / uint DWORD, string
-// TEXT(n) with the Text sizes); their replies are written here with the issues of those screens.
+// TEXT(n) with the Text sizes); their reply layouts are written in the files of their areas.
 namespace CsProtoBuf.ClientMessage
 {
 	public static partial class MsgType
@@ -75,8 +75,8 @@ namespace CsProtoBuf.ReturnCode
 namespace CsProtoBuf.ClientNotify
 {
 	/// <summary>
-	/// Messages the server sends unasked; ids apart from the ClientMessage ids. Layouts come with
-	/// the issues that bring their receivers (GameFieldManager.RecvSystemNoticeSuccess,
+	/// Messages the server sends unasked; ids apart from the ClientMessage ids. Their layouts are
+	/// written in the files of their receivers' areas (GameFieldManager.RecvSystemNoticeSuccess,
 	/// RecvAchievementFinishSuccess, MyInfoManager.RecvRankAppointSuccess).
 	/// </summary>
 	public static class NotifyType

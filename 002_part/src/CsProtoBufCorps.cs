@@ -1,4 +1,4 @@
-// Message ids and layouts of one area: Generals, formation and items (jobs 10-22). Each id's request and reply layout is written beside it.
+// Message ids and layouts of one area: Generals, formation and items. Each id's request and reply layout is written beside it.
 namespace CsProtoBuf.ClientMessage
 {
 	public static partial class MsgType

@@ -1,4 +1,4 @@
-// Message ids and layouts of one area: Missions, battle, result, tutorial and achievements (jobs 25-30). Each id's request and reply layout is written beside it.
+// Message ids and layouts of one area: Missions, battle, result, tutorial and achievements. Each id's request and reply layout is written beside it.
 namespace CsProtoBuf.ClientMessage
 {
 	public static partial class MsgType

@@ -1,4 +1,4 @@
-// Message ids and layouts of one area: My info bar and main menu (jobs 7-9). Each id's request and reply layout is written beside it.
+// Message ids and layouts of one area: My info bar and main menu. Each id's request and reply layout is written beside it.
 namespace CsProtoBuf.ClientMessage
 {
 	public static partial class MsgType

@@ -1,4 +1,4 @@
-// Message ids and layouts of one area: Options (job 40). Each id's request and reply layout is written beside it.
+// Message ids and layouts of one area: Options. Each id's request and reply layout is written beside it.
 namespace CsProtoBuf.ClientMessage
 {
 	public static partial class MsgType

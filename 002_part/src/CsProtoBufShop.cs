@@ -1,4 +1,4 @@
-// Message ids and layouts of one area: Draw and shop (jobs 23-24). Each id's request and reply layout is written beside it.
+// Message ids and layouts of one area: Draw and shop. Each id's request and reply layout is written beside it.
 namespace CsProtoBuf.ClientMessage
 {
 	public static partial class MsgType

@@ -1,4 +1,4 @@
-// Message ids and layouts of one area: World (jobs 33-38). Each id's request and reply layout is written beside it.
+// Message ids and layouts of one area: World. Each id's request and reply layout is written beside it.
 namespace CsProtoBuf.ClientMessage
 {
 	public static partial class MsgType

@@ -5,7 +5,7 @@ using CsProtoBuf.ReturnCode;
 using CsProtoBuf.Common;
 using CsProtoBuf.ClientMessage;
 
-/// <summary>NetworkManager's requests and replies of one area: Generals, formation and items (jobs 10-22).</summary>
+/// <summary>NetworkManager's requests and replies of one area: Generals, formation and items.</summary>
 public partial class NetworkManager
 {
 	public void SendGeneralDepoly(long generalDbId, long prevGeneralDbId, int teamSlotIndex, int generalIndex)

@@ -5,7 +5,7 @@ using CsProtoBuf.ReturnCode;
 using CsProtoBuf.Common;
 using CsProtoBuf.ClientMessage;
 
-/// <summary>NetworkManager's requests and replies of one area: Friends and mail (jobs 31-32).</summary>
+/// <summary>NetworkManager's requests and replies of one area: Friends and mail.</summary>
 public partial class NetworkManager
 {
 	public void SendFriendList(long lastFriendDbId)

@@ -5,7 +5,7 @@ using CsProtoBuf.ReturnCode;
 using CsProtoBuf.Common;
 using CsProtoBuf.ClientMessage;
 
-/// <summary>NetworkManager's requests and replies of one area: Missions, battle, result, tutorial and achievements (jobs 25-30).</summary>
+/// <summary>NetworkManager's requests and replies of one area: Missions, battle, result, tutorial and achievements.</summary>
 public partial class NetworkManager
 {
 	public void SendQuestStart(uint questId, int difficulty, int currentMastery, int missionType)

@@ -5,7 +5,7 @@ using CsProtoBuf.ReturnCode;
 using CsProtoBuf.Common;
 using CsProtoBuf.ClientMessage;
 
-/// <summary>NetworkManager's requests and replies of one area: My info bar and main menu (jobs 7-9).</summary>
+/// <summary>NetworkManager's requests and replies of one area: My info bar and main menu.</summary>
 public partial class NetworkManager
 {
 	public void SendStaminaRefresh(long uid)

@@ -5,7 +5,7 @@ using CsProtoBuf.ReturnCode;
 using CsProtoBuf.Common;
 using CsProtoBuf.ClientMessage;
 
-/// <summary>NetworkManager's requests and replies of one area: Options (job 40).</summary>
+/// <summary>NetworkManager's requests and replies of one area: Options.</summary>
 public partial class NetworkManager
 {
 	public void SendChangeId(string nickName)

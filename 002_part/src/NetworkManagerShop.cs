@@ -5,7 +5,7 @@ using CsProtoBuf.ReturnCode;
 using CsProtoBuf.Common;
 using CsProtoBuf.ClientMessage;
 
-/// <summary>NetworkManager's requests and replies of one area: Draw and shop (jobs 23-24).</summary>
+/// <summary>NetworkManager's requests and replies of one area: Draw and shop.</summary>
 public partial class NetworkManager
 {
 	public void SendGeneralBoost(int boostType)

@@ -5,7 +5,7 @@ using CsProtoBuf.ReturnCode;
 using CsProtoBuf.Common;
 using CsProtoBuf.ClientMessage;
 
-/// <summary>NetworkManager's requests and replies of one area: World (jobs 33-38).</summary>
+/// <summary>NetworkManager's requests and replies of one area: World.</summary>
 public partial class NetworkManager
 {
 	bool castleStatePending_;

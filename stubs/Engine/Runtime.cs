@@ -1,6 +1,6 @@
 // Stand-in for UnityEngine's runtime services (Time, Input, Debug, Application, PlayerPrefs, Resources, Screen,
 // Physics, WWW) and its asset and renderer types (textures, materials, audio, animation, cameras), with the
-// behaviour the game's jobs need and nothing drawn.
+// behaviour the game needs and nothing drawn.
 using System;
 using System.Collections.Generic;
 using System.IO;

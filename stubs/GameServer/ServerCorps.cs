@@ -1,4 +1,4 @@
-// Stand-in for the game server, one area: Generals, formation and items (jobs 10-22). Answers in the layouts of CsProtoBufCorps.cs.
+// Stand-in for the game server, one area: Generals, formation and items. Answers in the layouts of CsProtoBufCorps.cs.
 using System;
 using System.Collections.Generic;
 using System.IO;

@@ -1,4 +1,4 @@
-// Stand-in for the game server, one area: Friends and mail (jobs 31-32). Answers in the layouts of CsProtoBufFriendMail.cs.
+// Stand-in for the game server, one area: Friends and mail. Answers in the layouts of CsProtoBufFriendMail.cs.
 using System;
 using System.Collections.Generic;
 using System.Linq;

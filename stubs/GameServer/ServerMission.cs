@@ -1,4 +1,4 @@
-// Stand-in for the game server, one area: Missions, battle, result, tutorial and achievements (jobs 25-30). Answers in the layouts of CsProtoBufMission.cs.
+// Stand-in for the game server, one area: Missions, battle, result, tutorial and achievements. Answers in the layouts of CsProtoBufMission.cs.
 using System;
 using System.Collections.Generic;
 using System.IO;

@@ -5,7 +5,7 @@ using GameServerStandIn;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Corps and items (jobs 10-22): the screens' requests through the game's NetworkManager to the server stand-in.</summary>
+/// <summary>Corps and items: the screens' requests through the game's NetworkManager to the server stand-in.</summary>
 public class CorpsTests
 {
 	/// <summary>The game's NetworkManager, its replies going to a blank handler (the screens' Recv methods need their open screen).</summary>
@@ -46,7 +46,7 @@ public class CorpsTests
 	static CorpsGeneralRow Row(int generalId) { return CorpsTables.Get().General(generalId); }
 
 	[Fact]
-	public void Job10_CorpsListFiltersSortsAndOpensTheFullInfo()
+	public void CorpsListFiltersSortsAndOpensTheFullInfo()
 	{
 		Account account = Play.StartInGame();
 		Play.Run("click GameUIManager.hudMenuButtons_[1]");
@@ -75,7 +75,7 @@ public class CorpsTests
 	}
 
 	[Fact]
-	public void Job11_RemoveFromTheTeamAndExpandTheCorps()
+	public void RemoveFromTheTeamAndExpandTheCorps()
 	{
 		Account account = Play.StartInGame();
 		long third = account.teams[0].generalDbIds[2];
@@ -112,7 +112,7 @@ public class CorpsTests
 	}
 
 	[Fact]
-	public void Job11_SelectTheSecondTeamAndDeployIntoIt()
+	public void SelectTheSecondTeamAndDeployIntoIt()
 	{
 		Account account = Play.StartInGame();
 		long leader = account.generals[0].dbId, general = account.generals[1].dbId;
@@ -149,7 +149,7 @@ public class CorpsTests
 	}
 
 	[Fact]
-	public void Job12_13_GrowUpToTheMaxLevelThenGradeUp()
+	public void GrowUpToTheMaxLevelThenGradeUp()
 	{
 		// Four generals of a ten draw (grade 3 and up) give a grade-1 general more than the exp of its max level 10.
 		Account account = Play.StartInGame();
@@ -191,7 +191,7 @@ public class CorpsTests
 	}
 
 	[Fact]
-	public void Job14_BuildUpBuysTheMissingStoneWithCash()
+	public void BuildUpBuysTheMissingStoneWithCash()
 	{
 		Account account = Play.StartInGame();
 		long target = account.generals[1].dbId;
@@ -216,7 +216,7 @@ public class CorpsTests
 	}
 
 	[Fact]
-	public void Job15_ClassChangeTakesAListedMaterialOfAnotherGradeAndThePriceShown()
+	public void ClassChangeTakesAListedMaterialOfAnotherGradeAndThePriceShown()
 	{
 		// A ten draw: a target (at its max grade, or of max grade 6 or more, as the starter) and a drawn material
 		// of another grade whose max grade is no lower (the list shows no lower one).
@@ -257,7 +257,7 @@ public class CorpsTests
 	}
 
 	[Fact]
-	public void Job16_AbilityPointsSetAndReset()
+	public void AbilityPointsSetAndReset()
 	{
 		// The grade-3 starter holds the 20 points of its two grades above the first.
 		Account account = Play.StartInGame();
@@ -289,7 +289,7 @@ public class CorpsTests
 	}
 
 	[Fact]
-	public void Job17_SaleListsOnlyFreeGeneralsAndPaysTheirPrice()
+	public void SaleListsOnlyFreeGeneralsAndPaysTheirPrice()
 	{
 		Account account = Play.StartInGame();
 		Play.TenDraw();
@@ -318,7 +318,7 @@ public class CorpsTests
 	}
 
 	[Fact]
-	public void Job19_EquipFromTheFullInfoPutsTheItemInItsSlot()
+	public void EquipFromTheFullInfoPutsTheItemInItsSlot()
 	{
 		Account account = Play.StartInGame();
 		var g = account.generals[1];
@@ -353,7 +353,7 @@ public class CorpsTests
 	}
 
 	[Fact]
-	public void Job20_ItemBuildUpRaisesTheItemForMoney()
+	public void ItemBuildUpRaisesTheItemForMoney()
 	{
 		Account account = Play.StartInGame();
 		var item = account.items[0];
@@ -375,7 +375,7 @@ public class CorpsTests
 	}
 
 	[Fact]
-	public void Job21_ItemSaleSellsThePickedItem()
+	public void ItemSaleSellsThePickedItem()
 	{
 		// A sword built up to +1 (1,000 silver) sells for its table price, as the popup promises.
 		Account account = Play.StartInGame();
@@ -398,7 +398,7 @@ public class CorpsTests
 	}
 
 	[Fact]
-	public void Job22_SlotClearTakesTheItemOffForCash()
+	public void SlotClearTakesTheItemOffForCash()
 	{
 		Account account = Play.StartInGame(0, a => a.items[0].usedGeneralDbId = a.generals[1].dbId);
 		var item = account.items[0];

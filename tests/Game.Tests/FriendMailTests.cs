@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Jobs 31-32 through the friends-and-mail menu as the Player joins it. The other player is a second
+/// Friends and mail through the friends-and-mail menu as the Player joins it. The other player is a second
 /// account on the server stand-in; its side of a request is made by the server's own rule.
 /// </summary>
 public class FriendMailTests
@@ -47,7 +47,7 @@ public class FriendMailTests
 	}
 
 	[Fact]
-	public void Job31_FindAndAddFriend()
+	public void FindAndAddFriend()
 	{
 		Account me = Play.StartInGame();
 		Account other = NewAccount();
@@ -73,7 +73,7 @@ public class FriendMailTests
 	}
 
 	[Fact]
-	public void Job31_AcceptMakesBothFriends()
+	public void AcceptMakesBothFriends()
 	{
 		Account me = StartWithRequestFrom(out Account other);
 		Assert.Equal(other.avatar.nickName + " (1" + Local(GlobalScript.TEXT_MINUTE) + " " + Local(GlobalScript.TEXT_AGO) + ")", Text("00.slotInfoText2_"));
@@ -90,7 +90,7 @@ public class FriendMailTests
 	}
 
 	[Fact]
-	public void Job31_DenyRemovesTheRequest()
+	public void DenyRemovesTheRequest()
 	{
 		Account me = StartWithRequestFrom(out Account other);
 		Play.Run("click 00");
@@ -103,7 +103,7 @@ public class FriendMailTests
 	}
 
 	[Fact]
-	public void Job31_DeleteRemovesTheFriend()
+	public void DeleteRemovesTheFriend()
 	{
 		Account me = Play.StartInGame();
 		Account other = NewAccount();
@@ -123,7 +123,7 @@ public class FriendMailTests
 	}
 
 	[Fact]
-	public void Job31_RecommendListHasFriendsThenOthers()
+	public void RecommendListHasFriendsThenOthers()
 	{
 		Account me = Play.StartInGame();
 		Account other = NewAccount();
@@ -160,7 +160,7 @@ public class FriendMailTests
 	}
 
 	[Fact]
-	public void Job32_ReadingMailAddsItsReward()
+	public void ReadingMailAddsItsReward()
 	{
 		// The daily check's reward (day 1: gold) arrives as a mail; reading it adds the gold.
 		Account me = Play.StartInGame();
@@ -185,7 +185,7 @@ public class FriendMailTests
 	}
 
 	[Fact]
-	public void Job32_GetAllTakesEveryReward()
+	public void GetAllTakesEveryReward()
 	{
 		// The daily reward's and the tutorial's gold (asked as the game scene starts), then a friend request.
 		Account me = Play.StartInGame(morePrefs: "IsTutorialReward\t1\n");

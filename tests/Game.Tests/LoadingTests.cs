@@ -6,7 +6,7 @@ using Xunit;
 public class LoadingTests
 {
 	[Fact]
-	public void Job1_LoadingSceneLoadsEveryTableAndOpensTheTitle()
+	public void LoadingSceneLoadsEveryTableAndOpensTheTitle()
 	{
 		Play.Start();
 		// What each frame leaves on the screen, as `show` would list it.

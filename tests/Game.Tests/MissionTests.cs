@@ -4,7 +4,7 @@ using GameServerStandIn;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 25-30: the mission menu, battle ready, the battlefield, the result, the tutorial and achievements.</summary>
+/// <summary>The mission menu, battle ready, the battlefield, the result, the tutorial and achievements.</summary>
 public class MissionTests
 {
 	// MissionResult's codes (CsProtoBufMission.cs; both the game and the server compile it).
@@ -62,7 +62,7 @@ public class MissionTests
 	}
 
 	[Fact]
-	public void Job25_MissionMenuListsStagesWithTheirStaminaCost()
+	public void MissionMenuListsStagesWithTheirStaminaCost()
 	{
 		Play.StartInGame();
 		Play.Run("click MenuMainUIManager.menuButtons_[0]");
@@ -78,7 +78,7 @@ public class MissionTests
 	}
 
 	[Fact]
-	public void Job25_SecretMissionsCountDown()
+	public void SecretMissionsCountDown()
 	{
 		Account account = Play.StartInGame();
 		account.secretMissionIds[0] = 21001;
@@ -94,7 +94,7 @@ public class MissionTests
 	}
 
 	[Fact]
-	public void Job26_BattleReadyWithASupportNpcStartsTheQuest()
+	public void BattleReadyWithASupportNpcStartsTheQuest()
 	{
 		Account account = Play.StartInGame();
 		int stamina = account.avatar.stamina;
@@ -111,7 +111,7 @@ public class MissionTests
 	}
 
 	[Fact]
-	public void Job26_ASupportFriendGivesFriendPoints()
+	public void ASupportFriendGivesFriendPoints()
 	{
 		// A friend of the account (its request accepted), first in the support list: 20 points, as the client adds.
 		Account account = Play.StartInGame();
@@ -139,7 +139,7 @@ public class MissionTests
 	}
 
 	[Fact]
-	public void Job27_TheBattleRunsUntilOneSideWins()
+	public void TheBattleRunsUntilOneSideWins()
 	{
 		Play.StartInGame();
 		GameFieldManager field = StartFirstStage();
@@ -152,7 +152,7 @@ public class MissionTests
 	}
 
 	[Fact]
-	public void Job28_TheResultShowsTheBattlesOwnGainsWhenItAlsoFinishesAnAchievement()
+	public void TheResultShowsTheBattlesOwnGainsWhenItAlsoFinishesAnAchievement()
 	{
 		// Stages 1 to 4 played before: stage 5's clear reaches "Campaigner 1" (id 201, 3,000 silver), and its
 		// second fight has the enemy base.
@@ -228,7 +228,7 @@ public class MissionTests
 	}
 
 	[Fact]
-	public void Job30_AFinishedAchievementGivesItsReward()
+	public void AFinishedAchievementGivesItsReward()
 	{
 		Account account = Play.StartInGame();
 		int money = account.avatar.money;
@@ -402,7 +402,7 @@ public class MissionTests
 	}
 
 	[Fact]
-	public void Job29_ANewInstallPlaysTheTutorialToItsReward()
+	public void ANewInstallPlaysTheTutorialToItsReward()
 	{
 		Play.StartServers();
 		Play.Start();
@@ -430,7 +430,7 @@ public class MissionTests
 	}
 
 	[Fact]
-	public void Job29_TheTutorialRewardComesOnTheNextGameVisit()
+	public void TheTutorialRewardComesOnTheNextGameVisit()
 	{
 		Account account = Play.StartInGame(morePrefs: "IsTutorialReward\t1\n");
 		Assert.True(account.tutorialRewarded);

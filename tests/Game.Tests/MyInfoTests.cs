@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Jobs 7-9 through the game scene as the Player joins it: the main menu and its HUD, the my info bar
+/// The game scene as the Player joins it: the main menu and its HUD, the my info bar
 /// with its stamina and premium timers, the new-info badge, the review prompt and the premium buy.
 /// </summary>
 public class MyInfoTests
@@ -16,7 +16,7 @@ public class MyInfoTests
 	static GameUIManager UI { get { return GameScene.Find<GameUIManager>(); } }
 
 	[Fact]
-	public void Job7_LoginOpensTheMainMenuAndTheMyInfoBar()
+	public void LoginOpensTheMainMenuAndTheMyInfoBar()
 	{
 		Account account = Play.StartInGame();
 		Assert.Equal(GameUIManager.MenuState.MainMenu, UI.menuState_);
@@ -29,7 +29,7 @@ public class MyInfoTests
 	}
 
 	[Fact]
-	public void Job7_StaminaRefreshesFromTheServerAndCountsDown()
+	public void StaminaRefreshesFromTheServerAndCountsDown()
 	{
 		// Ten stamina spent 650 s ago: two points back by the server's clock, 250 s to the next one.
 		Account account = Play.StartInGame(setup: a =>
@@ -49,7 +49,7 @@ public class MyInfoTests
 	static int Seconds(string mmss) { return (int)TimeSpan.ParseExact(mmss, @"mm\:ss", null).TotalSeconds; }
 
 	[Fact]
-	public void Job7_PremiumTimeRefreshesFromTheServer()
+	public void PremiumTimeRefreshesFromTheServer()
 	{
 		Account account = Play.StartInGame(setup: a => a.premiumRemainTime = 3 * 24 * 3600);
 		Assert.InRange(GlobalManager.Instance.premiumRemainTimes_g, 3 * 24 * 3600 - 60, 3 * 24 * 3600);
@@ -60,7 +60,7 @@ public class MyInfoTests
 	}
 
 	[Fact]
-	public void Job7_TheSixHudButtonsOpenTheirScreens()
+	public void TheSixHudButtonsOpenTheirScreens()
 	{
 		Play.StartInGame();
 		var states = new[] { GameUIManager.MenuState.CorpsMenu, GameUIManager.MenuState.DrawMenu, GameUIManager.MenuState.ShopMenu,
@@ -76,7 +76,7 @@ public class MyInfoTests
 	}
 
 	[Fact]
-	public void Job7_EscapeOnTheMainMenuOffersToQuit()
+	public void EscapeOnTheMainMenuOffersToQuit()
 	{
 		Play.StartInGame();
 		Play.Run("key escape");
@@ -88,7 +88,7 @@ public class MyInfoTests
 	}
 
 	[Fact]
-	public void Job7_LevelUpPopupShowsTheNewLevel()
+	public void LevelUpPopupShowsTheNewLevel()
 	{
 		Play.StartInGame();
 		GlobalManager.Instance.networkQuestResultInfo_g.level_ = 2;
@@ -101,7 +101,7 @@ public class MyInfoTests
 	}
 
 	[Fact]
-	public void Job8_NewInfoBadgeFollowsTheServer()
+	public void NewInfoBadgeFollowsTheServer()
 	{
 		// The daily reward's mail is new until the mailbox shows it.
 		Account account = Play.StartInGame();
@@ -122,7 +122,7 @@ public class MyInfoTests
 	}
 
 	[Fact]
-	public void Job8_ReviewPromptSendsTheReviewAndTheCafeLinkOpens()
+	public void ReviewPromptSendsTheReviewAndTheCafeLinkOpens()
 	{
 		Account account = Play.StartInGame(setup: a => a.avatar.level = 4);
 		Play.Run("click MenuMainUIManager.menuButtons_[0]");
@@ -149,7 +149,7 @@ public class MyInfoTests
 	}
 
 	[Fact]
-	public void Job9_PremiumBuyTakesItsPriceInCash()
+	public void PremiumBuyTakesItsPriceInCash()
 	{
 		Account account = Play.StartInGame();
 		int cash = account.avatar.cash;
@@ -162,7 +162,7 @@ public class MyInfoTests
 	}
 
 	[Fact]
-	public void Job9_PremiumBuyWithoutEnoughCashIsRefused()
+	public void PremiumBuyWithoutEnoughCashIsRefused()
 	{
 		Account account = Play.StartInGame(setup: a => a.avatar.cash = 20);
 		int cash = account.avatar.cash;

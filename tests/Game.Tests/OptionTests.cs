@@ -4,7 +4,7 @@ using GameServerStandIn;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The guide book (job 39) and the options (job 40), from the main menu.</summary>
+/// <summary>The guide book and the options, from the main menu.</summary>
 public class OptionTests
 {
 	static GeneralScrollListManager guideGenerals_ { get { return GameScene.Find<GuideBookUIManager>().generalListManager_; } }
@@ -39,7 +39,7 @@ public class OptionTests
 	}
 
 	[Fact]
-	public void Job39_GuideListsEachCategorySortsAndShowsDetail()
+	public void GuideListsEachCategorySortsAndShowsDetail()
 	{
 		Play.StartInGame();
 		Play.Run("click MenuMainUIManager.menuButtons_[5]");
@@ -78,7 +78,7 @@ public class OptionTests
 	}
 
 	[Fact]
-	public void Job40_SoundOffSurvivesARestartAndAutoBattleToggles()
+	public void SoundOffSurvivesARestartAndAutoBattleToggles()
 	{
 		Play.StartInGame();
 		OpenOptions();
@@ -103,7 +103,7 @@ public class OptionTests
 	}
 
 	[Fact]
-	public void Job40_HelpPagesListAndOpenTheirText()
+	public void HelpPagesListAndOpenTheirText()
 	{
 		Play.StartInGame();
 		OpenOptions();
@@ -118,7 +118,7 @@ public class OptionTests
 	}
 
 	[Fact]
-	public void Job40_CouponGivesItsRewardOnceAndUnknownShowsItsMessage()
+	public void CouponGivesItsRewardOnceAndUnknownShowsItsMessage()
 	{
 		Account account = Play.StartInGame();
 		int cash = account.avatar.cash;
@@ -138,7 +138,7 @@ public class OptionTests
 	}
 
 	[Fact]
-	public void Job40_SupportMailOpensTheMailLink()
+	public void SupportMailOpensTheMailLink()
 	{
 		Play.StartInGame();
 		OpenOptions();
@@ -147,7 +147,7 @@ public class OptionTests
 	}
 
 	[Fact]
-	public void Job40_ChangedPasswordWorksForRecovery()
+	public void ChangedPasswordWorksForRecovery()
 	{
 		Account account = Play.StartInGame();
 		OpenOptions();
@@ -177,7 +177,7 @@ public class OptionTests
 	}
 
 	[Fact]
-	public void Job40_ChangedIdShowsOnTheMyInfoBar()
+	public void ChangedIdShowsOnTheMyInfoBar()
 	{
 		Account account = Play.StartInGame();
 		OpenOptions();
@@ -193,7 +193,7 @@ public class OptionTests
 	}
 
 	[Fact]
-	public void Job40_TakenIdIsRefusedByTheServer()
+	public void TakenIdIsRefusedByTheServer()
 	{
 		Account other = Play.StartInGame();
 		Account account = Play.StartInGame();
@@ -207,7 +207,7 @@ public class OptionTests
 	}
 
 	[Fact]
-	public void Job40_ShortOrBlockedIdAndShortPasswordAreRefusedBeforeAnyRequest()
+	public void ShortOrBlockedIdAndShortPasswordAreRefusedBeforeAnyRequest()
 	{
 		Account account = Play.StartInGame();
 		string name = account.avatar.nickName;
@@ -232,7 +232,7 @@ public class OptionTests
 	}
 
 	[Fact]
-	public void Job40_ServerRefusesABlockedOrEmptyIdAndAnEmptyPassword()
+	public void ServerRefusesABlockedOrEmptyIdAndAnEmptyPassword()
 	{
 		Account account = Play.StartInGame();
 		Accounts accounts = Servers.Game.Accounts;

@@ -2,7 +2,7 @@ using GameServerStandIn;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Draw and shop (jobs 23-24): the draw screen's draws and the shop's purchases, from the main menu.</summary>
+/// <summary>Draw and shop: the draw screen's draws and the shop's purchases, from the main menu.</summary>
 public class ShopTests
 {
 	// ReturnCode.Result's codes (the game and the server stand-in both hold the class).
@@ -43,7 +43,7 @@ public class ShopTests
 	}
 
 	[Fact]
-	public void Job23_FriendPointDrawAddsAGeneralFromTheTableForItsPoints()
+	public void FriendPointDrawAddsAGeneralFromTheTableForItsPoints()
 	{
 		// A new account's friend points pay one friend draw; a second is refused.
 		Account account = Play.StartInGame();
@@ -71,7 +71,7 @@ public class ShopTests
 	}
 
 	[Fact]
-	public void Job24_StaminaChargeRefillsStaminaForGold()
+	public void StaminaChargeRefillsStaminaForGold()
 	{
 		Account account = Play.StartInGame(0, a => a.avatar.stamina = 1);
 		int cash = account.avatar.cash;
@@ -86,7 +86,7 @@ public class ShopTests
 	}
 
 	[Fact]
-	public void Job24_CashChargeEndsUnpaid()
+	public void CashChargeEndsUnpaid()
 	{
 		Account account = Play.StartInGame();
 		int cash = account.avatar.cash;
@@ -120,7 +120,7 @@ public class ShopTests
 	}
 
 	[Fact]
-	public void Job24_BattleContinueChargeEndsUnpaid()
+	public void BattleContinueChargeEndsUnpaid()
 	{
 		// A new account's gold spent on a ten draw and four gold draws: the continue asks for a charge.
 		Account account = Play.StartInGame();

@@ -6,7 +6,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Jobs 2-6 through the title scene as the Player joins it (after the loading scene), with the game
+/// Account creation, login, recovery, notices and the daily check through the title scene as the Player joins it (after the loading scene), with the game
 /// server and notice server stand-ins started in this process on loopback.
 /// </summary>
 public class TitleTests
@@ -98,7 +98,7 @@ public class TitleTests
 	}
 
 	[Fact]
-	public void Job2_NewAccountIsMadeSavedLoggedInAndGoesToTheGame()
+	public void NewAccountIsMadeSavedLoggedInAndGoesToTheGame()
 	{
 		StartToTitle(keepPrefs: false);
 		OpenNickNamePanel();
@@ -137,7 +137,7 @@ public class TitleTests
 	}
 
 	[Fact]
-	public void Job2_TakenNickNameIsRefused()
+	public void TakenNickNameIsRefused()
 	{
 		string name = MakeAccount();
 		StartToTitle(keepPrefs: false);
@@ -149,7 +149,7 @@ public class TitleTests
 	}
 
 	[Fact]
-	public void Job3_SecondStartLogsInWithTheSavedUid()
+	public void SecondStartLogsInWithTheSavedUid()
 	{
 		string name = MakeAccount();
 		string uid = PlayerPrefs.GetString("UID");
@@ -168,7 +168,7 @@ public class TitleTests
 	}
 
 	[Fact]
-	public void Job4_RecoveryByIdAndPassword()
+	public void RecoveryByIdAndPassword()
 	{
 		StartServers();
 		string name = NewName();
@@ -191,7 +191,7 @@ public class TitleTests
 	}
 
 	[Fact]
-	public void Job5_NoticeTabsLoadPictureAndLink()
+	public void NoticeTabsLoadPictureAndLink()
 	{
 		StartToTitle(keepPrefs: false);
 		NoticeManager notice = (NoticeManager)SceneFill.FindInstance(typeof(NoticeManager));
@@ -209,7 +209,7 @@ public class TitleTests
 	}
 
 	[Fact]
-	public void Job6_DailyCheckRewardShows()
+	public void DailyCheckRewardShows()
 	{
 		MakeAccount();
 		LoginEventInfo info = GlobalManager.Instance.loginEventInfo_g;

@@ -5,7 +5,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The world (jobs 33-38), from the main menu's world button. The castles are the server's, shared by the
+/// The world, from the main menu's world button. The castles are the server's, shared by the
 /// tests: each test uses its own castles (the castle table gives state 1 castles 1-3 and state 2 castles 4-6;
 /// they start with the nation of their state, Wei and Shu).
 /// </summary>
@@ -70,7 +70,7 @@ public class WorldTests
 	}
 
 	[Fact]
-	public void Job33_WorldMapShowsCastlesByNation_CastleInfoAndStipend()
+	public void WorldMapShowsCastlesByNation_CastleInfoAndStipend()
 	{
 		Account account = Play.StartInGame();
 		OpenWorld();
@@ -98,7 +98,7 @@ public class WorldTests
 	}
 
 	[Fact]
-	public void Job34_CorpsAndGuardDeploy_Reinforcement_CastleAttackWonTakesTheCastle()
+	public void CorpsAndGuardDeploy_Reinforcement_CastleAttackWonTakesTheCastle()
 	{
 		Account account = Play.StartInGame();
 		Assert.Equal(1, Accounts.Castle(4).nation);
@@ -171,7 +171,7 @@ public class WorldTests
 	}
 
 	[Fact]
-	public void Job35_InternalAffairsRaiseTheCastle_AndTheRanksShowTheServersOfficers()
+	public void InternalAffairsRaiseTheCastle_AndTheRanksShowTheServersOfficers()
 	{
 		Account account = Play.StartInGame(setup: a =>
 		{
@@ -229,7 +229,7 @@ public class WorldTests
 	}
 
 	[Fact]
-	public void Job36_BoardPostAppears_AndTheHistoryListsTheBattles()
+	public void BoardPostAppears_AndTheHistoryListsTheBattles()
 	{
 		Account account = Play.StartInGame(setup: a =>
 		{
@@ -267,7 +267,7 @@ public class WorldTests
 	}
 
 	[Fact]
-	public void Job38_NationChoice()
+	public void NationChoice()
 	{
 		Account account = Play.StartInGame();
 		OpenWorld();
@@ -283,7 +283,7 @@ public class WorldTests
 	}
 
 	[Fact]
-	public void Job37_FriendlyMatchWithAFriendRunsToItsEnd()
+	public void FriendlyMatchWithAFriendRunsToItsEnd()
 	{
 		Play.StartServers();
 		Account friend = NewAccount(Accounts, 1);
