@@ -240,7 +240,7 @@ public class ActiveSkillManager :  MonoBehaviour
 	{
 		for(int i=0; i < activeSkillListList_.Count; i++)
 		{
-			GameObject obj = (GameObject)activeSkillListList_[i];
+			GameObject obj = activeSkillListList_[i];
 			
 			if (obj != null) 
 			{  
@@ -251,7 +251,7 @@ public class ActiveSkillManager :  MonoBehaviour
 		
 		for(int i=0; i < playerActiveSkillList_.Count; i++)
 		{
-			GameObject obj = (GameObject)playerActiveSkillList_[i];
+			GameObject obj = playerActiveSkillList_[i];
 			
 			if (obj != null) 
 			{  
@@ -262,7 +262,7 @@ public class ActiveSkillManager :  MonoBehaviour
 		
 		for(int i=0; i < enemyActiveSkillList_.Count; i++)
 		{
-			GameObject obj = (GameObject)enemyActiveSkillList_[i];
+			GameObject obj = enemyActiveSkillList_[i];
 			
 			if (obj != null) 
 			{  
@@ -299,7 +299,7 @@ public class ActiveSkillManager :  MonoBehaviour
 		{
 			for(int i=0; i < playerActiveSkillList_.Count; i++)
 			{
-				GameObject obj = (GameObject)playerActiveSkillList_[i];
+				GameObject obj = playerActiveSkillList_[i];
 				
 				if (obj != null) 
 				{  
@@ -350,7 +350,7 @@ public class ActiveSkillManager :  MonoBehaviour
 		{
 			for(int i=0; i < enemyActiveSkillList_.Count; i++)
 			{
-				GameObject obj = (GameObject)enemyActiveSkillList_[i];
+				GameObject obj = enemyActiveSkillList_[i];
 				
 				if (obj != null) 
 				{  
@@ -404,7 +404,7 @@ public class ActiveSkillManager :  MonoBehaviour
 		{
 			for(int i=0; i < playerActiveSkillList_.Count; i++)
 			{
-				GameObject obj = (GameObject)playerActiveSkillList_[i];
+				GameObject obj = playerActiveSkillList_[i];
 				
 				if (obj != null) 
 				{  
@@ -451,7 +451,7 @@ public class ActiveSkillManager :  MonoBehaviour
 		{
 			for(int i=0; i < enemyActiveSkillList_.Count; i++)
 			{
-				GameObject obj = (GameObject)enemyActiveSkillList_[i];
+				GameObject obj = enemyActiveSkillList_[i];
 				
 				if (obj != null) 
 				{  

@@ -62,7 +62,7 @@ public class AllTableLoader : MonoBehaviour
                 // The integer Random.Range excludes its upper bound, so the jitter is -1, 0 or +1.
                 // For example, this step shows 7, 8 or 9 percent. The figures are cosmetic and
                 // only roughly track real progress.
-                int per = 0 + 8 + (int)UnityEngine.Random.Range(-1, 2);
+                int per = 0 + 8 + UnityEngine.Random.Range(-1, 2);
                 progressText_.text = "Data Loading " + per + "%";
 
                 LoadLocalText();
@@ -80,7 +80,7 @@ public class AllTableLoader : MonoBehaviour
             }
             else if(loadCnt_ == 2)
             {
-                int per = 15 + 7 + (int)UnityEngine.Random.Range(-1, 2);
+                int per = 15 + 7 + UnityEngine.Random.Range(-1, 2);
                 progressText_.text = "Data Loading " + per + "%";
 
                 LoadActiveSkillTable();
@@ -88,7 +88,7 @@ public class AllTableLoader : MonoBehaviour
             }
             else if(loadCnt_ == 3)
             {
-                int per = 22 + 7 + (int)UnityEngine.Random.Range(-1, 2);
+                int per = 22 + 7 + UnityEngine.Random.Range(-1, 2);
                 progressText_.text = "Data Loading " + per + "%";
 
                 LoadLeaderSkillTable();
@@ -96,7 +96,7 @@ public class AllTableLoader : MonoBehaviour
             }
             else if(loadCnt_ == 4)
             {
-                int per = 29 + 7 + (int)UnityEngine.Random.Range(-1, 2);
+                int per = 29 + 7 + UnityEngine.Random.Range(-1, 2);
                 progressText_.text = "Data Loading " + per + "%";
 
                 LoadNPCTable();
@@ -105,7 +105,7 @@ public class AllTableLoader : MonoBehaviour
             else if(loadCnt_ == 5)
             {
                 // Same scheme: 36 + 5 with jitter gives 40 to 42 percent.
-                int per = 36 + 5 + (int)UnityEngine.Random.Range(-1, 2);
+                int per = 36 + 5 + UnityEngine.Random.Range(-1, 2);
                 progressText_.text = "Data Loading " + per + "%";
 
                 LoadMissionTable();
@@ -113,7 +113,7 @@ public class AllTableLoader : MonoBehaviour
             }
             else if(loadCnt_ == 6)
             {
-                int per = 41 + 7 + (int)UnityEngine.Random.Range(-1, 2);
+                int per = 41 + 7 + UnityEngine.Random.Range(-1, 2);
                 progressText_.text = "Data Loading " + per + "%";
 
                 // The friend NPC table sets flag 7 and the item set table sets flag 8, matching
@@ -123,7 +123,7 @@ public class AllTableLoader : MonoBehaviour
             }
             else if(loadCnt_ == 7)
             {
-                int per = 48 + 6 + (int)UnityEngine.Random.Range(-1, 2);
+                int per = 48 + 6 + UnityEngine.Random.Range(-1, 2);
                 progressText_.text = "Data Loading " + per + "%";
 
                 LoadItemSetTable();
@@ -139,7 +139,7 @@ public class AllTableLoader : MonoBehaviour
             }
             else if(loadCnt_ == 9)
             {
-                int per = 59 + 5 + (int)UnityEngine.Random.Range(-1, 2);
+                int per = 59 + 5 + UnityEngine.Random.Range(-1, 2);
                 progressText_.text = "Data Loading " + per + "%";
 
                 LoadGeneralGiveExpTable();
@@ -147,7 +147,7 @@ public class AllTableLoader : MonoBehaviour
             }
             else if(loadCnt_ == 10)
             {
-                int per = 64 + 4 + (int)UnityEngine.Random.Range(-1, 2);
+                int per = 64 + 4 + UnityEngine.Random.Range(-1, 2);
                 progressText_.text = "Data Loading " + per + "%";
 
                 LoadGrowUpSpendMoneyTable();
@@ -155,7 +155,7 @@ public class AllTableLoader : MonoBehaviour
             }
             else if(loadCnt_ == 11)
             {
-                int per = 68 + 4 + (int)UnityEngine.Random.Range(-1, 2);
+                int per = 68 + 4 + UnityEngine.Random.Range(-1, 2);
                 progressText_.text = "Data Loading " + per + "%";
 
                 LoadGeneralNeedExpTable();
@@ -163,7 +163,7 @@ public class AllTableLoader : MonoBehaviour
             }
             else if(loadCnt_ == 12)
             {
-                int per = 72 + 6 + (int)UnityEngine.Random.Range(-1, 2);
+                int per = 72 + 6 + UnityEngine.Random.Range(-1, 2);
                 progressText_.text = "Data Loading " + per + "%";
 
                 LoadAccountTable();
@@ -171,7 +171,7 @@ public class AllTableLoader : MonoBehaviour
             }
             else if(loadCnt_ == 13)
             {
-                int per = 78 + 6 + (int)UnityEngine.Random.Range(-1, 2);
+                int per = 78 + 6 + UnityEngine.Random.Range(-1, 2);
                 progressText_.text = "Data Loading " + per + "%";
 
                 LoadAchievementTable();
@@ -179,7 +179,7 @@ public class AllTableLoader : MonoBehaviour
             }
             else if(loadCnt_ == 14)
             {
-                int per = 84 + 6 + (int)UnityEngine.Random.Range(-1, 2);
+                int per = 84 + 6 + UnityEngine.Random.Range(-1, 2);
                 progressText_.text = "Data Loading " + per + "%";
 
                 LoadGeneralTable();
@@ -187,7 +187,7 @@ public class AllTableLoader : MonoBehaviour
             }
             else if(loadCnt_ == 15)
             {
-                int per = 90 + 3 + (int)UnityEngine.Random.Range(-1, 2);
+                int per = 90 + 3 + UnityEngine.Random.Range(-1, 2);
                 progressText_.text = "Data Loading " + per + "%";
 
                 LoadCastleTable();
@@ -197,7 +197,7 @@ public class AllTableLoader : MonoBehaviour
             {
                 // With jitter the last partial figure reaches 95 to 97. The next step always shows
                 // exactly 100.
-                int per = 93 + 3 + (int)UnityEngine.Random.Range(-1, 2);
+                int per = 93 + 3 + UnityEngine.Random.Range(-1, 2);
                 progressText_.text = "Data Loading " + per + "%";
 
                 LoadNationRankTable();

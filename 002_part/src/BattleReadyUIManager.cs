@@ -990,7 +990,7 @@ public class BattleReadyUIManager : MonoBehaviour {
 				                                            184,
 				                                            missionUIManager_.selectCategoryStep2_+1, 
 				                                            missionUIManager_.selectCategoryStep3_+1);
-				diff = (byte)1;
+				diff = 1;
 
 			}else if(missionUIManager_.selectCategoryStep1_ == (int)GlobalData.MissionType.SECRET){
 
@@ -1010,7 +1010,7 @@ public class BattleReadyUIManager : MonoBehaviour {
                     questId = GlobalManager.Instance.secretMissionIds_g[missionUIManager_.selectCategoryStep2_];
                 }
 
-				diff = (byte)1;
+				diff = 1;
 			}
 
 			// Mastery comes from this quest's clear record. A quest that has never been cleared
@@ -1073,7 +1073,7 @@ public class BattleReadyUIManager : MonoBehaviour {
 			                                            missionUIManager_.selectCategoryStep2_ + 1, 
 			                                            missionUIManager_.selectCategoryStep3_ + 1);
 
-			diff = (byte)1;
+			diff = 1;
 		
 		}else if(missionUIManager_.selectCategoryStep1_ == (int)GlobalData.MissionType.SECRET){
 
@@ -1089,7 +1089,7 @@ public class BattleReadyUIManager : MonoBehaviour {
                 questId = GlobalManager.Instance.secretMissionIds_g[missionUIManager_.selectCategoryStep2_];
             }
 
-			diff = (byte)1;
+			diff = 1;
 		}
 
 		// This is looked up through the quest table, not through clear info. A null result also

@@ -983,7 +983,7 @@ public class GeneralInfoRemakeControl : MonoBehaviour
 	
 	public void ShowStatAddContorl()
 	{
-		generalStatAddControl_.ShowAbilityAddUI( ( UnitInfo )currentUnitInfo_ , this.gameObject );
+		generalStatAddControl_.ShowAbilityAddUI( currentUnitInfo_ , this.gameObject );
 	}
 	
 	// 별점 갯수 정렬

@@ -1845,7 +1845,7 @@ public class UnitControl : MonoBehaviour
 			
 			// At zero troops the fog-of-war reveal radius is collapsed so a dead unit stops
 			// granting vision. Resurrection restores it.
-			FOWRevealer fowRevealer				= (FOWRevealer)gameObject.GetComponent<FOWRevealer>();
+			FOWRevealer fowRevealer				= gameObject.GetComponent<FOWRevealer>();
 			fowRevealer.range.x 				= 0.0f;
 			fowRevealer.range.y 				= 0.0f;
 		}
@@ -2052,7 +2052,7 @@ public class UnitControl : MonoBehaviour
 		{
 			unitInfo_.troopsPoint_ 				= 0;
 			
-			FOWRevealer fowRevealer				= (FOWRevealer)gameObject.GetComponent<FOWRevealer>();
+			FOWRevealer fowRevealer				= gameObject.GetComponent<FOWRevealer>();
 			fowRevealer.range.x 				= 0.0f;
 			fowRevealer.range.y 				= 0.0f;
 		}
@@ -2139,7 +2139,7 @@ public class UnitControl : MonoBehaviour
 		{
 			unitInfo_.troopsPoint_ 				= 0;
 			
-			FOWRevealer fowRevealer				= (FOWRevealer)gameObject.GetComponent<FOWRevealer>();
+			FOWRevealer fowRevealer				= gameObject.GetComponent<FOWRevealer>();
 			fowRevealer.range.x 				= 0.0f;
 			fowRevealer.range.y 				= 0.0f;
 		}
@@ -2639,7 +2639,7 @@ public class UnitControl : MonoBehaviour
 			float			sightFactor1		= unitInfo_.sightFactor1_;
 			float			sightFactor2		= unitInfo_.sightFactor2_;
 			
-			FOWRevealer fowRevealer				= (FOWRevealer)unitManager_.fieldManager_.playerList_[index_].GetComponent<FOWRevealer>();
+			FOWRevealer fowRevealer				= unitManager_.fieldManager_.playerList_[index_].GetComponent<FOWRevealer>();
 			if(unitManager_.fieldManager_.isDayTime_ == true)
 			{
 				// Sight is rebuilt from the day or night default scaled by leader sight factors.
@@ -3126,7 +3126,7 @@ public class UnitControl : MonoBehaviour
 			float			sightFactor1	= unitInfo_.sightFactor1_;
 			float			sightFactor2	= unitInfo_.sightFactor2_;
 			
-			FOWRevealer fowRevealer			= (FOWRevealer)unitManager_.fieldManager_.playerList_[index_].GetComponent<FOWRevealer>();
+			FOWRevealer fowRevealer			= unitManager_.fieldManager_.playerList_[index_].GetComponent<FOWRevealer>();
 			
 			if(unitInfo_.unitClass_==UNIT_CLASS_CAVALRY || unitInfo_.unitClass_==UNIT_CLASS_HIGH_CAVALRY)
 			{
@@ -3151,7 +3151,7 @@ public class UnitControl : MonoBehaviour
 			float			sightFactor1	= unitInfo_.sightFactor1_;
 			float			sightFactor2	= unitInfo_.sightFactor2_;
 			
-			FOWRevealer fowRevealer			= (FOWRevealer)unitManager_.fieldManager_.playerList_[index_].GetComponent<FOWRevealer>();
+			FOWRevealer fowRevealer			= unitManager_.fieldManager_.playerList_[index_].GetComponent<FOWRevealer>();
 			
 			if(unitInfo_.unitClass_==UNIT_CLASS_CAVALRY || unitInfo_.unitClass_==UNIT_CLASS_HIGH_CAVALRY)
 			{

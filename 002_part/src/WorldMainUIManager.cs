@@ -369,7 +369,7 @@ public class WorldMainUIManager : MonoBehaviour {
 				
 				CastleInfo info; 
 				if ( GlobalManager.Instance.castleTable_g.ContainsKey(GlobalManager.Instance.worldCastleStateId_g) ) {
-					info = (CastleInfo)GlobalManager.Instance.castleTable_g[GlobalManager.Instance.worldCastleStateId_g];
+					info = GlobalManager.Instance.castleTable_g[GlobalManager.Instance.worldCastleStateId_g];
 					
 					// The open state view and its castle panel are refreshed only if they are
 					// showing, so a closed panel is never filled.
@@ -385,7 +385,7 @@ public class WorldMainUIManager : MonoBehaviour {
 			
 			// in battle map
 			if ( GlobalManager.Instance.castleTable_g.ContainsKey(GlobalManager.Instance.worldCastleStateId_g) ) {
-				CastleInfo info = (CastleInfo)GlobalManager.Instance.castleTable_g[GlobalManager.Instance.worldCastleStateId_g];
+				CastleInfo info = GlobalManager.Instance.castleTable_g[GlobalManager.Instance.worldCastleStateId_g];
 				
 				// The capture notice is shown only outside a running battle and only to a player
 				// who has a nation.

@@ -124,7 +124,7 @@ public class WorldMapUIControl : MonoBehaviour {
 		// element 0.
 		for (int i = 0; i < 49; ++i) {
 			if ( GlobalManager.Instance.castleTable_g.ContainsKey(i + 1) ) {
-				info = (CastleInfo)GlobalManager.Instance.castleTable_g[i + 1];
+				info = GlobalManager.Instance.castleTable_g[i + 1];
 				
 				// Only capitals get a nation icon, and an owner outside the five listed nations
 				// leaves the icon as it was.
@@ -162,7 +162,7 @@ public class WorldMapUIControl : MonoBehaviour {
 		if(	0 < GlobalManager.Instance.myAvatarInfo_g.currentPostCastleIndex_ &&
 		   50 > GlobalManager.Instance.myAvatarInfo_g.currentPostCastleIndex_ &&
 		   true == GlobalManager.Instance.castleTable_g.ContainsKey (GlobalManager.Instance.myAvatarInfo_g.currentPostCastleIndex_) ) {
-			info = (CastleInfo)GlobalManager.Instance.castleTable_g[GlobalManager.Instance.myAvatarInfo_g.currentPostCastleIndex_];
+			info = GlobalManager.Instance.castleTable_g[GlobalManager.Instance.myAvatarInfo_g.currentPostCastleIndex_];
 			stateButtonBgImage_[info.stateIndex_- 1].spriteName = "Btn_Castle_Post";
 		}
 	}
