@@ -307,8 +307,8 @@ public class BattleReadyUIManager : MonoBehaviour {
                     if (missionInfo != null)
                     {
 
-                        missionInfoText_[0].text = GlobalManager.Instance.GetMissionEpisodeName(2, 184, mapStep);
-                        missionInfoText_[1].text = GlobalManager.Instance.GetMissionStageName(2, 184, mapStep, missionUIManager_.selectCategoryStep3_ + 1);
+                        missionInfoText_[0].text = GlobalManager.Instance.GetMissionEpisodeName(GlobalScript.MENU_MISSION_TYPE_SECRET, GlobalScript.YEAR_184, mapStep);
+                        missionInfoText_[1].text = GlobalManager.Instance.GetMissionStageName(GlobalScript.MENU_MISSION_TYPE_SECRET, GlobalScript.YEAR_184, mapStep, missionUIManager_.selectCategoryStep3_ + 1);
                     }
                     else
                     {
@@ -334,10 +334,10 @@ public class BattleReadyUIManager : MonoBehaviour {
 			}else{
 
                 missionInfoText_[0].text = GlobalManager.Instance.GetMissionEpisodeName(missionUIManager_.selectCategoryStep1_, 
-				                                               184, 
+				                                               GlobalScript.YEAR_184, 
 				                                               paramMapStep2 );
 				missionInfoText_[1].text = GlobalManager.Instance.GetMissionStageName(missionUIManager_.selectCategoryStep1_, 
-				                                                                      184, 
+				                                                                      GlobalScript.YEAR_184, 
 				                                                                      paramMapStep2,
 				                                                                      paramMapStep3);
 				
@@ -987,7 +987,7 @@ public class BattleReadyUIManager : MonoBehaviour {
 				|| missionUIManager_.selectCategoryStep1_ == (int)GlobalData.MissionType.QUARTERS){
 
 				questId = GlobalManager.Instance.GetQuestId(missionUIManager_.selectCategoryStep1_, 
-				                                            184,
+				                                            GlobalScript.YEAR_184,
 				                                            missionUIManager_.selectCategoryStep2_+1, 
 				                                            missionUIManager_.selectCategoryStep3_+1);
 				diff = 1;
@@ -1069,7 +1069,7 @@ public class BattleReadyUIManager : MonoBehaviour {
 		         || missionUIManager_.selectCategoryStep1_ == (int)GlobalData.MissionType.QUARTERS){
 
 			questId = GlobalManager.Instance.GetQuestId(missionUIManager_.selectCategoryStep1_, 
-			                                            184,
+			                                            GlobalScript.YEAR_184,
 			                                            missionUIManager_.selectCategoryStep2_ + 1, 
 			                                            missionUIManager_.selectCategoryStep3_ + 1);
 
@@ -1328,7 +1328,7 @@ public class BattleReadyUIManager : MonoBehaviour {
 		         missionUIManager_.selectCategoryStep1_ == (int)GlobalData.MissionType.QUARTERS)
 		{
 			gameUIManager_.gameFieldManager_.StartGame(missionUIManager_.selectCategoryStep1_, 
-			                                           184,
+			                                           GlobalScript.YEAR_184,
 			                                           missionUIManager_.selectCategoryStep2_ + 1, 
 			                                           missionUIManager_.selectCategoryStep3_ + 1,
 			                                           0);
@@ -1358,7 +1358,7 @@ public class BattleReadyUIManager : MonoBehaviour {
 			// Secret missions start from the episode and stage numbers in the quest table, not
 			// from the menu indices.
 			gameUIManager_.gameFieldManager_.StartGame(missionUIManager_.selectCategoryStep1_, 
-			                                           184,
+			                                           GlobalScript.YEAR_184,
 			                                           questInfo.epNumbers_,
 			                                           questInfo.stageNumber_,
 			                                           0);

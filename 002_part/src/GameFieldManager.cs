@@ -735,7 +735,7 @@ public class GameFieldManager : MonoBehaviour {
 
 		landType_ = 0;
 
-		currentMissionYear_ = 184;
+		currentMissionYear_ = GlobalScript.YEAR_184;
 		currentMissionLevel_ = 0;
 
 		currentMissionMaxLevel_ = 1;

@@ -108,8 +108,8 @@ public class MenuMainUIControl : MonoBehaviour {
 				// else branch and shows blank labels.
 				if(epNumber > 5) {
 					if(mi != null) {
-						missionInfoText_[1].text = GlobalManager.Instance.GetMissionEpisodeName(2, 184, epNumber);
-						missionInfoText_[2].text = GlobalManager.Instance.GetMissionStageName(2, 184, epNumber, fieldUIManager_.fieldManager_.gameUIManager_.menuMissionUIManager_.selectCategoryStep3_ + 1);
+						missionInfoText_[1].text = GlobalManager.Instance.GetMissionEpisodeName(GlobalScript.MENU_MISSION_TYPE_SECRET, GlobalScript.YEAR_184, epNumber);
+						missionInfoText_[2].text = GlobalManager.Instance.GetMissionStageName(GlobalScript.MENU_MISSION_TYPE_SECRET, GlobalScript.YEAR_184, epNumber, fieldUIManager_.fieldManager_.gameUIManager_.menuMissionUIManager_.selectCategoryStep3_ + 1);
 					} else {
 						missionInfoText_[1].text = "";
 						missionInfoText_[2].text = "";
@@ -125,8 +125,8 @@ public class MenuMainUIControl : MonoBehaviour {
 					}
 				}
 			} else {
-				missionInfoText_[1].text = GlobalManager.Instance.GetMissionEpisodeName(fieldUIManager_.fieldManager_.gameUIManager_.menuMissionUIManager_.selectCategoryStep1_, 184, epNum);
-				missionInfoText_[2].text = GlobalManager.Instance.GetMissionStageName(fieldUIManager_.fieldManager_.gameUIManager_.menuMissionUIManager_.selectCategoryStep1_, 184, epNum, stageNum);
+				missionInfoText_[1].text = GlobalManager.Instance.GetMissionEpisodeName(fieldUIManager_.fieldManager_.gameUIManager_.menuMissionUIManager_.selectCategoryStep1_, GlobalScript.YEAR_184, epNum);
+				missionInfoText_[2].text = GlobalManager.Instance.GetMissionStageName(fieldUIManager_.fieldManager_.gameUIManager_.menuMissionUIManager_.selectCategoryStep1_, GlobalScript.YEAR_184, epNum, stageNum);
 			}
 		}
 	}

@@ -250,7 +250,7 @@ public class ResultUIManager : MonoBehaviour {
 					// The special, secret and nation branches add a clear record on every call,
 					// with no check for one already present. Repeated plays therefore give
 					// repeated entries.
-					insertClearInfo.questId_ = GlobalManager.Instance.GetQuestId( 1, 184, userPlayEpisodeIndex, userPlayStageIndex  );
+					insertClearInfo.questId_ = GlobalManager.Instance.GetQuestId( GlobalScript.MENU_MISSION_TYPE_SPECIAL, GlobalScript.YEAR_184, userPlayEpisodeIndex, userPlayStageIndex  );
 					insertClearInfo.missionType_ = 0;
 					insertClearInfo.difficulty_ = gameUIManager_.gameFieldManager_.currentMissionDifficulty_+1;
 					insertClearInfo.currentMastery_ = 1;
@@ -267,7 +267,7 @@ public class ResultUIManager : MonoBehaviour {
 					int secretStageNumber = checkInfo.stageNumber_;
 					
 					QuestInfo insertClearInfo = new QuestInfo();
-					insertClearInfo.questId_ = GlobalManager.Instance.GetQuestId( 2, 184, secretEpNumber, secretStageNumber  );;
+					insertClearInfo.questId_ = GlobalManager.Instance.GetQuestId( GlobalScript.MENU_MISSION_TYPE_SECRET, GlobalScript.YEAR_184, secretEpNumber, secretStageNumber  );;
 					insertClearInfo.missionType_ = 0;
 					insertClearInfo.difficulty_ = gameUIManager_.gameFieldManager_.currentMissionDifficulty_+1;
 					insertClearInfo.currentMastery_ = 1;
@@ -278,7 +278,7 @@ public class ResultUIManager : MonoBehaviour {
 					masterRateText_.text = string.Empty;
 					
 					QuestInfo insertClearInfo = new QuestInfo();
-					insertClearInfo.questId_ = GlobalManager.Instance.GetQuestId( 3, 184, userPlayEpisodeIndex, userPlayStageIndex  );
+					insertClearInfo.questId_ = GlobalManager.Instance.GetQuestId( GlobalScript.MENU_MISSION_TYPE_NATION, GlobalScript.YEAR_184, userPlayEpisodeIndex, userPlayStageIndex  );
 					insertClearInfo.missionType_ = 0;
 					insertClearInfo.difficulty_ = gameUIManager_.gameFieldManager_.currentMissionDifficulty_+1;
 					insertClearInfo.currentMastery_ = 1;
@@ -304,8 +304,8 @@ public class ResultUIManager : MonoBehaviour {
 						if( checkInfo != null ) {
 							gameUIManager_.stringBuilder_.Remove( 0, gameUIManager_.stringBuilder_.Length );
 							epAndStageText_.text = gameUIManager_.stringBuilder_.AppendFormat("{0} {1}"
-							                                                                , GlobalManager.Instance.GetMissionEpisodeName( 2, 184, secretEpNumber )
-							                                                                , GlobalManager.Instance.GetMissionStageName( 2, 184, secretEpNumber, gameUIManager_.menuMissionUIManager_.selectCategoryStep3_+1 )).ToString();
+							                                                                , GlobalManager.Instance.GetMissionEpisodeName( GlobalScript.MENU_MISSION_TYPE_SECRET, GlobalScript.YEAR_184, secretEpNumber )
+							                                                                , GlobalManager.Instance.GetMissionStageName( GlobalScript.MENU_MISSION_TYPE_SECRET, GlobalScript.YEAR_184, secretEpNumber, gameUIManager_.menuMissionUIManager_.selectCategoryStep3_+1 )).ToString();
 						}
 						else {
 							gameUIManager_.stringBuilder_.Remove( 0, gameUIManager_.stringBuilder_.Length );
@@ -328,8 +328,8 @@ public class ResultUIManager : MonoBehaviour {
 				else {
 					gameUIManager_.stringBuilder_.Remove( 0, gameUIManager_.stringBuilder_.Length );
 					epAndStageText_.text = gameUIManager_.stringBuilder_.AppendFormat("{0} {1}"
-					                                                                , GlobalManager.Instance.GetMissionEpisodeName( gameUIManager_.menuMissionUIManager_.selectCategoryStep1_, 184, userPlayEpisodeIndex )
-					                                                                , GlobalManager.Instance.GetMissionStageName( gameUIManager_.menuMissionUIManager_.selectCategoryStep1_, 184, userPlayEpisodeIndex, userPlayStageIndex ) ).ToString();
+					                                                                , GlobalManager.Instance.GetMissionEpisodeName( gameUIManager_.menuMissionUIManager_.selectCategoryStep1_, GlobalScript.YEAR_184, userPlayEpisodeIndex )
+					                                                                , GlobalManager.Instance.GetMissionStageName( gameUIManager_.menuMissionUIManager_.selectCategoryStep1_, GlobalScript.YEAR_184, userPlayEpisodeIndex, userPlayStageIndex ) ).ToString();
 				}
 				
 				

@@ -142,7 +142,7 @@ public class ServerSocket
 				if(receivedLength == 0)
 					break;
 				
-				while(receivedLength >= 20)
+				while(receivedLength >= OverlapBuff.MSG_HEADER_SIZE)
 				{
 					ushort wMsgSize = BitConverter.ToUInt16(recvBuffer, 0);
 					if(wMsgSize < OverlapBuff.MSG_HEADER_SIZE || wMsgSize > OverlapBuff.MAX_SOCKBUFFER_SIZE)
@@ -161,7 +161,7 @@ public class ServerSocket
 					recvbuffer.m_PacketBuffer.m_dwRoomID		= BitConverter.ToUInt32(recvBuffer, 8);
 					recvbuffer.m_PacketBuffer.m_dwUserID		= BitConverter.ToUInt32(recvBuffer, 12);
 					recvbuffer.m_PacketBuffer.m_dwTransTime	= BitConverter.ToUInt32(recvBuffer, 16);
-					Buffer.BlockCopy( recvBuffer, 20, recvbuffer.m_PacketBuffer.m_Buffer, 0, 10220);
+					Buffer.BlockCopy( recvBuffer, OverlapBuff.MSG_HEADER_SIZE, recvbuffer.m_PacketBuffer.m_Buffer, 0, OverlapBuff.PACKETBUFFER_SIZE);
 
 					// Decryption을 진행.
 					PacketXorCrypto(recvbuffer.m_PacketBuffer.m_Buffer, recvbuffer.m_PacketBuffer.m_wMsgSize);
@@ -171,7 +171,7 @@ public class ServerSocket
 					queRecv.Enqueue(recvbuffer);
 					
 					receivedLength -= recvbuffer.m_PacketBuffer.m_wMsgSize;
-					Buffer.BlockCopy( recvBuffer, recvbuffer.m_PacketBuffer.m_wMsgSize, recvBuffer, 0, 10240-recvbuffer.m_PacketBuffer.m_wMsgSize);
+					Buffer.BlockCopy( recvBuffer, recvbuffer.m_PacketBuffer.m_wMsgSize, recvBuffer, 0, OverlapBuff.MAX_SOCKBUFFER_SIZE-recvbuffer.m_PacketBuffer.m_wMsgSize);
 
 				}
 			}
