@@ -262,7 +262,9 @@ public class WorldTests
 		Play.Until(() => Commands.Find("CastleHistoryUIControl.battleRecordItem_(Clone)", 0) != null, 5f);
 		Assert.Equal("Elmreach", Shown("CastleHistoryUIControl.battleRecordItem_(Clone).idText_"));
 		Play.Run("click CastleHistoryUIControl.battleRecordItem_(Clone)");
-		Play.Until(() => GlobalManager.Instance.worldNetworkUnitList_g.Count == 5, 5f);
+		// The record list hides when the battle's corps arrives (an earlier battle may have left five units in the list).
+		Play.Until(() => !GameScene.Find<CastleHistoryUIControl>().rankListPanel_.gameObject.activeSelf, 5f);
+		Assert.Equal(5, GlobalManager.Instance.worldNetworkUnitList_g.Count);
 		Assert.Equal(account.battles[0].enemy.units[0].generalId, GlobalManager.Instance.worldNetworkUnitList_g[0].generalId_);
 	}
 
