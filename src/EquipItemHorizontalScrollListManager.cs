@@ -45,7 +45,6 @@ public class EquipItemHorizontalScrollListManager : MonoBehaviour {
 	public void AddGeneralItem (int filter) {
 		currentFilter_ = filter;
 
-		int		loadingCnt	= 0;
 		for (int i = 0; i < MAX_LOADING_CNT; i++) {
 			// Stops when the window runs past the end of the global list, e.g. 70 items with
 			// loadPosition_ 50 scans only indices 50 to 69.
@@ -73,7 +72,6 @@ public class EquipItemHorizontalScrollListManager : MonoBehaviour {
 			// in equipItemList_.
 			equipItemControl.SetSlotInfo (GlobalManager.Instance.GetItemIconFileName (itemInfo.id_), equipItemList_.Count, itemInfo);
 			equipItemControl.usedText_.text = string.Empty;
-			loadingCnt++;
 
 			equipItemList_.Add(item);
 		}
