@@ -2570,15 +2570,15 @@ public class ActiveSkillManager :  MonoBehaviour
 		}
 		
 		// The damage applied to the caster equals the caster's own troops.
-		int destroySlotIndex = unitControl.unitInfo_.troopsPoint_;
+		int selfDamage = unitControl.unitInfo_.troopsPoint_;
 		
 		if(bPlayer == true)
 		{
-			fieldManager_.playerList_[unitControl.index_].HitActiveSkillDamage(destroySlotIndex, false);
+			fieldManager_.playerList_[unitControl.index_].HitActiveSkillDamage(selfDamage, false);
 		}
 		else
 		{
-			fieldManager_.enemyList_[unitControl.index_].HitActiveSkillDamage(destroySlotIndex, false);
+			fieldManager_.enemyList_[unitControl.index_].HitActiveSkillDamage(selfDamage, false);
 		}
 	}
 	
