@@ -149,8 +149,8 @@ public class GeneralHorizontalScrollListManagerEx : MonoBehaviour {
 						continue;
 					}
 				}
+				generalDbIdList_.Add(target.dbId_);
 			}
-			generalDbIdList_.Add(target.dbId_);
 		}
 
 		// 0.1초 카드 애니메이션을 로딩하니까 0.0과 0.1의 차이점을 알수 없음(버벅거림을 방지)

@@ -67,8 +67,8 @@ public class ItemManageScrollListManagerEx : MonoBehaviour
 					continue;
 				}
 
+				itemDbIdList_.Add(itemInfo.dbId_);
 			}
-			itemDbIdList_.Add(itemInfo.dbId_);
 		}
 		Invoke( "ShowGeneralList", 0.1f );
 	}
