@@ -73,7 +73,7 @@ public class ServerSocket
 		return NONE;
 	}
 	
-	private void OnApplicationQuit()
+	public void OnApplicationQuit()
 	{
 		Shutdown();
 	}
@@ -116,12 +116,12 @@ public class ServerSocket
 	
 	public OverlapBuff GetRecvData()
 	{
-		return queRecv.Dequeue();
+		lock(queRecv) return queRecv.Dequeue();
 	}
 	
 	public int GetRecvDataCount()
 	{
-		return queRecv.Count;
+		lock(queRecv) return queRecv.Count;
 	}
 	
 	public string GetDebugSting()
@@ -168,7 +168,7 @@ public class ServerSocket
 					
 					ConsoleMessage("Recv Test receivedLength : " + receivedLength + " MsgSize " + recvbuffer.m_PacketBuffer.m_wMsgSize);
 					
-					queRecv.Enqueue(recvbuffer);
+					lock(queRecv) queRecv.Enqueue(recvbuffer);
 					
 					receivedLength -= recvbuffer.m_PacketBuffer.m_wMsgSize;
 					Buffer.BlockCopy( recvBuffer, recvbuffer.m_PacketBuffer.m_wMsgSize, recvBuffer, 0, OverlapBuff.MAX_SOCKBUFFER_SIZE-recvbuffer.m_PacketBuffer.m_wMsgSize);
