@@ -19,5 +19,6 @@ public static class Program
 			string answer = Commands.Run(line);
 			if (answer.Length > 0) Console.WriteLine(answer);
 		}
+		Engine.Quit();
 	}
 }

@@ -9,6 +9,13 @@ public class NetworkCore : MonoBehaviour {
 		DontDestroyOnLoad(gameObject);	// NetworkCore도 공유되는 오브젝트가 되었다.
 	}
 	
+	// ServerSocket is no component: the quit reaches it through here, while it is connected.
+	void OnApplicationQuit()
+	{
+		if(m_serversocket != null && m_serversocket.GetStatus() == ServerSocket.CONNECTING)
+			m_serversocket.OnApplicationQuit();
+	}
+	
 	public OverlapBuff GetRecvData()
 	{
 		return m_serversocket.GetRecvData();

@@ -689,6 +689,13 @@ namespace UnityEngine
 			if (SceneBuilder == null || !SceneBuilder(scene)) Debug.LogError("No scene named " + scene + " in the scene table");
 		}
 
+		/// <summary>The host's quit: every active object hears OnApplicationQuit.</summary>
+		public static void Quit()
+		{
+			foreach (GameObject go in Objects)
+				if (go.activeInHierarchy) go.SendMessage("OnApplicationQuit", SendMessageOptions.DontRequireReceiver);
+		}
+
 		/// <summary>Destroyed objects and components are dropped from the registries now and then, not one by one.</summary>
 		static void Compact()
 		{

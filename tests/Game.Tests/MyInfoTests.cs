@@ -85,6 +85,9 @@ public class MyInfoTests
 		Play.Run("click PopupControl.confirmButton_");
 		Assert.True(Application.QuitRequested);
 		Application.QuitRequested = false;
+		// The host's quit closes the connection to the server.
+		Engine.Quit();
+		Assert.Equal(ServerSocket.DISCONNECT, GameScene.Find<NetworkCore>().GetSocketStatus());
 	}
 
 	[Fact]
