@@ -3135,11 +3135,8 @@ public class UnitControl : MonoBehaviour
 			}
 			else
 			{
-				// For non-cavalry the buff multiplies only the bonus part: 0.35 + 0.35*(f1+f2)*k.
-				// For cavalry the whole sum is multiplied. With k = 2 and f = 0.1, cavalry gets
-				// 0.836 and others 0.42.
-				fowRevealer.range.x 		= 0.35f + (0.35f * (sightFactor1+sightFactor2)) * sightUpFactor;
-				fowRevealer.range.y 		= 0.35f + (0.35f * (sightFactor1+sightFactor2)) * sightUpFactor;
+				fowRevealer.range.x 		= (0.35f + (0.35f * (sightFactor1+sightFactor2))) * sightUpFactor;
+				fowRevealer.range.y 		= (0.35f + (0.35f * (sightFactor1+sightFactor2))) * sightUpFactor;
 			}
 		}
 	}

@@ -1036,8 +1036,8 @@ public class UnitStatusManagerScript : MonoBehaviour {
 				unitInfo.totalAbility_[k] += (unitInfo.generalUpCnt_ * unitInfo.unitGrade_);
 			}
 
-			// Item infos are kept in a local list, one entry per slot, and null for empty slots so
-			// that indices still match slots 0 to 2.
+			// Item infos are kept in a local list and in the unit's slots, one entry per slot, and
+			// null for empty slots so that indices still match slots 0 to 2.
 			List<ItemInfo> itemInfoList = new List<ItemInfo>();
 			for(int j = 0; j < 3; ++j)
 			{
@@ -1045,6 +1045,7 @@ public class UnitStatusManagerScript : MonoBehaviour {
 				if(itemInfo != null)
 					itemInfo.buildUp_ = GlobalManager.Instance.friendNpcTable_g[i].itemBuildUps_[j];
 				itemInfoList.Add(itemInfo);	
+				unitInfo.equipItemInfos_[j] = itemInfo;
 			}
 			
 			for(int j = 0; j < 3; ++j)
@@ -1122,7 +1123,7 @@ public class UnitStatusManagerScript : MonoBehaviour {
 				unitInfo.skillDefensePoint_ = 90;
 			
 			unitInfo.skillAttackItemFactor_ = 0.0f;
-			// This loop reads equipItemInfos_ on the unit, not the local item list built above.
+			// This loop reads the unit's slots, which the table's items filled above.
 			for(int k = 0; k < 3; ++k)
 			{
 				if(unitInfo.equipItemInfos_[k] != null)

@@ -104,6 +104,14 @@ public class MissionTests
 		// The first support NPC's general (Dara) leads the fifth place on the field.
 		Assert.Equal(358, GameScene.Find<SupportFriendUIManager>().selectedGeneralId_);
 		Assert.Equal(358, field.playerList_[4].unitInfo_.id_);
+		// Its table row's item is in its slot, where the item effects read it.
+		Assert.Equal(10011, field.playerList_[4].unitInfo_.equipItemInfos_[0]?.id_);
+		// A sight-up buff scales a non-cavalry unit's whole sight, as it does a cavalry unit's.
+		UnitControl foot = field.playerList_.First(u => u != null && u.unitInfo_.unitClass_ != GlobalScript.UNIT_CLASS_CAVALRY && u.unitInfo_.unitClass_ != GlobalScript.UNIT_CLASS_HIGH_CAVALRY);
+		foot.DisableSkillBuildUpSightUp();
+		float sight = foot.GetComponent<FOWRevealer>().range.x;
+		foot.EnableSkillBuildUpSightUp(2f);
+		Assert.Equal(2 * sight, foot.GetComponent<FOWRevealer>().range.x, 4);
 		Assert.Equal(stamina - Accounts.QuestCost(MissionTables.Instance.Quest(1), 1, Today()), account.avatar.stamina);
 		Assert.Equal(account.avatar.stamina, GlobalManager.Instance.myAvatarInfo_g.stamina_);
 		Assert.Equal(5, field.enemyList_.Count(u => u != null));
